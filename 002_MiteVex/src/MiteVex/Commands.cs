@@ -1,0 +1,13 @@
+namespace MiteVex
+{
+    /// <summary>
+    /// Holds no state or members; the constructor does nothing.
+    /// </summary>
+    class Commands
+    {
+        public Commands()
+        {
+
+        }
+    }
+}

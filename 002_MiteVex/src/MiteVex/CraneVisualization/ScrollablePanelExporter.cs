@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Drawing;
+
+
+namespace MiteVex.CraneVisualization
+{
+    public class ScrollablePanelExporter
+    {
+        public Bitmap SaveBitmap(Form frm, Panel CtrlToSave)
+        {
+            
+            Point origPoint = new Point(frm.HorizontalScroll.Value, frm.VerticalScroll.Value);
+
+            CtrlToSave.PerformLayout();
+
+            ComposedImage resultIMage = new ComposedImage(new Size(CtrlToSave.DisplayRectangle.Width, CtrlToSave.DisplayRectangle.Height));
+
+            // Visible area excludes any scrollbar, so tiles never include scrollbar pixels.
+            int clientWidth = CtrlToSave.Width - (CtrlToSave.VerticalScroll.Visible ? SystemInformation.VerticalScrollBarWidth : 0);
+            int clientHeight = CtrlToSave.Height - (CtrlToSave.HorizontalScroll.Visible ? SystemInformation.HorizontalScrollBarHeight : 0);
+
+            // Tiles are taken right to left, starting at the last full viewport width; each pass
+            // moves one visible width toward the origin.
+            for (int x = CtrlToSave.DisplayRectangle.Width - clientWidth; x >= 0; x -= clientWidth)
+            {
+                int partHeight = clientHeight;
+                for (int y = CtrlToSave.DisplayRectangle.Height - partHeight; y >= 0; y -= partHeight)
+                {
+                    // Scroll position doubles as the tile's offset in the stitched image.
+                    CtrlToSave.HorizontalScroll.Value = x;
+                    CtrlToSave.VerticalScroll.Value = y;
+
+                    CtrlToSave.PerformLayout();
+                    Bitmap partialBitmap = new Bitmap(clientWidth, partHeight);
+
+                    CtrlToSave.DrawToBitmap(partialBitmap, new Rectangle(0, 0, clientWidth, partHeight));
+                    resultIMage.images.Add(new ImagePart(new Point(x, y), partialBitmap));
+                    
+                    // When fewer than a full tile's height remains above, the last tile shrinks to
+                    // the remainder. Example: height 1000, tile 300 gives y = 700, 400, 100, then
+                    // a 100-high tile at 0.
+                    if (y - partHeight < CtrlToSave.DisplayRectangle.Height%partHeight)
+                        partHeight = CtrlToSave.DisplayRectangle.Height % partHeight;
+                    // A zero remainder means the content divides evenly, so the tile at 0 has
+                    // already been taken.
+                    if (partHeight == 0)
+                        break;
+                }
+
+                // Same shrinking rule as the vertical loop, applied to the column width for the
+                // leftmost column.
+                if (x - clientWidth < CtrlToSave.DisplayRectangle.Width%clientWidth)
+                    clientWidth = CtrlToSave.DisplayRectangle.Width % clientWidth;
+                if (clientWidth == 0)
+                    break;
+            }
+
+            Bitmap returnBitmap = resultIMage.composeImage();
+            return returnBitmap;
+        }
+
+        public class ComposedImage
+        {
+            public Size dimensions;
+            public List<ImagePart> images;
+
+            public ComposedImage(Size dimensions)
+            {
+                this.dimensions = dimensions;
+                this.images = new List<ImagePart>();
+            }
+            public ComposedImage(Size dimensions, List<ImagePart> images)
+            {
+                this.dimensions = dimensions;
+                this.images = images;
+            }
+            public Bitmap composeImage()
+            {
+                // Null parts list yields null rather than an empty bitmap.
+                if (images == null)
+                    return null;
+
+                Bitmap image = new Bitmap(dimensions.Width, dimensions.Height);
+
+                using (Graphics g = Graphics.FromImage(image))
+                {
+                    foreach (ImagePart ipart in images)
+                    {
+                        g.DrawImage(ipart.image, ipart.location.X, ipart.location.Y);
+                    }
+                }
+                // Tiles are drawn in list order onto a canvas sized to the full display rectangle,
+                // and the result is cropped before return.
+                return CustomImageCropper.Crop(image);
+            }
+        }
+
+        public class ImagePart
+        {
+            public Point location;
+            public Bitmap image;
+            public ImagePart(Point location, Bitmap image) {
+                this.location = location;
+                    this.image = image;
+            }
+        }
+    }
+}

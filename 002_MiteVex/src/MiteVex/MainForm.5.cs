@@ -1,0 +1,793 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using MiteVex.AppCode;
+
+namespace MiteVex
+{
+	public partial class MainForm : Form
+	{
+
+        /// <summary>
+        /// Loads the XML file, then copies each group of values into the form controls and calls
+        /// that group's Set handler so the device receives it. Steps run in a fixed order on the UI
+        /// thread. Application.DoEvents between steps lets the form repaint and handle pending
+        /// events while the import is still running. Any parse or index failure throws out of this
+        /// method, and settings already sent stay on the device.
+        /// </summary>
+        public void ApplySettingsFromFileToDevice(string path)
+		{
+			IMUConfigurationSettings settings = new IMUConfigurationSettings();
+			IMUConfigurationSettings buffer=BuildSettingsObjectFromConfigFile(path);
+			
+			textRollOffset.Text = buffer.Roll;
+			buttonSetRollOffset_Click(null, null);
+			Application.DoEvents();
+			
+			textPitchOffset.Text = buffer.Pitch;
+			buttonSetPitchOffset_Click(null, null);
+			Application.DoEvents();
+			
+			edtYawOffset.Text = buffer.ZAxis;
+			buttonSetYawOffset_Click(settings, null);
+			Application.DoEvents();
+			
+			checkInvertRoll.Checked = buffer.InvertRoll;
+			checkInvertPitch.Checked = buffer.InvertPitch;
+			checkInvertYaw.Checked = buffer.InvertYaw;
+			
+			checkInvertSurgeAccX.Checked = buffer.InvertSurgeAccX;
+			chkInvertSwayAccY.Checked = buffer.InvertSwayAccY;
+			checkInvertHeaveAccZ.Checked = buffer.InvertHeave;
+			
+			// Orientation "1" has no radio button, so it is sent as a raw command. Export writes
+			// "1" when none of the four orientation buttons is checked, so both sides use the same
+			// code.
+			if (buffer.MountingOrientation == "1")
+				this.SendCommand(Command.CMD_SET_MOUNTING,"1");
+			else
+			{
+				// The codes 4, 5, 2 and 3 match the codes export writes for these buttons. Change
+				// both places together.
+				rbtnIMUtopToTheBow.Checked = (buffer.MountingOrientation == "4");
+				rbtnIMUtopToTheStarboard.Checked = (buffer.MountingOrientation == "5");
+				rbtnIMUtopToTheStern.Checked = (buffer.MountingOrientation == "2");
+				rbtnIMUtopToThePort.Checked = (buffer.MountingOrientation == "3");
+
+				buttonSetMountingOrientation_Click(null, null);
+			}
+			Application.DoEvents();
+			
+			// The codes 1, 3 and 2 match the export mapping. Any other value leaves all three
+			// buttons unchecked.
+			radioIMUEarthWithoutG.Checked = (buffer.IMUOutputCoordinateSystem == "1");
+			radioIMUEarthWithG.Checked = (buffer.IMUOutputCoordinateSystem == "3");
+			radioIMUWithG.Checked = (buffer.IMUOutputCoordinateSystem == "2");
+			rbSurgeSwayHeaveInEarthCoords.Checked = buffer.SurgeSwayHeaveInEarthCoordinates;
+			rbSurgeSwayHeaveInIMUCoords.Checked = !buffer.SurgeSwayHeaveInEarthCoordinates;
+			
+			buttonSetCoordSys_Click(null, null);
+			Application.DoEvents();
+			
+			// Decimal.Parse throws on an empty or non-numeric value. A value outside the control's
+			// Minimum and Maximum also throws, because NumericUpDown rejects it.
+			spedtSamplingRate.Value = Decimal.Parse(buffer.OutputRate);
+			buttonSetSamplingRate_Click(settings,null);
+			Application.DoEvents();
+			
+			textAngleFilter1.Text = buffer.KalmanFilter1;
+			textAngleFilter2.Text = buffer.KalmanFilter2;
+			
+			buttonSetAngleFilter1_Click(null, null);
+			buttonSetAngleFilter2_Click(null, null);
+			Application.DoEvents();
+			
+			cbBitrate.Text = buffer.IMUBitrate;
+			// Export writes SelectedIndex, which can be -1. Assigning -1 clears the selection
+			// instead of throwing.
+			comboParity.SelectedIndex = int.Parse(buffer.IMUParity);
+			
+			buttonSetBitrateAndParity_Click(settings, null);
+			Application.DoEvents();
+			
+			checkFilterVibrations.Checked = buffer.FilterVibrationsFromOutputReadings;
+			
+			numericTimeShift.Value = decimal.Parse(buffer.TimeShift);
+			buttonSetTimeShift_Click(null, null);
+			Application.DoEvents();
+			
+			// Export writes an empty string when no protocol is current. An empty value here skips
+			// the protocol change.
+			if (! string.IsNullOrEmpty(buffer.OutputProtocol))
+            {
+				ChangeProtocol(int.Parse(buffer.OutputProtocol));
+			}
+
+            // The second protocol is only sent when _imu is above 3.2. Export writes "-1" when
+            // there is no second protocol, and that is non-empty, so it is sent as "-1,2".
+            if (_imu > 3.2)
+            {
+                if (!string.IsNullOrEmpty(buffer.OutputProtocol2))
+                {
+                    SendCommand(Command.CMD_SET_PROTOCOL, buffer.OutputProtocol2+",2");
+                }
+            }
+			Application.DoEvents();
+			
+			comboGPS1.Text = buffer.SerialPortsBitrateInput1;
+			comboGPS2.Text = buffer.SerialPortsBitrateInput2;
+			buttonSetGPSInput1_Click(null, null);
+			buttonSetGPSInput2_Click(null, null);
+			Application.DoEvents();
+			
+			checkAcceptGPS.Checked = buffer.UseGPSHeadingInput;
+
+
+			checkApplicationType.Checked = buffer.RemoteHeaveForCraneOperationEnabled;
+			Application.DoEvents();
+			
+			// When crane operation is off, the heave X, Y and Z offsets are sent one at a time
+			// through their own Set buttons. When it is on, the same three file values go to the
+			// "ex" controls further down instead.
+			if (! buffer.RemoteHeaveForCraneOperationEnabled)
+			{
+				// Tag is set to 1 before Checked changes, so any handler that reads Tag can see
+				// this change as part of an import.
+				checkAllowRemoteHeave.Tag = 1;
+				checkAllowRemoteHeave.Checked = buffer.FilterRemoteHeaveForRelativeZeroPositionRemoteHeave;
+				
+				numericHeaveX.Text = buffer.RemoteHeaveX;
+				buttonSetHeaveX_Click(null, null);
+				Application.DoEvents();
+				
+				numericHeaveY.Text = buffer.RemoteHeaveY;
+				buttonSetHeaveY_Click(null, null);
+				Application.DoEvents();
+				
+				numericHeaveZ.Text = buffer.RemoteHeaveZ;
+				buttonSetHeaveZ_Click(null, null);
+			}
+			Application.DoEvents();
+			
+			textCGX.Text = buffer.CenterOfGravityX;
+			buttonSetCGX_Click(null, null);
+			Application.DoEvents();
+			
+			textCGY.Text = buffer.CenterOfGravityY;
+			buttonSetCGY_Click(null, null);
+			Application.DoEvents();
+			
+			textCGZ.Text = buffer.CenterOfGravityZ;
+			buttonSetCGZ_Click(null, null);
+			Application.DoEvents();
+			
+			// This block uses the same RemoteHeaveX/Y/Z values as the branch above. Only one of
+			// the two blocks runs for a given file.
+			if (buffer.RemoteHeaveForCraneOperationEnabled)
+			{
+				numericHeaveXex.Text = buffer.RemoteHeaveX;
+				numericHeaveYex.Text = buffer.RemoteHeaveY;
+				numericHeaveZex.Text = buffer.RemoteHeaveZ;
+				
+				button1_Click(null, null);
+				Application.DoEvents();
+				
+				textOffset1.Text = buffer.AngleOffset1;
+				textDistance1.Text = buffer.Distance1;
+				checkCounterClockWise1.Checked = buffer.Rotation1;
+				checkTelescopic1.Checked = buffer.Telescopic1;
+				buttonOFCSet1_Click(null, null);
+				Application.DoEvents();
+				
+				textOffset2.Text = buffer.AngleOffset2;
+				textDistance2.Text = buffer.Distance2;
+				checkCounterClockWise2.Checked = buffer.Rotation2;
+				checkTelescopic2.Checked = buffer.Telescopic2;
+				buttonOFCSet2_Click(null, null);
+				Application.DoEvents();
+				
+				textOffset3.Text = buffer.AngleOffset3;
+				textDistance3.Text = buffer.Distance3;
+				checkCounterClockWise3.Checked = buffer.Rotation3;
+				checkTelescopic3.Checked = buffer.Telescopic3;
+				buttonOFCSet3_Click(null, null);
+				Application.DoEvents();
+				
+				textOffset4.Text = buffer.AngleOffset4;
+				textDistance4.Text = buffer.Distance4;
+				checkCounterClockWise4.Checked = buffer.Rotation4;
+				checkTelescopic4.Checked = buffer.Telescopic4;
+				buttonOFCSet4_Click(null, null);
+				Application.DoEvents();
+				
+				textOffset5.Text = buffer.AngleOffset5;
+				textDistance5.Text = buffer.Distance5;
+				checkCounterClockWise5.Checked = buffer.Rotation5;
+				checkTelescopic5.Checked = buffer.Telescopic5;
+				buttonOFCSet5_Click(null, null);
+			}
+			Application.DoEvents();
+			
+			// Tag is 1 only while Checked is assigned. It goes back to null afterwards, so later
+			// user clicks see no Tag.
+			checkCraneMount.Tag=1;
+			checkCraneMount.Checked = buffer.IMUIsMountedOnTheCraneBase;
+			checkCraneMount.Tag = null;
+			
+			textAngleUnit.SelectedIndex = int.Parse(buffer.AngleUnit);
+			
+			chkReceive.Checked = buffer.ReceivedData;
+			chkShowCommands.Checked = buffer.ShowSetupCommands;
+
+            // Ethernet settings are applied only when the hardware supports Ethernet and the file
+            // has an IMU address. Files exported without Ethernet support leave this whole block
+            // out.
+            if (UDPHelper.EthernetSupported(_hwid) && !string.IsNullOrEmpty(buffer.IMUIpAddress))
+            {
+                if (buffer.EthernetImuPort != string.Empty)
+                {
+                    txtIMUPort.Text = buffer.EthernetImuPort;
+                }
+
+                if (buffer.IsIMUIPAddressStatic)
+                {
+                    rbIMUIPAddressIsStatic.Checked = true;
+                    // Expects dotted form a.b.c.d. Fewer than four parts throws
+                    // IndexOutOfRangeException.
+                    var ipSections = buffer.IMUIpAddress.Split('.');
+
+                    txtIMUIPAddressSection1.Text = ipSections[0];
+                    txtIMUIPAddressSection2.Text = ipSections[1];
+                    txtIMUIPAddressSection3.Text = ipSections[2];
+                    txtIMUIPAddressSection4.Text = ipSections[3];
+                }
+                else
+                {
+                    rbIMUIPAddressIsDynamic.Checked = true;
+                }
+
+                btnSaveIMUIPAddressAndPort_Click(settings, null); 
+
+                if (buffer.EthernetConfigurationSoftwarePort != string.Empty)
+                {
+                    txtLocalPortReceiving.Text = buffer.EthernetConfigurationSoftwarePort;
+                    btnSaveLocalPorts_Click(settings, null);
+                }
+
+                // int.Parse throws if EthernetProtocol is empty.
+                ddlEthernetProtocol.SelectedItem = EthernetProtocolsManager.GetEthernetProtocolName(int.Parse(buffer.EthernetProtocol));
+                btnSaveEthernetProtocol_Click(settings, null);
+
+                if (buffer.EthernetTargetIpAddress != string.Empty)
+                {
+                    var ipSections = buffer.EthernetTargetIpAddress.Split('.');
+
+                    txtTargetIPSection1.Text = ipSections[0];
+                    txtTargetIPSection2.Text = ipSections[1];
+                    txtTargetIPSection3.Text = ipSections[2];
+                    txtTargetIPSection4.Text = ipSections[3];
+
+                    btnSaveTargetIPAddress_Click(settings, null);
+                }
+
+                // An empty second target means "none". The four fields are cleared and the device
+                // gets 0,0,0,0.
+                if (buffer.EthernetTargetIpAddress2 != string.Empty)
+                {
+                    var ipSections = buffer.EthernetTargetIpAddress2.Split('.');
+
+                    txtTargetIP2Section1.Text = ipSections[0];
+                    txtTargetIP2Section2.Text = ipSections[1];
+                    txtTargetIP2Section3.Text = ipSections[2];
+                    txtTargetIP2Section4.Text = ipSections[3];
+
+                    btnSaveTargetIPAddress2_Click(settings, null);
+                }
+                else
+                {
+                    txtTargetIP2Section1.Text = txtTargetIP2Section2.Text = txtTargetIP2Section3.Text = txtTargetIP2Section4.Text = string.Empty;
+                    SendCommand(Command.CMD_SET_TARGET_IPADDRESS2, "0,0,0,0");
+                    WaitForAnswerSlow();
+                }
+
+                chkReceiveUDPData.Checked = buffer.EthernetReceivedData;
+                chkShowEthernetCommands.Checked = buffer.EthernetShowCommands;
+
+                chkSlaveIP1Enabled.Checked = buffer.TCPTarget1.IsEnabled;
+                // TCP target IPs are stored comma-separated, unlike the dotted IMU and target
+                // addresses, because export joins them with ','. Example: "192,168,0,10".
+                var sections = buffer.TCPTarget1.IP.Split(',');
+                txtSlaveIP1Section1.Text = sections[0];
+                txtSlaveIP1Section2.Text = sections[1];
+                txtSlaveIP1Section3.Text = sections[2];
+                txtSlaveIP1Section4.Text = sections[3];
+                txtSlavePort1.Text = buffer.TCPTarget1.Port;
+
+                chkSlaveIP2Enabled.Checked = buffer.TCPTarget2.IsEnabled;
+                sections = buffer.TCPTarget2.IP.Split(',');
+                txtSlaveIP2Section1.Text = sections[0];
+                txtSlaveIP2Section2.Text = sections[1];
+                txtSlaveIP2Section3.Text = sections[2];
+                txtSlaveIP2Section4.Text = sections[3];
+                txtSlavePort2.Text = buffer.TCPTarget2.Port;
+
+                chkSlaveIP3Enabled.Checked = buffer.TCPTarget3.IsEnabled;
+                sections = buffer.TCPTarget3.IP.Split(',');
+                txtSlaveIP3Section1.Text = sections[0];
+                txtSlaveIP3Section2.Text = sections[1];
+                txtSlaveIP3Section3.Text = sections[2];
+                txtSlaveIP3Section4.Text = sections[3];
+                txtSlavePort3.Text = buffer.TCPTarget3.Port;
+
+                chkSlaveIP4Enabled.Checked = buffer.TCPTarget4.IsEnabled;
+                sections = buffer.TCPTarget4.IP.Split(',');
+                txtSlaveIP4Section1.Text = sections[0];
+                txtSlaveIP4Section2.Text = sections[1];
+                txtSlaveIP4Section3.Text = sections[2];
+                txtSlaveIP4Section4.Text = sections[3];
+                txtSlavePort4.Text = buffer.TCPTarget4.Port;
+                //slave id, register address and function code
+                txtSlaveId.Text = buffer.TargetID;
+                txtRegisterAddress.Text = buffer.RegisterAddress;
+                txtFunctionCode.Text = buffer.FunctionCode;
+
+                btnSaveTCPSettings_Click(null, null);
+                
+                // These three values are kept in the advanced-settings form and sent together as
+                // "timeout,frequency,handshake". Example: "20,5,3".
+                frmTCPAdvSettings.ARPTimeout = int.Parse(buffer.ARPTimeout);
+                frmTCPAdvSettings.ARPFrequency = int.Parse(buffer.ARPFrequency);
+                frmTCPAdvSettings.TCPHandshakeTimeout = int.Parse(buffer.TCPHandshakeTimeout);
+
+                //ARP Timeout,ARP Frequency,TCP Handshake Timeout
+                var cmd = buffer.ARPTimeout + "," + buffer.ARPFrequency + "," + buffer.TCPHandshakeTimeout;
+                SendCommand(Command.CMD_SET_TCP_ADVANCED_SETTINGS, cmd);
+                WaitForAnswerSlow();
+            }
+
+			if (UDPEncoderInputAvailable())
+			{
+			    // An empty port in the file turns encoder UDP input off rather than leaving it
+			    // unchanged.
+			    if (string.IsNullOrEmpty(buffer.EncoderUDPInputPort))
+                {
+			        SendCommand(Command.CMD_DISABLE_ENCODER_UDP_INPUT, "-1");
+			    }
+                else
+                {
+			        txtEncoderUDPInputPort.Text = buffer.EncoderUDPInputPort;
+			        btnEnableEncoderUDPInput_Click(null, null);
+			    }
+                WaitForAnswerSlow(); 
+			    Application.DoEvents();
+            }
+
+			if (MultiOutputRateAvailable())
+			{
+			    if (!string.IsNullOrEmpty(buffer.OutputRatePort1_2))
+                {
+			        // The value is parsed into the control and the control's value is what gets
+			        // sent, so "05" in the file is sent as "5".
+			        nudPort1And2.Value = decimal.Parse(buffer.OutputRatePort1_2);
+                    SendCommand(Command.CMD_SET_UPDATE_INTERVAL_PORT_1_2, nudPort1And2.Value.ToString());
+                    WaitForAnswerSlow();
+			    }
+
+                if (!string.IsNullOrEmpty(buffer.OutputRatePort3))
+                {
+			        SendCommand(Command.CMD_SET_UPDATE_INTERVAL_PORT_3, buffer.OutputRatePort3);
+                    WaitForAnswerSlow();
+			    }
+
+                if (!string.IsNullOrEmpty(buffer.OutputRateEthernet))
+                {
+			        SendCommand(Command.CMD_SET_UPDATE_INTERVAL_ETHERNET, buffer.OutputRateEthernet);
+                    WaitForAnswerSlow();
+			    }
+			}
+            // The value is sent as stored, in the "length,0|1" form built by export.
+            if (RemoteHeaveFilterAvailable() && !string.IsNullOrEmpty(buffer.RemoteHeaveFilter))
+            {
+                SendCommand(Command.CMD_SET_REMOTE_HEAVE_FILTER, buffer.RemoteHeaveFilter);
+                WaitForAnswerFast();
+            }
+
+            if (RollPitchYawRateAvailable())
+            {
+                cbRPYRates.SelectedIndex = buffer.RPYRates;
+                btnSetRollPitchYawRates_Click(null,null);
+                // Blocks the UI thread for 5 s after setting RPY rates. The final 1 s pause below
+                // runs in every case before the configuration is read back.
+                System.Threading.Thread.Sleep(5000);
+            }
+
+			System.Threading.Thread.Sleep(1000);
+			
+			// Reads the configuration back from the device so the form shows what the device
+			// actually holds after the import.
+			buttonGetSensorSettings_Click(null, null);
+		}
+		
+		/// <summary>
+		/// StreamWriter overwrites any existing file at path.
+		/// </summary>
+		private void SaveSettingsToConfigFile(string path)
+		{
+			var settings = BuildSettingsObjectFromApplicationControls();
+			var serializer = new System.Xml.Serialization.XmlSerializer(typeof(IMUConfigurationSettings));
+			
+			using (var writer = new StreamWriter(path))
+				serializer.Serialize(writer, settings);
+		}
+		
+		private IMUConfigurationSettings BuildSettingsObjectFromConfigFile(string path)
+		{
+			var serializer = new System.Xml.Serialization.XmlSerializer(typeof(IMUConfigurationSettings));
+			
+			// XmlSerializer.Deserialize throws InvalidOperationException on malformed XML. The
+			// import handler catches this and shows a message.
+			using (var reader = new FileStream(path, FileMode.Open,FileAccess.Read,FileShare.Read))
+			{
+				var settings = (IMUConfigurationSettings) serializer.Deserialize(reader);
+				return settings;
+			}
+		}
+		
+		/// <summary>
+		/// Builds the export object from the current control values, not from the device. That is
+		/// why the export handler reads the configuration first.
+		/// </summary>
+		private IMUConfigurationSettings BuildSettingsObjectFromApplicationControls()
+		{
+			IMUConfigurationSettings settings=new IMUConfigurationSettings();
+			
+			settings.Roll = textRollOffset.Text;
+			settings.Pitch = textPitchOffset.Text;
+			settings.ZAxis = edtYawOffset.Text;
+			
+			settings.InvertRoll = checkInvertRoll.Checked;
+			settings.InvertPitch = checkInvertPitch.Checked;
+			settings.InvertYaw = checkInvertYaw.Checked;
+			
+			settings.InvertSurgeAccX = checkInvertSurgeAccX.Checked;
+			settings.InvertSwayAccY = chkInvertSwayAccY.Checked;
+			settings.InvertHeave = checkInvertHeaveAccZ.Checked;
+			
+			// "1" is the default when none of the four orientation buttons is checked. When more
+			// than one is checked, the last matching if wins.
+			settings.MountingOrientation = "1";
+			
+			if (rbtnIMUtopToTheBow.Checked)
+				settings.MountingOrientation="4";
+			if (rbtnIMUtopToTheStarboard.Checked)
+				settings.MountingOrientation="5";
+			if (rbtnIMUtopToTheStern.Checked)
+				settings.MountingOrientation="2";
+			if (rbtnIMUtopToThePort.Checked)
+				settings.MountingOrientation="3";
+			
+			if (radioIMUEarthWithoutG.Checked)
+				settings.IMUOutputCoordinateSystem = "1";
+			if (radioIMUEarthWithG.Checked)
+				settings.IMUOutputCoordinateSystem = "3";
+			if (radioIMUWithG.Checked)
+				settings.IMUOutputCoordinateSystem = "2";
+			
+			settings.SurgeSwayHeaveInEarthCoordinates = rbSurgeSwayHeaveInEarthCoords.Checked;
+			
+			settings.OutputRate = spedtSamplingRate.Value.ToString();
+			
+			settings.KalmanFilter1 = textAngleFilter1.Text;
+			settings.KalmanFilter2 = textAngleFilter2.Text;
+			
+			settings.IMUBitrate = cbBitrate.Text;
+			settings.IMUParity = comboParity.SelectedIndex.ToString();
+			
+			settings.FilterVibrationsFromOutputReadings = checkFilterVibrations.Checked;
+			
+			settings.TimeShift = numericTimeShift.Value.ToString();
+			
+			// An empty string means no protocol, and import then skips the protocol change.
+			settings.OutputProtocol = currentProtocol!=null? currentProtocol.Index.ToString() : string.Empty;
+            settings.OutputProtocol2 = currentProtocol3 != null ? currentProtocol3.Index.ToString() : "-1";
+            settings.SerialPortsBitrateInput1 = comboGPS1.Text;
+			settings.SerialPortsBitrateInput2 = comboGPS2.Text;
+			
+			settings.UseGPSHeadingInput = checkAcceptGPS.Checked;
+			
+			settings.RemoteHeaveForCraneOperationEnabled = checkApplicationType.Checked;
+			settings.FilterRemoteHeaveForRelativeZeroPositionRemoteHeave = checkAllowRemoteHeave.Checked;
+			
+			settings.RemoteHeaveX = numericHeaveX.Text;
+			settings.RemoteHeaveY = numericHeaveY.Text;
+			settings.RemoteHeaveZ = numericHeaveZ.Text;
+			
+			settings.CenterOfGravityX = textCGX.Text;
+			settings.CenterOfGravityY = textCGY.Text;
+			settings.CenterOfGravityZ = textCGZ.Text;
+			
+			settings.AngleUnit = textAngleUnit.SelectedIndex.ToString();
+			
+			settings.IMUIsMountedOnTheCraneBase = checkCraneMount.Checked;
+			
+			settings.AngleOffset1 = textOffset1.Text;
+			settings.Distance1 = textDistance1.Text;
+			settings.Rotation1 = checkCounterClockWise1.Checked;
+			settings.Telescopic1 = checkTelescopic1.Checked;
+			
+			settings.AngleOffset2 = textOffset2.Text;
+			settings.Distance2 = textDistance2.Text;
+			settings.Rotation2 = checkCounterClockWise2.Checked;
+			settings.Telescopic2 = checkTelescopic2.Checked;
+			
+			settings.AngleOffset3 = textOffset3.Text;
+			settings.Distance3 = textDistance3.Text;
+			settings.Rotation3 = checkCounterClockWise3.Checked;
+			settings.Telescopic3 = checkTelescopic3.Checked;
+			
+			settings.AngleOffset4 = textOffset4.Text;
+			settings.Distance4 = textDistance4.Text;
+			settings.Rotation4 = checkCounterClockWise4.Checked;
+			settings.Telescopic4 = checkTelescopic4.Checked;
+			
+			settings.AngleOffset5 = textOffset5.Text;
+			settings.Distance5 = textDistance5.Text;
+			settings.Rotation5 = checkCounterClockWise5.Checked;
+			settings.Telescopic5 = checkTelescopic5.Checked;
+			
+			settings.ReceivedData = chkReceive.Checked;
+			settings.ShowSetupCommands = chkShowCommands.Checked;
+
+            // Ethernet fields are filled only when the hardware supports Ethernet. Otherwise they
+            // keep their defaults in the exported file.
+            if (UDPHelper.EthernetSupported(_hwid))
+            {
+                // A blank first section exports the whole address as empty. Import uses that to
+                // skip Ethernet or to treat the second target as none.
+                if (txtIMUIPAddressSection1.Text.Trim().Length > 0)
+                {
+                    settings.IMUIpAddress = txtIMUIPAddressSection1.Text + "." +
+                                            txtIMUIPAddressSection2.Text + "." +
+                                            txtIMUIPAddressSection3.Text + "." +
+                                            txtIMUIPAddressSection4.Text;
+                }
+                else
+                {
+                    settings.IMUIpAddress = string.Empty;
+                }
+                settings.EthernetImuPort = txtIMUPort.Text;
+
+                settings.EthernetConfigurationSoftwarePort = txtLocalPortReceiving.Text;
+                settings.EthernetProtocol = ((int)EthernetProtocolsManager.GetEthernetProtocol(lblCurrentEthernetProtocol.Text)).ToString();
+                
+                if (txtTargetIPSection1.Text.Trim().Length > 0)
+                {
+                    settings.EthernetTargetIpAddress = txtTargetIPSection1.Text + "." +
+                                                    txtTargetIPSection2.Text + "." +
+                                                    txtTargetIPSection3.Text + "." +
+                                                    txtTargetIPSection4.Text;
+                }
+                else
+                {
+                    settings.EthernetTargetIpAddress = string.Empty;
+                }
+
+                if (txtTargetIP2Section1.Text.Trim().Length > 0)
+                {
+                    settings.EthernetTargetIpAddress2 = txtTargetIP2Section1.Text + "." +
+                                                        txtTargetIP2Section2.Text + "." +
+                                                        txtTargetIP2Section3.Text + "." +
+                                                        txtTargetIP2Section4.Text;
+                }
+                else
+                {
+                    settings.EthernetTargetIpAddress2 = string.Empty;
+                }
+
+                settings.EthernetReceivedData = chkReceiveUDPData.Checked;
+                settings.EthernetShowCommands = chkShowEthernetCommands.Checked;
+
+                // Joined with ',' to match the Split(',') used on import.
+                settings.TCPTarget1 = new TCPTarget
+                {
+                    IsEnabled = chkSlaveIP1Enabled.Checked,
+                    IP = txtSlaveIP1Section1.Text
+                        + "," + txtSlaveIP1Section2.Text
+                        + "," + txtSlaveIP1Section3.Text
+                        + "," + txtSlaveIP1Section4.Text,
+                    Port = txtSlavePort1.Text
+                };
+
+                settings.TCPTarget2 = new TCPTarget
+                {
+                    IsEnabled = chkSlaveIP2Enabled.Checked,
+                    IP = txtSlaveIP2Section1.Text
+                        + "," + txtSlaveIP2Section2.Text
+                        + "," + txtSlaveIP2Section3.Text
+                        + "," + txtSlaveIP2Section4.Text,
+                    Port = txtSlavePort2.Text
+                };
+
+                settings.TCPTarget3 = new TCPTarget
+                {
+                    IsEnabled = chkSlaveIP3Enabled.Checked,
+                    IP = txtSlaveIP3Section1.Text
+                        + "," + txtSlaveIP3Section2.Text
+                        + "," + txtSlaveIP3Section3.Text
+                        + "," + txtSlaveIP3Section4.Text,
+                    Port = txtSlavePort3.Text
+                };
+
+                settings.TCPTarget4 = new TCPTarget
+                {
+                    IsEnabled = chkSlaveIP4Enabled.Checked,
+                    IP = txtSlaveIP4Section1.Text
+                        + "," + txtSlaveIP4Section2.Text
+                        + "," + txtSlaveIP4Section3.Text
+                        + "," + txtSlaveIP4Section4.Text,
+                    Port = txtSlavePort4.Text
+                };
+
+                //slave id, register address and function code
+                settings.TargetID = txtSlaveId.Text;
+                settings.RegisterAddress = txtRegisterAddress.Text;
+                settings.FunctionCode = txtFunctionCode.Text;
+
+                settings.ARPTimeout = frmTCPAdvSettings.ARPTimeout.ToString();
+                settings.ARPFrequency = frmTCPAdvSettings.ARPFrequency.ToString();
+                settings.TCPHandshakeTimeout = frmTCPAdvSettings.TCPHandshakeTimeout.ToString();
+
+                if (RollPitchYawRateAvailable())
+                {
+                    settings.RPYRates = cbRPYRates.SelectedIndex;
+                }
+
+                if (UDPEncoderInputAvailable())
+                {
+                    settings.EncoderUDPInputPort = txtEncoderUDPInputPort.Text;
+                }
+
+                if (MultiOutputRateAvailable())
+                {
+                    settings.OutputRatePort1_2 = nudPort1And2.Value.ToString();
+                    // SelectedItem must be set here, otherwise ToString throws
+                    // NullReferenceException.
+                    settings.OutputRatePort3 = cmbPort3OutputRate.SelectedItem.ToString().Trim();
+                    settings.OutputRateEthernet = cmbEthernetOutputRate.SelectedItem.ToString().Trim();
+                }
+                if (RemoteHeaveFilterAvailable())
+                {
+                    // Format is "length,enabled". Example: length 10 with the filter on gives
+                    // "10,1".
+                    settings.RemoteHeaveFilter = nudRemoteHeaveFilterLength.Value + "," + (chkEnableRemoteHeaveFilter.Checked ? "1" : "0");
+                }
+            }
+
+			return settings;
+		}
+
+		void toolStripMenuItemExportSettings_Click(object sender, EventArgs e)
+		{	
+			// Export and import are refused while UDP communication is active, so both run only
+			// over the serial link.
+			if (Config.UdpCommunicationActive)
+			{
+				MessageBox.Show("Export settings is only available when serial communication is active.", "Export settings...", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				return;
+			}
+
+			using (var dialog = new SaveFileDialog())
+			{
+				dialog.Filter = "Xml files (*.xml)|*.xml";
+				dialog.DefaultExt = "xml";
+
+				var result = dialog.ShowDialog();
+				if (result != DialogResult.OK)
+					return;
+				
+				// The form is refreshed from the device before saving, so the file holds the
+				// device's current configuration.
+				MessageBox.Show("Before exporting the settings a Read Configuration operation will take place.", "Export settings", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				statusLabel.Text = "Reading IMU configuration in progress";
+				
+				buttonGetSensorSettings_Click(null, null);
+				
+				Application.DoEvents();
+				
+				// The read counts as finished once the status label is cleared, so this loop spins
+				// with DoEvents until then.
+				while (statusLabel.Text != String.Empty)
+					Application.DoEvents();
+				
+				try
+				{
+					SaveSettingsToConfigFile(dialog.FileName);
+					MessageBox.Show("Export settings completed successfully.", "Export settings", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				}
+				catch(Exception ex)
+				{
+					MessageBox.Show("Error occured while trying to export settings: " + ex.Message, "Export settings", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				}
+			}
+		}
+
+		void toolStripMenuItemImportSettings_Click(object sender, EventArgs e)
+		{	
+			if (Config.UdpCommunicationActive)
+			{
+				MessageBox.Show("Import settings is only available when serial communication is active.", "Import settings...", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				return;
+			}
+
+			using (var dialog = new OpenFileDialog())
+			{
+				dialog.Filter = "Xml files (*.xml)|*.xml";
+
+				var result = dialog.ShowDialog();
+				if (result != DialogResult.OK)
+					return;
+				
+				MessageBox.Show("Import settings operation will now start. Please wait until it completes.", "Import settings", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				
+				// The flag stays true for the whole import. It is reset after both success and
+				// failure, because the catch does not rethrow.
+				_importingSettingsOperationInProgress = true;
+				try
+				{
+					statusLabel.Text = "Importing configuration settings...";
+					// Disabling the tabs stops the user from changing controls while the import
+					// drives them.
+					tabControl.Enabled = false;
+					this.Cursor = Cursors.WaitCursor;
+						
+					ApplySettingsFromFileToDevice(dialog.FileName);
+
+					this.Cursor = Cursors.Default;
+					MessageBox.Show("Import settings operation completed.", "Import settings", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				}
+				catch (Exception ex)
+				{	
+					this.Cursor = Cursors.Default;
+					MessageBox.Show("Error occured while importing settings: " + ex.Message, "Import settings", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				}
+				tabControl.Enabled = true;
+				statusLabel.Text = string.Empty;
+				
+				_importingSettingsOperationInProgress = false;
+			}
+		}
+
+        void btnSendCustomData_Click(object sender, EventArgs e)
+        {
+            if (_udpCommunicator==null)
+                return;
+
+            // Ethernet custom data gets CR LF plus a trailing "0000". The serial version below
+            // sends only CR LF.
+            var data = txtCustomData.Text.Trim() + Char.ToString((char) 13) + Char.ToString((char) 10) + "0000";
+            _udpCommunicator.SendData(data);
+
+            if (chkShowEthernetCommands.Checked)
+            {
+                EchoEthernetCommand(data);    
+            }
+        }
+
+        void btnSendCustomCommandSerial_Click(object sender, EventArgs e)
+        {
+			if (ComPortIsNotAlive())
+				return;
+			
+            string command = txtCustomCommandSerial.Text.Trim() + Char.ToString((char) 13) + Char.ToString((char) 10);
+			
+			// dataReceived is reset before writing, so a later reply can be told apart from
+			// earlier data.
+			dataReceived=false;
+			
+			comPort.Write(command);
+			
+			if (chkShowCommands.Checked)
+				EchoCmd(command);
+        }
+	}
+}
