@@ -1121,7 +1121,7 @@ namespace IMU
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
                     lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
-                    if (lineEndIndex == -1 && i == 2)
+                    if (lineEndIndex == -1 && i == 9)
                         lineEndIndex = line.Length;
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
@@ -1190,15 +1190,15 @@ namespace IMU
         }
 
         /// <summary>
-        /// Converts the text to bytes with ASCII, so any character above 0x7F becomes '?' before
-        /// the binary frame is scanned.
+        /// Converts each character to the byte of the same value before the binary frame is
+        /// scanned.
         /// </summary>
         public static bool TryParseSELLEZO1(ref string line, ref double roll, ref double pitch)
         {
             if (string.IsNullOrEmpty(line)) return false;
             if (line.Length < 32) return false;
 
-            var packet = System.Text.Encoding.ASCII.GetBytes(line);
+            var packet = System.Text.Encoding.GetEncoding(28591).GetBytes(line);
             return TryParseSELLEZO1(packet, ref roll, ref pitch);
         }
 
@@ -1585,9 +1585,9 @@ namespace IMU
 
                     case 10:
                         var headingValue = new byte[4];
-                        headingValue[0] = data[index - 2];
-                        headingValue[1] = data[index - 1];
-                        headingValue[2] = data[index];
+                        headingValue[0] = data[i - 2];
+                        headingValue[1] = data[i - 1];
+                        headingValue[2] = data[i];
                         // The three copied bytes fill the low end of a little-endian Int32, and
                         // the top byte stays zero, so the result is always non-negative.
                         heading = BitConverter.ToInt32(headingValue, 0);
@@ -1603,9 +1603,9 @@ namespace IMU
                             // The three bytes go into the upper bytes of the Int32 and the low
                             // byte stays zero. This makes the 24-bit value signed through the top
                             // byte, scaled up by 256 before the constant is applied.
-                            tempValue[1] = data[index - 2];
-                            tempValue[2] = data[index - 1];
-                            tempValue[3] = data[index];
+                            tempValue[1] = data[i - 2];
+                            tempValue[2] = data[i - 1];
+                            tempValue[3] = data[i];
                             int rollData = BitConverter.ToInt32(tempValue, 0);
                             roll = rollData * 2.0954757928848267E-08;
                         }
@@ -1618,9 +1618,9 @@ namespace IMU
                         if (index == 16)
                         {
                             var tempValue = new byte[4];
-                            tempValue[1] = data[index - 2];
-                            tempValue[2] = data[index - 1];
-                            tempValue[3] = data[index];
+                            tempValue[1] = data[i - 2];
+                            tempValue[2] = data[i - 1];
+                            tempValue[3] = data[i];
                             int pitchData = BitConverter.ToInt32(tempValue, 0);
                             pitch = pitchData * 2.0954757928848267E-08;
                             valid = true;
@@ -1728,7 +1728,7 @@ namespace IMU
                             uint value = 0;
                             // Joins two 6-bit groups into a 12-bit heading, with the first byte as
                             // the upper six bits.
-                            value = (uint)(((data[lineIndex - 1] & 0x3F) << 6) + (data[lineIndex] & 0x3F));
+                            value = (uint)(((data[i - 1] & 0x3F) << 6) + (data[i] & 0x3F));
                             // Repeats the 12-bit value down a 32-bit word so that full scale
                             // reaches 0xFFFFFFFF. The factor is about 360 / 2^32. For example,
                             // 0x800 becomes 0x80080080, which gives about 180.0 degrees.
@@ -2549,16 +2549,16 @@ namespace IMU
         {
             if (string.IsNullOrEmpty(line)) return false;
             if (!line.StartsWith("$SELLEZO")) return false;
-            if (line.Length < 16) return false;
+            if (line.Length < 20) return false;
 
             try
             {
                 ushort value = 0;
 
-                // Three groups of four hex digits at offsets 4, 8 and 12, each read as a signed
+                // Three groups of four hex digits after the header, at offsets 8, 12 and 16, each read as a signed
                 // 16-bit value in thousandths. For example, "FFFF" gives −0.001 and "03E8" gives
                 // 1.0.
-                string val = line.Substring(4, 4);
+                string val = line.Substring(8, 4);
                 if (!ushort.TryParse(val, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out value))
                     return false;
 
@@ -2569,7 +2569,7 @@ namespace IMU
                     heave = heave - 65536;
                 heave = heave * 0.001;
 
-                val = line.Substring(8, 4);
+                val = line.Substring(12, 4);
                 if (!ushort.TryParse(val, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out value))
                     return false;
 
@@ -2578,7 +2578,7 @@ namespace IMU
                     heave_velocity = heave_velocity - 65536;
                 heave_velocity = heave_velocity * 0.001;
 
-                val = line.Substring(12, 4);
+                val = line.Substring(16, 4);
                 if (!ushort.TryParse(val, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out value))
                     return false;
 
@@ -2830,7 +2830,7 @@ namespace IMU
             if (!line.StartsWith("$datget#"))
                 return false;
 
-            if (line.Length < 15)
+            if (line.Length < 16)
                 return false;
 
             var syear = 0;

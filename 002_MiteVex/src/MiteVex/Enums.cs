@@ -78,6 +78,25 @@ namespace MiteVex {
         None,
         
         Crane,
+
+        RemoteHeaveCompensator = None,
+
+        CraneConstruction = Crane,
+    }
+
+    /// <summary>
+    /// Protocol numbers the protocol settings test for; TSS3G and UNDEFINED stand for numbers
+    /// that no protocol of ProtocolManager has.
+    /// </summary>
+    public enum ProtocolIndex {
+        TSS1 = SensorProtocol.TSS1,
+        TSS3 = SensorProtocol.TSS3,
+        SimradEM3000 = SensorProtocol.SimradEM3000,
+        SimradEM1000 = SensorProtocol.SimradEM1000,
+        PRDID = SensorProtocol.PRDID,
+        PRDID_CS = SensorProtocol.PRDID_CS,
+        TSS3G = 48,
+        UNDEFINED = SensorProtocol.None,
     }
     
     /// <summary>

@@ -3,8 +3,6 @@ using System;
 using System.Windows.Forms;
 using System.Net.Sockets;
 using System.Net;
-using MiteVex.Common;
-using Share;
 
 namespace MiteVex
 {

@@ -14,8 +14,6 @@ using System.Collections;
 using System.Xml.XPath;
 
 
-using RS232;
-using SensorPackage;
 
 using IMU;
 
