@@ -221,7 +221,7 @@ namespace MiteVex.Tests
                     // (zeros for a malformed row), then two trailing bytes.
                     var packet = data.ToList();
                     foreach (var x in expected.Length > 0 ? expected : new double[18])
-                        packet.AddRange(BitConverter.GetBytes((float)x).Reverse());
+                        packet.AddRange(Enumerable.Reverse(BitConverter.GetBytes((float)x)));
                     packet.AddRange(new byte[2]);
                     return Parser.TryParseBinary4(packet.ToArray(), ref v[0], ref v[1], ref v[2], ref v[3], ref v[4], ref v[5], ref v[6], ref v[7], ref v[8], ref v[9], ref v[10], ref v[11], ref v[12], ref v[13], ref v[14], ref v[15], ref v[16], ref v[17]);
             }

@@ -337,9 +337,14 @@ namespace MiteVex
                 // Hands the raw bytes to the text packet assembler before the binary decoders see
                 // them. Text frames are then reported through the OnXxxPacket handlers.
                 this.textProtocolDataPacket.DataReceived(data, ref i, recLen);
-                // An empty branch: TSS1 frames are decoded in OnTSS1Packet, not here.
+                // TSS1 and '#' frames are assembled here and decoded in OnTSS1Packet and
+                // OnBoschPacket.
                 if (validProtocol == SensorProtocol.None || validProtocol == SensorProtocol.TSS1)
                 {
+                    int j = 0;
+                    this.tss1ProtocolDataPacket.DataReceived(data, ref j, recLen);
+                    j = 0;
+                    this.boschProtocolDataPacket.DataReceived(data, ref j, recLen);
                 }
 
                 // Each decoder is tried only while no protocol is locked in or when it matches the

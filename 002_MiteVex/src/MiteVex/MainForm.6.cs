@@ -176,6 +176,13 @@ namespace MiteVex
                 case Command.CMD_GET_APT:
                     _aptType = number == (int)ApplicationType.Crane ? ApplicationType.Crane : ApplicationType.None;
                     break;
+                case Command.CMD_SET_PROTOCOL:
+                case Command.CMD_GET_PROTOCOL:
+                    // The sensor's output may now be another protocol: it is recognised again
+                    // from the next data.
+                    if (parts.Length < 2 || parts[1].Trim() != "2")
+                        validProtocol = SensorProtocol.None;
+                    break;
             }
             DataActive = true;
             dataReceived = true;

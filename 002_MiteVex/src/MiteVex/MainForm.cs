@@ -286,7 +286,7 @@ namespace MiteVex
             tss1ProtocolDataPacket = new TextDataPacket();
             tss1ProtocolDataPacket.startString = ":";
             tss1ProtocolDataPacket.stopString = "\r\n";
-            tss1ProtocolDataPacket.includeSubStrings = false;
+            tss1ProtocolDataPacket.includeSubStrings = true;
             tss1ProtocolDataPacket.OnPacket += new TextDataPacketHandler(OnTSS1Packet);
 
             boschProtocolDataPacket = new TextDataPacket();

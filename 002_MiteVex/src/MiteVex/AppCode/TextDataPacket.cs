@@ -5,8 +5,8 @@ namespace MiteVex
     /// <summary>
     /// Frames text out of a byte stream: a frame runs from startString to stopString. A partial
     /// frame is kept between calls; bytes outside frames are dropped, and a start string inside a
-    /// frame starts the frame again. OnPacket gets each complete frame, with its start and stop
-    /// strings when includeSubStrings is set, else without them.
+    /// frame starts the frame again. OnPacket gets each complete frame without its stop string,
+    /// and with its start string only when includeSubStrings is set.
     /// </summary>
     public class TextDataPacket
     {
@@ -36,9 +36,8 @@ namespace MiteVex
                 }
                 else if (EndsWith(stopString))
                 {
-                    string packet = _frame.ToString();
-                    if (!includeSubStrings)
-                        packet = packet.Substring(startString.Length, packet.Length - startString.Length - stopString.Length);
+                    int start = includeSubStrings ? 0 : startString.Length;
+                    string packet = _frame.ToString(start, _frame.Length - start - stopString.Length);
                     _frame.Length = 0;
                     _inFrame = false;
                     if (OnPacket != null)
