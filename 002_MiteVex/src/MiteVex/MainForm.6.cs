@@ -335,7 +335,7 @@ namespace MiteVex
                     UpdateRemoteHeave();
                     break;
                 default:
-                    ApplyCraneOrEthernetAnswer(command, value, parts, number);
+                    ApplyCraneAnswer(command, value, parts, number);
                     break;
             }
         }
