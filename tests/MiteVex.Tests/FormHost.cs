@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
@@ -19,24 +20,32 @@ namespace MiteVex.Tests
     public sealed class FormHost : IDisposable
     {
         public static readonly string Home = Path.Combine(Path.GetTempPath(), "mitevex-tests-" + Guid.NewGuid().ToString("N"));
-        private static readonly Control ui;
+        private static readonly ConcurrentQueue<Action> queue = new ConcurrentQueue<Action>();
 
         static FormHost()
         {
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
             var ready = new ManualResetEvent(false);
-            Control anchor = null;
             var thread = new Thread(() =>
             {
-                anchor = new Control();
+                // A timer hands the queued actions to the message loop, so they also run while a
+                // modal dialog has its own loop.
+                var anchor = new Control();
                 anchor.CreateControl();
+                var timer = new System.Windows.Forms.Timer { Interval = 10 };
+                timer.Tick += delegate
+                {
+                    Action action;
+                    while (queue.TryDequeue(out action))
+                        anchor.BeginInvoke(action);
+                };
+                timer.Start();
                 ready.Set();
                 Application.Run();
             }) { IsBackground = true };
             thread.Start();
             ready.WaitOne();
-            ui = anchor;
         }
 
         public MainForm Form { get; private set; }
@@ -61,18 +70,30 @@ namespace MiteVex.Tests
 
         public static void Run(Action action)
         {
-            ui.Invoke(action);
+            Exception error = null;
+            var done = new ManualResetEvent(false);
+            queue.Enqueue(() =>
+            {
+                try { action(); }
+                catch (Exception e) { error = e; }
+                done.Set();
+            });
+            Assert.True(done.WaitOne(60000), "the UI thread did not run the action");
+            if (error != null)
+                throw new AggregateException(error);
         }
 
         public static T Run<T>(Func<T> func)
         {
-            return (T)ui.Invoke(func);
+            T result = default(T);
+            Run(() => { result = func(); });
+            return result;
         }
 
         /// <summary>Starts an action on the UI thread without waiting (for actions that open dialogs).</summary>
         public static void Post(Action action)
         {
-            ui.BeginInvoke(action);
+            queue.Enqueue(action);
         }
 
         public static bool WaitFor(Func<bool> condition, int milliseconds = 15000)

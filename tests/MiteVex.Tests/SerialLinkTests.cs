@@ -1,18 +1,125 @@
+using System;
 using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using ImuStandIn;
 using Xunit;
 
 namespace MiteVex.Tests
 {
     public class SerialLinkTests
     {
-        [Fact]
-        public void ConnectedToTheStandInTheReadingsMoveAndTheProtocolIsNamed()
+        private static ComPortDialog OpenSelectSensor(FormHost host)
         {
-            using (var host = new FormHost(connect: true))
+            FormHost.Post(() => host.Form.btnSelectSensor.PerformClick());
+            ComPortDialog dialog = null;
+            Assert.True(FormHost.WaitFor(() => (dialog = FormHost.Run(() => Application.OpenForms.OfType<ComPortDialog>().FirstOrDefault())) != null));
+            return dialog;
+        }
+
+        private static T Control<T>(ComPortDialog dialog, string name)
+        {
+            return FormHost.Field<T>(dialog, name);
+        }
+
+        [Fact]
+        public void SelectSensorOpensThePtyAndTheReadingsMoveUnderTheRecognisedProtocol()
+        {
+            using (var host = new FormHost())
+            using (var sensor = new Sensor(new SensorOptions { UdpListen = null }))
             {
+                sensor.Start();
+                var dialog = OpenSelectSensor(host);
+                FormHost.Run(() =>
+                {
+                    Control<RadioButton>(dialog, "rbUseSerialForCommunication").Checked = true;
+                    Control<ComboBox>(dialog, "cbComport").Text = sensor.PtyPath;
+                    Control<ComboBox>(dialog, "cbBaudrate").Text = "115200";
+                    Control<Button>(dialog, "btnOK").PerformClick();
+                });
+                Assert.True(FormHost.WaitFor(() => host.Form.Active));
                 string first = FormHost.Run(() => host.Form.flowValues.Controls["valueRoll"].Text);
                 Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.flowValues.Controls["valueRoll"].Text) != first));
                 Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.lblProtocol.Text).StartsWith("$PSMCA")));
+                Assert.Equal(sensor.PtyPath, Config.PortName);
+                host.WaitForSettings();
+            }
+        }
+
+        [Fact]
+        public void SelectSensorRefusesEqualUdpPorts()
+        {
+            using (var host = new FormHost())
+            {
+                var dialog = OpenSelectSensor(host);
+                FormHost.Post(() =>
+                {
+                    Control<RadioButton>(dialog, "rbUseEthernetForCommunication").Checked = true;
+                    Control<TextBox>(dialog, "txtIMUPort").Text = "9500";
+                    Control<TextBox>(dialog, "txtLocalPortReceiving").Text = "9500";
+                    Control<Button>(dialog, "btnOK").PerformClick();
+                });
+                Assert.Equal("Port numbers must be different from each other!", FormHost.CloseMessageBox());
+                Assert.False(Config.UdpCommunicationActive);
+                FormHost.Run(() => dialog.Close());
+            }
+        }
+
+        [Theory]
+        [InlineData("PSMCA,01.50,-02.25,0.30,0.10,-0.20", 2, "Roll", 1.5)]
+        [InlineData("PSMCV,01.50,-02.25,0.30,0.40,0.50,0.60", 3, "HeaveVelocity", 0.6)]
+        [InlineData("PSMCC,+01.50,-02.25,+123.4,+00.10,-00.20,+00.30,+00.40,+00.50,+00.60,+0.100,+0.200,+9.810*00", 14, "AccZ", 9.81)]
+        [InlineData("PRDID,-02.25,01.50,123.40", 18, "Pitch", -2.25)]
+        [InlineData("SELLEZO03E8FFFFFC18", 35, "HeaveVelocity", -0.001)]
+        [InlineData("PSMCA,01.50,oops", -1, "Roll", 0)]
+        public void ProcessProtocolReadsEachTextFamilyAndLeavesMalformedAlone(string packet, int protocol, string field, double expected)
+        {
+            using (var host = new FormHost())
+            {
+                FormHost.Run(() => FormHost.Call(host.Form, "ProcessProtocol", packet));
+                var values = FormHost.Field<SensorValues>(host.Form, "sensorValues");
+                Assert.Equal(expected, values.GetDataValue(field), 3);
+                Assert.Equal(protocol < 0 ? SensorProtocol.None : (SensorProtocol)protocol, FormHost.Field<SensorProtocol>(host.Form, "validProtocol"));
+            }
+        }
+
+        [Fact]
+        public void TssAndAnalogFramesReachTheirDecoders()
+        {
+            using (var host = new FormHost())
+            {
+                // TSS1: acc X 0x1A, acc Z 0x0010, heave -1.23 m, roll 1.50, pitch -2.25.
+                FormHost.Call(host.Form, "comPort_Safe", Encoding.ASCII.GetBytes(":1A0010 -0123F 0150 -0225\r\n"));
+                var values = FormHost.Field<SensorValues>(host.Form, "sensorValues");
+                Assert.Equal(-1.23, values.Heave, 3);
+                Assert.Equal(-2.25, values.Pitch, 3);
+                Assert.Equal(SensorProtocol.TSS1, FormHost.Field<SensorProtocol>(host.Form, "validProtocol"));
+
+                // Analog 1 (protocol 16): channel 0 carries the heave.
+                FormHost.Run(() => host.Form.SelectedProtocolIndex = 16);
+                typeof(MainForm).GetField("validProtocol", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(host.Form, SensorProtocol.None);
+                FormHost.Call(host.Form, "comPort_Safe", Encoding.ASCII.GetBytes("#01C0+01.500\r\n"));
+                values = FormHost.Field<SensorValues>(host.Form, "sensorValues");
+                Assert.Equal(1.5, values.Heave, 3);
+            }
+        }
+
+        [Fact]
+        public void ACustomSerialCommandsAnswerAppearsInTheReceivedDataList()
+        {
+            using (var host = new FormHost(connect: true))
+            {
+                host.WaitForSettings();
+                FormHost.Run(() =>
+                {
+                    host.Form.chkShowCommands.Checked = true;
+                    host.Form.txtCustomCommandSerial.Text = "$SMC025#";
+                    FormHost.Call(host.Form, "btnSendCustomCommandSerial_Click", null, EventArgs.Empty);
+                });
+                Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.lboxReceivedData.Items.Cast<object>().Any(i => i.ToString().StartsWith("SMC025#3.88")))));
+                Assert.True(FormHost.Run(() => host.Form.lboxReceivedData.Items.Cast<object>().Any(i => i.ToString().StartsWith(">$SMC025#"))));
+                FormHost.Run(() => FormHost.Call(host.Form, "buttonClear_Click", null, EventArgs.Empty));
+                Assert.Equal(0, FormHost.Run(() => host.Form.lboxReceivedData.Items.Count));
             }
         }
     }

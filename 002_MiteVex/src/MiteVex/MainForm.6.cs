@@ -91,60 +91,64 @@ namespace MiteVex
             }
 
             SensorValues v = sensorValues;
-            SensorProtocol found = ParseSentence(ref line, ref v);
-            if (found == SensorProtocol.None)
+            int found = ParseSentence(ref line, ref v);
+            if (found < 0)
                 return;
             sensorValues = v;
-            validProtocol = found;
-            if (currentProtocol == null || currentProtocol.Index != (int)found)
-                SelectedProtocolIndex = (int)found;
+            validProtocol = (SensorProtocol)found;
+            if (currentProtocol == null || currentProtocol.Index != found)
+                SelectedProtocolIndex = found;
             UpdateSensorValues();
         }
 
-        private static SensorProtocol ParseSentence(ref string line, ref SensorValues v)
+        /// <summary>
+        /// Reads a sentence of one of the text protocols into the readings and gives its protocol
+        /// number as ProtocolManager numbers it, or -1 when no parser accepts it.
+        /// </summary>
+        private static int ParseSentence(ref string line, ref SensorValues v)
         {
             double unused = 0, unused2 = 0, unused3 = 0;
             int serial = 0;
             DateTime date = DateTime.MinValue;
             if (Parser.StartsWith(ref line, "$PSMCA") && Parser.TryParsePSMCA(ref line, ref v.Roll, ref v.Pitch, ref v.Heave, ref v.Surge, ref v.Sway))
-                return SensorProtocol.PSMCA;
+                return 2;
             if (Parser.StartsWith(ref line, "$PSMCR") && Parser.TryParsePSMCR(ref line, ref v.Roll, ref v.Pitch))
-                return SensorProtocol.PSMCR;
+                return 0;
             if (Parser.StartsWith(ref line, "$PSMCS") && Parser.TryParsePSMCS(ref line, ref v.Roll, ref v.Pitch, ref v.Heave))
-                return SensorProtocol.PSMCS;
+                return 1;
             if (Parser.StartsWith(ref line, "$PSMCV") && Parser.TryParsePSMCV(ref line, ref v.Roll, ref v.Pitch, ref v.Heave, ref v.RollVelocity, ref v.PitchVelocity, ref v.HeaveVelocity))
-                return SensorProtocol.PSMCV;
+                return 3;
             if (Parser.StartsWith(ref line, "$PSMCF") && Parser.TryParsePSMCF(ref line, ref serial, ref v.Roll, ref v.Pitch, ref v.Heave, ref v.Surge, ref v.Sway))
-                return SensorProtocol.PSMCF;
+                return 5;
             if (Parser.StartsWith(ref line, "$PSMCH") && Parser.TryParsePSMCH(ref line, ref v.Roll, ref v.Pitch, ref v.Heave, ref v.HeaveVelocity))
-                return SensorProtocol.PSMCH;
+                return 10;
             if (Parser.StartsWith(ref line, "$PSMCD") && Parser.TryParsePSMCD(ref line, ref v.Roll, ref v.Pitch, ref v.RollVelocity, ref v.PitchVelocity, ref v.YawVelocity))
-                return SensorProtocol.PSMCD;
+                return 12;
             if (Parser.StartsWith(ref line, "$PSMCC") && Parser.TryParsePSMCC(ref line, ref v.Roll, ref v.Pitch, ref v.Yaw, ref v.Surge, ref v.Sway, ref v.Heave, ref v.SurgeVelocity, ref v.SwayVelocity, ref v.HeaveVelocity, ref v.AccX, ref v.AccY, ref v.AccZ))
-                return SensorProtocol.PSMCC;
+                return 14;
             if (Parser.StartsWith(ref line, "$PSMCM") && Parser.TryParsePSMCM(ref line, ref v.Roll, ref v.Pitch, ref v.Yaw, ref v.Surge, ref v.Sway, ref v.Heave, ref v.RollVelocity, ref v.PitchVelocity, ref v.YawVelocity, ref v.AccX, ref v.AccY, ref v.AccZ))
-                return SensorProtocol.PSMCM;
+                return 22;
             if (Parser.StartsWith(ref line, "$PSMCB") && Parser.TryParsePSMCB(ref line, ref v.Roll, ref v.Pitch, ref v.Yaw, ref v.RollVelocity, ref v.PitchVelocity, ref v.YawVelocity, ref unused, ref unused2, ref unused3, ref v.Surge, ref v.Sway, ref v.Heave, ref v.SurgeVelocity, ref v.SwayVelocity, ref v.HeaveVelocity, ref v.AccX, ref v.AccY, ref v.AccZ))
-                return SensorProtocol.PSMCB;
+                return 36;
             if (Parser.StartsWith(ref line, "$PSMCG") && Parser.TryParsePSMCG(ref line, ref date, ref v.Roll, ref v.Pitch, ref v.Surge, ref v.Sway, ref v.Heave, ref v.AccX, ref v.AccY, ref v.AccZ))
-                return SensorProtocol.PSMCG;
+                return 37;
             if (Parser.StartsWith(ref line, "$PSMCI") && Parser.TryParsePSMCI(ref line, ref v.Roll, ref v.Pitch, ref v.Yaw, ref v.RollVelocity, ref v.PitchVelocity, ref v.YawVelocity, ref v.Surge, ref v.Sway, ref v.Heave, ref v.SurgeVelocity, ref v.SwayVelocity, ref v.HeaveVelocity))
-                return SensorProtocol.PSMCI;
+                return 39;
             if (Parser.StartsWith(ref line, "$PSMCJ") && Parser.TryParsePSMCJ(ref line, ref date, ref v.Roll, ref v.Pitch, ref unused, ref unused2, ref v.Heave, ref v.AccX, ref v.AccY, ref v.AccZ))
-                return SensorProtocol.PSMCJ;
+                return 43;
             if (Parser.StartsWith(ref line, "$PSMCK") && Parser.TryParsePSMCK(ref line, ref v.Heave, ref v.HeaveVelocity, ref v.AccZ, ref v.Roll, ref v.Pitch))
-                return SensorProtocol.PSMCK;
+                return 50;
             if (Parser.StartsWith(ref line, "$PRDID") && Parser.TryParsePRDID(ref line, ref v.Roll, ref v.Pitch))
-                return line.Contains("*") ? SensorProtocol.PRDID_CS : SensorProtocol.PRDID;
+                return line.Contains("*") ? 45 : 18;
             if (Parser.StartsWith(ref line, "$SELLEZO") && Parser.TryParseBoschRexroth(ref line, ref v.Heave, ref v.HeaveVelocity, ref v.AccZ))
-                return SensorProtocol.BoschRexroth;
+                return 35;
             if (Parser.TryParseTRO(ref line, ref v.Roll, ref v.Pitch))
-                return SensorProtocol.TRO;
+                return 31;
             if (Parser.TryParseTRH(ref line, ref v.Roll, ref v.Pitch, ref v.AccZ))
-                return SensorProtocol.TRH;
+                return 32;
             if (Parser.TryParseTMC2(ref line, ref v.Yaw, ref v.Pitch, ref v.Roll))
-                return SensorProtocol.TMC2;
-            return SensorProtocol.None;
+                return 30;
+            return -1;
         }
 
         /// <summary>
