@@ -14,7 +14,7 @@ using Xunit;
 namespace MiteVex.Tests
 {
     /// <summary>
-    /// Runs the program's main form as Program.Main makes it (Config.Load, then new MainForm) on a
+    /// Runs the program's main form as Program.Main makes it (its flags, Config.Load, then new MainForm) on a
     /// UI thread of its own, in a temporary home, optionally linked to the sensor stand-in's pty.
     /// </summary>
     public sealed class FormHost : IDisposable
@@ -55,6 +55,7 @@ namespace MiteVex.Tests
         {
             Run(() =>
             {
+                typeof(MainForm).Assembly.GetType("MiteVex.Program").GetMethod("Parse", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
                 Config.Load();
                 Config.UdpCommunicationActive = false;
                 Form = new MainForm();
