@@ -38,8 +38,9 @@ namespace MiteVex.Tests
                     Control<Button>(dialog, "btnOK").PerformClick();
                 });
                 Assert.True(FormHost.WaitFor(() => host.Form.Active));
-                string first = FormHost.Run(() => host.Form.flowValues.Controls["valueRoll"].Text);
-                Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.flowValues.Controls["valueRoll"].Text) != first));
+                Func<string> roll = () => FormHost.Run(() => ((ElriTra.Modules.mmsModule.Controls.Value)host.Form.flowValues.Controls["valueRoll"]).Text);
+                string first = roll();
+                Assert.True(FormHost.WaitFor(() => roll() != first && roll() != "N/A"));
                 Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.lblProtocol.Text).StartsWith("$PSMCA")));
                 Assert.Equal(sensor.PtyPath, Config.PortName);
                 host.WaitForSettings();

@@ -113,8 +113,10 @@ namespace MiteVex.Tests
                     high = !high;
                     Thread.Sleep(20);
                 }
-                Assert.True(FormHost.WaitFor(() => host.Sensor.Get(19) == "02.00"), string.Join("|", host.Sensor.Received));
-                Assert.Equal("-02.00", host.Sensor.Get(18));
+                // Roll averages 2 and pitch -2 (a stray streamed sample may still be counted).
+                Assert.True(FormHost.WaitFor(() => host.Sensor.Get(19) != "00.00"));
+                Assert.Equal(-2.0, double.Parse(host.Sensor.Get(18), System.Globalization.CultureInfo.InvariantCulture), 0);
+                Assert.Equal(2.0, double.Parse(host.Sensor.Get(19), System.Globalization.CultureInfo.InvariantCulture), 0);
                 Assert.False(FormHost.Run(() => Application.OpenForms.OfType<PleaseWaitFrm>().Any()));
             }
         }

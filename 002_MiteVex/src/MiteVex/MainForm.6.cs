@@ -458,11 +458,11 @@ namespace MiteVex
             {
                 if (unchanged && double.IsNaN(miss.GetDataValue(name)))
                     continue;
-                Control[] found = flowValues.Controls.Find("value" + name, false);
-                if (found.Length == 0)
+                var reading = flowValues.Controls["value" + name] as ElriTra.Modules.mmsModule.Controls.Value;
+                if (reading == null)
                     continue;
-                double reading = values.GetDataValue(name);
-                found[0].Text = Ext.ToStringEx(ref reading, ref format, provider);
+                double value = values.GetDataValue(name);
+                reading.Text = Ext.ToStringEx(ref value, ref format, provider);
             }
             shownValues = values;
 

@@ -601,8 +601,9 @@ namespace MiteVex
             this.label3.Name = "label3";
             this.label3.Text = "Protocol:";
 
-            this.lblProtocol.AutoSize = true;
+            this.lblProtocol.AutoEllipsis = true;
             this.lblProtocol.Location = new Point(455, 42);
+            this.lblProtocol.Size = new Size(240, 15);
             this.lblProtocol.Name = "lblProtocol";
 
             this.label4.AutoSize = true;
@@ -611,7 +612,7 @@ namespace MiteVex
             this.label4.Text = "Remote heave / friction:";
 
             this.lblRemoteHeaveValue.AutoSize = true;
-            this.lblRemoteHeaveValue.Location = new Point(830, 42);
+            this.lblRemoteHeaveValue.Location = new Point(845, 42);
             this.lblRemoteHeaveValue.Name = "lblRemoteHeaveValue";
             // tabControl
             this.tabControl.Controls.AddRange(new Control[] {

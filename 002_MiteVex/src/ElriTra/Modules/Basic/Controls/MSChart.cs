@@ -1027,7 +1027,7 @@ namespace ElriTra.Modules.Basic.Controls
 								}
 								else
 								{
-									_map[i - i2] = Value.Empty;
+									_map[i - i2 - 1] = Value.Empty;
 								}
 
 								result = true;

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO.Ports;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using ElmeRo.Core.Cache;
+using ElriTra.Modules.Basic.Controls;
+using Xunit;
+
+namespace MiteVex.Tests
+{
+    public class SupportClassTests
+    {
+        [DllImport("libc")] private static extern int posix_openpt(int flags);
+        [DllImport("libc")] private static extern int grantpt(int fd);
+        [DllImport("libc")] private static extern int unlockpt(int fd);
+        [DllImport("libc")] private static extern IntPtr ptsname(int fd);
+        [DllImport("libc")] private static extern IntPtr read(int fd, byte[] buf, IntPtr count);
+        [DllImport("libc")] private static extern IntPtr write(int fd, byte[] buf, IntPtr count);
+        [DllImport("libc")] private static extern int close(int fd);
+
+        [Fact]
+        public void TimeBufferKeepsTimeOrderAndDropsExpiredNodes()
+        {
+            var buffer = new TimeBuffer(TimeSpan.FromSeconds(10));
+            DateTime now = DateTime.Now;
+            buffer.Add(new DataNode(5, now.AddSeconds(-15)));
+            for (int i = 1; i <= 9; i++)
+                buffer.Add(new DataNode(i, now.AddSeconds(i - 10)));
+
+            // The expired node's slot is left as DataNode.Empty, which GetValues must skip.
+            Assert.Equal(new double[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, buffer.GetValues());
+            var older = new TimeBuffer(TimeSpan.FromSeconds(10));
+            older.Add(new DataNode(-1, now.AddSeconds(-2)));
+            older.Add(new DataNode(10, now));
+            buffer.Add(older);
+            List<DataNode> nodes = buffer.GetRawData();
+            Assert.Equal(new double[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, nodes.Select(n => n.Value));
+            Assert.Equal(nodes.Select(n => n.Time).OrderBy(t => t), nodes.Select(n => n.Time));
+            Assert.Equal(new[] { 10d, 1d }, new[] { buffer.Max, buffer.Min });
+        }
+
+        [Fact]
+        public void SerialPortNativeReadsAndWritesAPseudoTerminal()
+        {
+            int master = posix_openpt(0x902); // O_RDWR | O_NOCTTY | O_NONBLOCK
+            Assert.True(master >= 0 && grantpt(master) == 0 && unlockpt(master) == 0);
+            var received = new StringBuilder();
+            var port = new SerialPortNative { PortName = Marshal.PtrToStringAnsi(ptsname(master)), BaudRate = 115200 };
+            port.DataReceived += data => { lock (received) received.Append(Encoding.ASCII.GetString(data)); };
+            try
+            {
+                port.Open();
+                byte[] hello = Encoding.ASCII.GetBytes("$hello\r\n");
+                write(master, hello, (IntPtr)hello.Length);
+                Assert.True(FormHost.WaitFor(() => { lock (received) return received.ToString() == "$hello\r\n"; }, 5000));
+
+                port.Write("$ping\r\n");
+                var echoed = new StringBuilder();
+                var buffer = new byte[256];
+                Assert.True(FormHost.WaitFor(() =>
+                {
+                    int n = (int)read(master, buffer, (IntPtr)buffer.Length);
+                    if (n > 0)
+                        echoed.Append(Encoding.ASCII.GetString(buffer, 0, n));
+                    return echoed.ToString() == "$ping\r\n";
+                }, 5000), echoed.ToString());
+            }
+            finally
+            {
+                port.Close();
+                close(master);
+            }
+            Assert.False(port.IsOpen);
+        }
+
+        [Theory]
+        [InlineData("$", false, "PSMCA,1,2,3")]
+        [InlineData(":", true, ":1A0003 -0012U 0150 -0020")]
+        public void TextDataPacketJoinsSplitFramesAndDropsBytesOutside(string start, bool include, string expected)
+        {
+            var packet = new TextDataPacket { startString = start, stopString = "\r\n", includeSubStrings = include };
+            var packets = new List<string>();
+            packet.OnPacket += packets.Add;
+            foreach (string chunk in new[] { "zz$PSMCA,1,2", ",3\r\n:1A0003 -0012U", " 0150 -0020\r\nqq" })
+            {
+                byte[] data = Encoding.ASCII.GetBytes(chunk);
+                int index = 0;
+                packet.DataReceived(data, ref index, data.Length);
+                Assert.Equal(data.Length, index);
+            }
+            Assert.Equal(new[] { expected }, packets);
+        }
+
+        [Fact]
+        public void ChartDrawsTheBufferLineAndTheCriticalLimitBands()
+        {
+            var buffer = new TimeBuffer(TimeSpan.FromSeconds(10));
+            DateTime now = DateTime.Now;
+            for (int i = 999; i >= 0; i--)
+                buffer.Add(new DataNode(2, now.AddMilliseconds(-10 * i)));
+            Form form = null;
+            MSChart chart = null;
+            FormHost.Run(() =>
+            {
+                form = new Form { ClientSize = new Size(600, 300) };
+                chart = new MSChart { Dock = DockStyle.Fill };
+                form.Controls.Add(chart);
+                form.Show();
+                chart.SetRange(false, 5, -5);
+                chart.SetLimitationCritical(4, -4);
+                chart.Draw(buffer);
+            });
+            Thread.Sleep(300);
+            RectangleF plot = RectangleF.Empty;
+            Color line = Color.Empty;
+            Bitmap bitmap = FormHost.Run(() =>
+            {
+                chart.Draw(buffer);
+                var area = chart.Inner.ChartAreas[0];
+                var outer = Apply(new RectangleF(PointF.Empty, chart.Inner.ClientSize), area.Position);
+                plot = Apply(outer, area.InnerPlotPosition);
+                line = chart.Inner.Series[0].Color;
+                var image = new Bitmap(chart.Inner.Width, chart.Inner.Height);
+                chart.Inner.DrawToBitmap(image, new Rectangle(Point.Empty, image.Size));
+                form.Close();
+                return image;
+            });
+            using (bitmap)
+            {
+                Func<double, float> row = v => plot.Bottom - (float)(v + 5) / 10 * plot.Height;
+                Assert.True(Has(bitmap, line, plot, row(2)), "line");
+                Assert.False(Has(bitmap, line, plot, row(0)), "line at 0");
+                Assert.True(Has(bitmap, Color.Firebrick, plot, row(4)), "upper limit");
+                Assert.True(Has(bitmap, Color.Firebrick, plot, row(-4)), "lower limit");
+                Assert.False(Has(bitmap, Color.Firebrick, plot, row(0)), "limit at 0");
+            }
+        }
+
+        private static RectangleF Apply(RectangleF r, System.Windows.Forms.DataVisualization.Charting.ElementPosition p)
+        {
+            return new RectangleF(r.X + r.Width * p.X / 100, r.Y + r.Height * p.Y / 100, r.Width * p.Width / 100, r.Height * p.Height / 100);
+        }
+
+        /// <summary>Whether the colour is in the plot area within two rows of y.</summary>
+        private static bool Has(Bitmap bitmap, Color color, RectangleF plot, float y)
+        {
+            for (int j = (int)y - 2; j <= (int)y + 2; j++)
+                for (int i = (int)plot.Left + 2; i < (int)plot.Right - 2; i++)
+                    if (bitmap.GetPixel(i, j).ToArgb() == color.ToArgb())
+                        return true;
+            return false;
+        }
+    }
+}
