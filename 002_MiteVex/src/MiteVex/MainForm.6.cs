@@ -534,6 +534,7 @@ namespace MiteVex
             });
             try
             {
+                _abortGetSettings = false;
                 _abortGetSettings = !Ask(Command.CMD_GET_SERIAL);
                 if (_abortGetSettings)
                     return;

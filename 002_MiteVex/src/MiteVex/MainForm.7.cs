@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using IMU;
 using MiteVex.AppCode;
@@ -22,7 +23,14 @@ namespace MiteVex
             {
                 _udpCommunicator = new UDPCommunicator(Config.UdpIMUPort, Config.UdpLocalPort, Config.UdpIMUIpAddress, Config.FwVersionLessThan324);
                 _udpCommunicator.NewPacketReceived += UdpCommunicator_NewPacketReceived;
+                Active = false;
+                AllowStopEthernet = true;
                 _udpCommunicator.StartListening();
+                // The communicator learns where to send from the sensor's first packet, so the
+                // commands that follow wait for it (the sensor streams its frames).
+                long start = Environment.TickCount;
+                while (!Active && Environment.TickCount - start < answerTimeOutSlow)
+                    Thread.Sleep(1);
             }
             catch (Exception ex)
             {
@@ -85,22 +93,22 @@ namespace MiteVex
 
         private void EchoEthernetCommand(string text)
         {
-            EchoEthernet(">" + text.Trim());
+            EchoEthernet(">" + text.Trim().Replace("\r\n", " "));
         }
 
         /// <summary>
-        /// The Ethernet lines share the received data list; it keeps at most 1000 lines and follows
-        /// the end while AllowStopEthernet is set.
+        /// The Ethernet tab's list keeps at most 1000 lines and follows the end while
+        /// AllowStopEthernet is set.
         /// </summary>
         private void EchoEthernet(string text)
         {
             RunOnForm(delegate
             {
-                lboxReceivedData.Items.Add(text);
-                while (lboxReceivedData.Items.Count > 1000)
-                    lboxReceivedData.Items.RemoveAt(0);
+                lboxEthernetData.Items.Add(text);
+                while (lboxEthernetData.Items.Count > 1000)
+                    lboxEthernetData.Items.RemoveAt(0);
                 if (AllowStopEthernet)
-                    lboxReceivedData.TopIndex = lboxReceivedData.Items.Count - 1;
+                    lboxEthernetData.TopIndex = lboxEthernetData.Items.Count - 1;
             });
         }
 
@@ -167,7 +175,8 @@ namespace MiteVex
                     }
                     break;
                 case Command.CMD_GET_TCP_CONNECTION_STATUS:
-                    if (number == 1)
+                    // One flag per TCP target: any connected one counts.
+                    if (Array.Exists(parts, flag => flag.Trim() == "1"))
                         _lastTCPDogAnswerTime = DateTime.Now;
                     break;
                 case Command.CMD_GET_TCP_SLAVE:

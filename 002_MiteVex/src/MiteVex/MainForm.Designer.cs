@@ -136,6 +136,7 @@ namespace MiteVex
             this.label21 = new Label();
             this.txtCustomData = new TextBox();
             this.btnSendCustomData = new Button();
+            this.lboxEthernetData = new MiteVex.AppCode.FastListBox();
             this.groupTCP = new GroupBox();
             this.chkSlaveIP1Enabled = new CheckBox();
             this.txtSlaveIP1Section1 = new TextBox();
@@ -936,7 +937,8 @@ namespace MiteVex
             this.groupTCP,
             this.groupOutputRates,
             this.groupEncoder,
-            this.groupRPYRates});
+            this.groupRPYRates,
+            this.lboxEthernetData});
             this.tabEthernet.Location = new Point(4, 22);
             this.tabEthernet.Name = "tabEthernet";
             this.tabEthernet.Size = new Size(992, 584);
@@ -1160,6 +1162,12 @@ namespace MiteVex
             this.btnSendCustomData.Name = "btnSendCustomData";
             this.btnSendCustomData.Text = "Send";
             this.btnSendCustomData.Click += new System.EventHandler(this.btnSendCustomData_Click);
+
+            this.lboxEthernetData.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.lboxEthernetData.IntegralHeight = false;
+            this.lboxEthernetData.Location = new Point(6, 431);
+            this.lboxEthernetData.Name = "lboxEthernetData";
+            this.lboxEthernetData.Size = new Size(966, 145);
             // groupTCP
             this.groupTCP.Controls.AddRange(new Control[] {
             this.chkSlaveIP1Enabled,
@@ -3289,6 +3297,7 @@ namespace MiteVex
         internal TextBox txtCustomCommandSerial;
         internal Button btnSendCustomCommandSerial;
         internal MiteVex.AppCode.FastListBox lboxReceivedData;
+        internal MiteVex.AppCode.FastListBox lboxEthernetData;
         internal Timer tmrUpdate;
         internal System.ComponentModel.BackgroundWorker bgwGetParams;
     }

@@ -55,6 +55,13 @@ namespace MiteVex
 
         private void _udpCommunicator_SensorDetected(object sender, SensorScanData e)
         {
+            // Raised on the receiving thread: the grid is changed on the form's own thread, one
+            // answer after the other.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler<SensorScanData>(_udpCommunicator_SensorDetected), sender, e);
+                return;
+            }
             // A sensor may answer several scans; rows are matched on the MAC column, so each
             // device is listed once.
             foreach (DataGridViewRow row in dgwSensors.Rows)

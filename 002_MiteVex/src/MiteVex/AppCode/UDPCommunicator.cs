@@ -53,6 +53,7 @@ namespace MiteVex.AppCode
         public UDPCommunicator(int imuPort, int localPortReceiving, string imuIpAddress, bool fwVersionLessThan324)
         {
             _udpListener = new UdpClient(localPortReceiving);
+            _udpListener.EnableBroadcast = true;
 
             _remoteEndPointFromImuToLocal = new IPEndPoint(IPAddress.Any, localPortReceiving);
 
