@@ -116,8 +116,8 @@ namespace MiteVex.Tests
             Assert.True(WaitFor(() => Run(() => Form.statusLabel.Text == string.Empty && Form.btnGetSensorSettings.Enabled), 60000));
         }
 
-        /// <summary>Waits for a message box, closes it and gives its text.</summary>
-        public static string CloseMessageBox(int milliseconds = 10000)
+        /// <summary>Waits for a message box, closes it with the given answer and gives its text.</summary>
+        public static string CloseMessageBox(int milliseconds = 10000, DialogResult answer = DialogResult.OK)
         {
             string text = null;
             WaitFor(() => Run(() =>
@@ -126,10 +126,24 @@ namespace MiteVex.Tests
                 if (box == null)
                     return false;
                 text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-                box.Close();
+                box.DialogResult = answer;
                 return true;
             }), milliseconds);
             return text;
+        }
+
+        /// <summary>Waits for the open or save file dialog, enters the path and confirms it.</summary>
+        public static void AnswerFileDialog(string path)
+        {
+            Assert.True(WaitFor(() => Run(() =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                if (dialog == null)
+                    return false;
+                dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+                return true;
+            })));
         }
 
         public static object Call(object target, string method, params object[] args)

@@ -649,8 +649,6 @@ namespace MiteVex
         /// </summary>
         private void SetFactoryDefaults()
         {
-            if (MessageBox.Show(this, "This will reset the IMU settings to the factory defaults. Continue?", "Factory defaults", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
-                return;
             foreach (var setting in FactoryDefaults)
             {
                 SendCommand(setting.Key, setting.Value);

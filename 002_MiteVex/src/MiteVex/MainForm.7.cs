@@ -155,7 +155,8 @@ namespace MiteVex
                     FillAddress(parts, txtTargetIPSection1, txtTargetIPSection2, txtTargetIPSection3, txtTargetIPSection4);
                     break;
                 case Command.CMD_GET_TARGET_IPADDRESS2:
-                    FillAddress(parts, txtTargetIP2Section1, txtTargetIP2Section2, txtTargetIP2Section3, txtTargetIP2Section4);
+                    // 0,0,0,0 is "no second target", shown as empty fields.
+                    FillAddress(value == "0,0,0,0" ? new string[4] : parts, txtTargetIP2Section1, txtTargetIP2Section2, txtTargetIP2Section3, txtTargetIP2Section4);
                     break;
                 case Command.CMD_GET_SLAVE_ID:
                     txtSlaveId.Text = value;
@@ -197,10 +198,10 @@ namespace MiteVex
         {
             if (parts.Length != 4)
                 return;
-            section1.Text = parts[0].Trim();
-            section2.Text = parts[1].Trim();
-            section3.Text = parts[2].Trim();
-            section4.Text = parts[3].Trim();
+            section1.Text = (parts[0] ?? "").Trim();
+            section2.Text = (parts[1] ?? "").Trim();
+            section3.Text = (parts[2] ?? "").Trim();
+            section4.Text = (parts[3] ?? "").Trim();
         }
 
         /// <summary>
