@@ -120,5 +120,38 @@ namespace MiteVex.Tests
                 Assert.False(FormHost.Run(() => Application.OpenForms.OfType<PleaseWaitFrm>().Any()));
             }
         }
+
+        [Fact]
+        public void VerifyAidingAndReadingTheClockFillTheirFields()
+        {
+            using (var host = new FormHost(connect: true))
+            {
+                host.WaitForSettings();
+                FormHost.Run(() =>
+                {
+                    Click(host.Form, "buttonGPSVerify_Click");
+                    Click(host.Form, "buttonReadSensorTime_Click");
+                });
+                Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.labelAidingInstrumentValue.Text) == "GPS"));
+                Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.numericYear.Value) == host.Sensor.Clock.Year));
+                Assert.Equal((decimal)host.Sensor.Clock.Hour, FormHost.Run(() => host.Form.spedtHour.Value));
+            }
+        }
+
+        [Fact]
+        public void FactoryDefaultsPutTheOffsetsBackToZero()
+        {
+            using (var host = new FormHost(connect: true))
+            {
+                host.WaitForSettings();
+                host.Sensor.Set(18, "05.00");
+                host.Sensor.Set(62, "1.000");
+                FormHost.Run(() => host.Form.toolStripFactoryDefaults.PerformClick());
+                Assert.Equal("00.00", host.Sensor.Get(18));
+                Assert.Equal("0.000", host.Sensor.Get(62));
+                host.WaitForSettings();
+                Assert.Equal("0.00", FormHost.Run(() => host.Form.textRollOffset.Text));
+            }
+        }
     }
 }
