@@ -599,40 +599,43 @@ namespace MiteVex
 
         #region Settings
 
+        /// <summary>
+        /// Sends a distance setting in metres with three decimals and waits for the answer.
+        /// </summary>
+        private void SendSetting(Command command, double value)
+        {
+            SendCommand(command, value.ToString("0.000", provider));
+            WaitForAnswerSlow();
+        }
+
         private void SetRemoteHeaveX(double value)
         {
-            SendCommand(Command.CMD_SET_RemoteHeaveX, value.ToString("0.000", provider));
-            WaitForAnswerSlow();
+            SendSetting(Command.CMD_SET_RemoteHeaveX, value);
         }
 
         private void SetRemoteHeaveY(double value)
         {
-            SendCommand(Command.CMD_SET_RemoteHeaveY, value.ToString("0.000", provider));
-            WaitForAnswerSlow();
+            SendSetting(Command.CMD_SET_RemoteHeaveY, value);
         }
 
         private void SetRemoteHeaveZ(double value)
         {
-            SendCommand(Command.CMD_SET_RemoteHeaveZ, value.ToString("0.000", provider));
-            WaitForAnswerSlow();
+            SendSetting(Command.CMD_SET_RemoteHeaveZ, value);
         }
 
         private void SetCGX(double value)
         {
-            SendCommand(Command.CMD_SET_CGX, value.ToString("0.000", provider));
-            WaitForAnswerSlow();
+            SendSetting(Command.CMD_SET_CGX, value);
         }
 
         private void SetCGY(double value)
         {
-            SendCommand(Command.CMD_SET_CGY, value.ToString("0.000", provider));
-            WaitForAnswerSlow();
+            SendSetting(Command.CMD_SET_CGY, value);
         }
 
         private void SetCGZ(double value)
         {
-            SendCommand(Command.CMD_SET_CGZ, value.ToString("0.000", provider));
-            WaitForAnswerSlow();
+            SendSetting(Command.CMD_SET_CGZ, value);
         }
 
         /// <summary>

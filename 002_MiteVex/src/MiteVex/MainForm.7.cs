@@ -210,27 +210,29 @@ namespace MiteVex
         private void FillSlave(string[] parts)
         {
             bool enabled = parts[1].Trim() == "1";
+            string[] address = { parts[2], parts[3], parts[4], parts[5] };
+            string port = parts[6].Trim();
             switch (parts[0].Trim())
             {
                 case "1":
                     slave1Enabled = chkSlaveIP1Enabled.Checked = enabled;
-                    FillAddress(new[] { parts[2], parts[3], parts[4], parts[5] }, txtSlaveIP1Section1, txtSlaveIP1Section2, txtSlaveIP1Section3, txtSlaveIP1Section4);
-                    txtSlavePort1.Text = parts[6].Trim();
+                    FillAddress(address, txtSlaveIP1Section1, txtSlaveIP1Section2, txtSlaveIP1Section3, txtSlaveIP1Section4);
+                    txtSlavePort1.Text = port;
                     break;
                 case "2":
                     slave2Enabled = chkSlaveIP2Enabled.Checked = enabled;
-                    FillAddress(new[] { parts[2], parts[3], parts[4], parts[5] }, txtSlaveIP2Section1, txtSlaveIP2Section2, txtSlaveIP2Section3, txtSlaveIP2Section4);
-                    txtSlavePort2.Text = parts[6].Trim();
+                    FillAddress(address, txtSlaveIP2Section1, txtSlaveIP2Section2, txtSlaveIP2Section3, txtSlaveIP2Section4);
+                    txtSlavePort2.Text = port;
                     break;
                 case "3":
                     slave3Enabled = chkSlaveIP3Enabled.Checked = enabled;
-                    FillAddress(new[] { parts[2], parts[3], parts[4], parts[5] }, txtSlaveIP3Section1, txtSlaveIP3Section2, txtSlaveIP3Section3, txtSlaveIP3Section4);
-                    txtSlavePort3.Text = parts[6].Trim();
+                    FillAddress(address, txtSlaveIP3Section1, txtSlaveIP3Section2, txtSlaveIP3Section3, txtSlaveIP3Section4);
+                    txtSlavePort3.Text = port;
                     break;
                 case "4":
                     slave4Enabled = chkSlaveIP4Enabled.Checked = enabled;
-                    FillAddress(new[] { parts[2], parts[3], parts[4], parts[5] }, txtSlaveIP4Section1, txtSlaveIP4Section2, txtSlaveIP4Section3, txtSlaveIP4Section4);
-                    txtSlavePort4.Text = parts[6].Trim();
+                    FillAddress(address, txtSlaveIP4Section1, txtSlaveIP4Section2, txtSlaveIP4Section3, txtSlaveIP4Section4);
+                    txtSlavePort4.Text = port;
                     break;
             }
         }
