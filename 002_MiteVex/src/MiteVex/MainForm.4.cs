@@ -909,6 +909,7 @@ namespace MiteVex
 
             var newv = (AngleType)textAngleUnit.SelectedItem;
 
+            ConvertCraneOffsets(newv, _angle);
             _angle = newv;
 
             UpdateCraneAngleUnit();

@@ -337,6 +337,9 @@ namespace MiteVex
                 case Command.CMD_GET_APT:
                     SetCheckedByTag(checkApplicationType, _aptType == ApplicationType.Crane);
                     UpdateRemoteHeave();
+                    // A switch to crane mode outside the settings read brings the crane nodes.
+                    if (_aptType == ApplicationType.Crane && (m_getSettingsThread == null || !m_getSettingsThread.IsAlive))
+                        new Thread(GetCraneSettings).Start();
                     break;
                 default:
                     ApplyCraneAnswer(command, value, parts, number);

@@ -1,7 +1,9 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using IMU;
+using MiteVex.CraneVisualization;
 
 namespace MiteVex
 {
@@ -57,17 +59,51 @@ namespace MiteVex
             for (int i = 0; i < 9; i++)
                 v[i] = double.Parse(parts[i], NumberStyles.Float, provider);
             GotCraneData((int)v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], (int)v[8]);
+            DrawCrane();
+        }
+
+        /// <summary>
+        /// Converts the typed node offsets when the angle unit changes between degrees and radians,
+        /// so the same angles are sent in the new unit.
+        /// </summary>
+        private void ConvertCraneOffsets(AngleType newType, AngleType oldType)
+        {
+            if (newType == AngleType.Hex || oldType == AngleType.Hex)
+                return;
+            foreach (TextBox offset in new[] { textOffset1, textOffset2, textOffset3, textOffset4, textOffset5 })
+            {
+                double value;
+                if (double.TryParse(offset.Text, NumberStyles.Float, provider, out value))
+                    offset.Text = ConvertToUser(value, newType, oldType).ToString("0.00", provider);
+            }
+        }
+
+        /// <summary>
+        /// Shows the angle unit of the answer "mount,unit" without sending it again. Hex is sent as
+        /// Degrees, so a Degrees answer leaves Hex selected.
+        /// </summary>
+        private void ShowAngleUnit(string[] parts)
+        {
+            int unit;
+            if (parts.Length < 2 || !int.TryParse(parts[1].Trim(), out unit) || !textAngleUnit.Items.Contains((AngleType)unit)
+                || (unit == (int)AngleType.Degrees && _angle == AngleType.Hex))
+                return;
+            _anglechanging = true;
+            textAngleUnit.SelectedItem = _angle = (AngleType)unit;
+            _anglechanging = false;
         }
 
         private void ApplyCraneAnswer(Command command, string value, string[] parts, double number)
         {
             switch (command)
             {
+                case Command.CMD_SET_CRN:
                 case Command.CMD_GET_CRN:
                     GotCraneAnswer(value, parts);
                     break;
                 case Command.CMD_GET_CRT:
                     SetCheckedByTag(checkCraneMount, number == -1);
+                    ShowAngleUnit(parts);
                     break;
                 case Command.CMD_QUERY_CRANE:
                     if (parts.Length >= 3)
@@ -81,6 +117,123 @@ namespace MiteVex
                     ApplyEthernetAnswer(command, value, parts, number);
                     break;
             }
+        }
+
+        #endregion
+
+        #region Crane drawing
+
+        private Timer craneTimer;
+
+        /// <summary>
+        /// Places the crane parts and draws each on its own layer (pbBase..pbHook), at most once
+        /// per TimeRefresh; a change that comes sooner is drawn when that time is over.
+        /// </summary>
+        private void DrawCrane()
+        {
+            PlaceCrane();
+            if (DateTime.Now - lastDraw < TimeRefresh)
+            {
+                if (craneTimer == null)
+                {
+                    craneTimer = new Timer { Interval = (int)TimeRefresh.TotalMilliseconds };
+                    craneTimer.Tick += delegate
+                    {
+                        craneTimer.Stop();
+                        if (!IsDisposed)
+                            DrawCrane();
+                    };
+                }
+                craneTimer.Start();
+                return;
+            }
+            lastDraw = DateTime.Now;
+            var v = CraneVisualizationValues;
+            bool[] tele = { v.IsTelescopic1, v.IsTelescopic2, v.IsTelescopic3, v.IsTelescopic4, v.IsTelescopic5 };
+            PictureBox[] boxes = { pbArm1, pbArm2, pbArm3, pbArm4, pbArm5 };
+            Arm[] arms = { arm1, arm2, arm3, arm4, arm5 };
+            int plain = 0, telescopic = 0;
+            SetLayer(pbBase, g => g.DrawImage(bmpBase, based.point));
+            for (int i = 0; i < 5; i++)
+            {
+                Image image = tele[i] ? images[3 + Math.Min(telescopic++, 2)] : images[Math.Min(plain++, 2)];
+                Arm arm = arms[i];
+                SetLayer(boxes[i], g => DrawArm(g, image, arm));
+            }
+            SetLayer(pbHook, g => g.DrawImage(bmpHook, pointHook));
+        }
+
+        /// <summary>
+        /// The base stands in the middle of the wide drawing: when the tab is shown, the drawing is
+        /// scrolled to have the base a third into the view.
+        /// </summary>
+        private void panelCrane_VisibleChanged(object sender, EventArgs e)
+        {
+            if (panelCrane.Visible)
+                panelCrane.AutoScrollPosition = new Point((int)based.rotPoint.X - panelCrane.ClientSize.Width / 3, -panelCrane.AutoScrollPosition.Y);
+        }
+
+        /// <summary>
+        /// Arm n turns about the end of arm n-1 (arm 1 about the top of the base) by the offsets of
+        /// nodes 1..n, each clockwise on the screen unless its node is counter-clockwise; its length
+        /// is the node distance in metres, scaled down for long cranes by the track ratio. point is
+        /// an arm's far end as placed, fixPoint that end before turning; the hook hangs from the
+        /// last end.
+        /// </summary>
+        private void PlaceCrane()
+        {
+            var v = CraneVisualizationValues;
+            double[] lengths = { v.Length1, v.Length2, v.Length3, v.Length4, v.Length5 };
+            double[] offsets = { v.Offset1, v.Offset2, v.Offset3, v.Offset4, v.Offset5 };
+            bool[] ccw = { v.IsCounterClockwise1, v.IsCounterClockwise2, v.IsCounterClockwise3, v.IsCounterClockwise4, v.IsCounterClockwise5 };
+            Arm[] arms = { arm1, arm2, arm3, arm4, arm5 };
+            double total = 0;
+            foreach (double length in lengths)
+                total += Math.Abs(length);
+            // Three millimetres on the screen per metre, divided by the track ratio of long cranes.
+            double scale = ratio * 3 / Utilities.GetTrackRatioValueForTotalArmsLength(total);
+            PointF joint = based.rotPoint;
+            double angle = 0;
+            for (int i = 0; i < 5; i++)
+            {
+                // The sensor takes Hex offsets as degrees (SetCrane sends Hex as Degrees).
+                angle += (ccw[i] ? -1 : 1) * (_angle == AngleType.Hex ? Utilities.DegreeToRadian(offsets[i]) : ConvertToRadians(offsets[i]));
+                float length = (float)(lengths[i] * scale);
+                arms[i].rotPoint = arms[i].fixRotPoint = joint;
+                arms[i].fixPoint = new PointF(joint.X + length, joint.Y);
+                arms[i].point = joint = new PointF(joint.X + length * (float)Math.Cos(angle), joint.Y + length * (float)Math.Sin(angle));
+            }
+            lastArm = arm5;
+            pointHook = new PointF(lastArm.point.X - bmpHook.Width / 2f, lastArm.point.Y);
+        }
+
+        /// <summary>
+        /// Draws an arm's image from its turning point to its far end, joinSpace longer so that
+        /// the arms overlap at their joints.
+        /// </summary>
+        private void DrawArm(Graphics g, Image image, Arm arm)
+        {
+            float dx = arm.point.X - arm.rotPoint.X, dy = arm.point.Y - arm.rotPoint.Y;
+            float length = (float)Math.Sqrt(dx * dx + dy * dy);
+            if (length == 0)
+                return;
+            g.TranslateTransform(arm.rotPoint.X, arm.rotPoint.Y);
+            g.RotateTransform((float)Utilities.RadianToDegree(Math.Atan2(dy, dx)));
+            g.DrawImage(image, -joinSpace / 2, -image.Height / 2f, length + joinSpace, image.Height);
+        }
+
+        /// <summary>
+        /// Gives a layer a transparent picture of pbBase's size with one part drawn on it.
+        /// </summary>
+        private void SetLayer(PictureBox box, Action<Graphics> draw)
+        {
+            var bitmap = new Bitmap(pbBase.Width, pbBase.Height);
+            using (Graphics g = Graphics.FromImage(bitmap))
+                draw(g);
+            Image old = box.Image;
+            box.Image = bitmap;
+            if (old != null)
+                old.Dispose();
         }
 
         #endregion

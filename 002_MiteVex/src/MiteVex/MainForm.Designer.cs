@@ -2597,6 +2597,7 @@ namespace MiteVex
             this.panelCrane.Location = new Point(484, 6);
             this.panelCrane.Name = "panelCrane";
             this.panelCrane.Size = new Size(500, 570);
+            this.panelCrane.VisibleChanged += new System.EventHandler(this.panelCrane_VisibleChanged);
             // pbBase
             this.pbBase.Controls.AddRange(new Control[] {
             this.pbArm1});

@@ -3,8 +3,9 @@ using System.Drawing;
 namespace MiteVex.CraneVisualization
 {
     /// <summary>
-    /// One crane part on the drawing: where its image is drawn and the point it turns about, as
-    /// placed (point, rotPoint) and before turning (fixPoint, fixRotPoint).
+    /// One crane part on the drawing. For the base, point is where its image is drawn and rotPoint
+    /// the joint of arm 1. For an arm, rotPoint is the joint it turns about and point its far end,
+    /// as placed; fixRotPoint and fixPoint are the same before turning.
     /// </summary>
     public class Arm
     {

@@ -35,6 +35,8 @@ namespace MiteVex.CraneVisualization
                     Bitmap partialBitmap = new Bitmap(clientWidth, partHeight);
 
                     CtrlToSave.DrawToBitmap(partialBitmap, new Rectangle(0, 0, clientWidth, partHeight));
+                    using (Graphics g = Graphics.FromImage(partialBitmap))
+                        DrawChildren(CtrlToSave, g, Point.Empty);
                     resultIMage.images.Add(new ImagePart(new Point(x, y), partialBitmap));
                     
                     // When fewer than a full tile's height remains above, the last tile shrinks to
@@ -58,6 +60,27 @@ namespace MiteVex.CraneVisualization
 
             Bitmap returnBitmap = resultIMage.composeImage();
             return returnBitmap;
+        }
+
+        /// <summary>
+        /// Mono's DrawToBitmap paints the control alone, without its children, so each visible
+        /// child is painted over it at its place, the bottom of the z-order first.
+        /// </summary>
+        private static void DrawChildren(Control parent, Graphics g, Point offset)
+        {
+            for (int i = parent.Controls.Count - 1; i >= 0; i--)
+            {
+                Control child = parent.Controls[i];
+                if (!child.Visible || child.Width <= 0 || child.Height <= 0)
+                    continue;
+                Point at = new Point(offset.X + child.Left, offset.Y + child.Top);
+                using (Bitmap bitmap = new Bitmap(child.Width, child.Height))
+                {
+                    child.DrawToBitmap(bitmap, new Rectangle(0, 0, child.Width, child.Height));
+                    g.DrawImage(bitmap, at);
+                }
+                DrawChildren(child, g, at);
+            }
         }
 
         public class ComposedImage
