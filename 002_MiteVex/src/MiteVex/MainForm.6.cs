@@ -685,11 +685,12 @@ namespace MiteVex
         };
 
         /// <summary>
-        /// Hardware ids whose sensor has a magnetometer.
+        /// The magnetometer comes with the hardware generation of ids 211 to 298, the one that also
+        /// has aiding and the roll, pitch and yaw rates.
         /// </summary>
         private static bool MagnetoSupported(int hwid)
         {
-            return hwid >= 1089000 && hwid <= 1089999;
+            return hwid >= 211 && hwid < 299;
         }
 
         #endregion
