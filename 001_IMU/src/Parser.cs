@@ -2995,7 +2995,7 @@ namespace IMU
             if (string.IsNullOrEmpty(line) || !line.StartsWith("MEASUREMENT")) return false;
 
             var split = line.Split('\t');
-            for (int i = 1; i < split.Length - 2; i += 2)
+            for (int i = 1; i + 1 < split.Length; i += 2)
             {
                 var key = split[i];
                 var value = split[i + 1];
@@ -3261,7 +3261,7 @@ namespace IMU
         {
             if (packet.Length < 80) return false;
             int BINIndex = -1;
-            for (int i = 0; i < (packet.Length - 70); i++)
+            for (int i = 0; i <= (packet.Length - 78); i++)
             {
                 if (packet[i] == 0x24 && packet[i + 1] == 0x42 && packet[i + 2] == 0x49 && packet[i + 3] == 0x4E && packet[i + 4] == 0x34)
                 {
@@ -3274,8 +3274,8 @@ namespace IMU
             byte[] fourByte = new byte[4];
             int start = 0;
             start = BINIndex + 6;
-            // 6 + 18 * 4 = 78, so reading ends at header + 76. The search limit of Length − 70
-            // keeps the header early enough in the packet.
+            // 6 + 18 * 4 = 78, so reading ends at header + 77. The search stops where a whole
+            // frame still fits in the packet.
             for (int i = start; i < (BINIndex + 76); i += 4)
             {
                 fourByte[0] = packet[i + 3];

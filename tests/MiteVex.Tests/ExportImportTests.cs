@@ -30,6 +30,9 @@ namespace MiteVex.Tests
                 host.Sensor.Set(18, "01.50");
                 host.Sensor.Set(16, "3,1");
                 host.Sensor.Set(62, "0.250");
+                host.Sensor.Set(91, "1");
+                host.Sensor.Set(87, "1,1");
+                host.Sensor.Set(89, "1,0,0,1,0.52,0.00,0.00,0.00,0");
 
                 FormHost.Post(() => host.Form.toolStripMenuItemExportSettings.PerformClick());
                 FormHost.AnswerFileDialog(file);
@@ -38,10 +41,18 @@ namespace MiteVex.Tests
                 Assert.Equal("1.50", Value(file, "Roll"));
                 Assert.Equal("3", Value(file, "OutputProtocol"));
                 Assert.Equal("0.250", Value(file, "CenterOfGravityX"));
+                Assert.Equal("true", Value(file, "IsIMUIPAddressStatic"));
+                Assert.Equal("0.52", Value(file, "AngleOffset1"));
 
                 host.Sensor.Set(18, "00.00");
                 host.Sensor.Set(16, "2,1");
                 host.Sensor.Set(62, "0.000");
+                host.Sensor.Set(100, "0");
+                host.Sensor.Set(87, "1,0");
+                host.Sensor.Set(89, "1,0,0,0,0.00,0.00,0.00,0.00,0");
+                // The form shows degrees and a dynamic address when the file is imported.
+                FormHost.Run(() => host.Form.btnGetSensorSettings.PerformClick());
+                host.WaitForSettings();
                 FormHost.Post(() => host.Form.toolStripMenuItemImportSettings.PerformClick());
                 FormHost.AnswerFileDialog(file);
                 Assert.StartsWith("Import settings operation will now start", FormHost.CloseMessageBox());
@@ -49,6 +60,9 @@ namespace MiteVex.Tests
                 Assert.Equal("01.50", host.Sensor.Get(18));
                 Assert.Equal("3,1", host.Sensor.Get(16));
                 Assert.Equal("0.250", host.Sensor.Get(62));
+                Assert.Equal("1", host.Sensor.Get(100));
+                Assert.Equal("1,1", host.Sensor.Get(87));
+                Assert.Equal("1,0,0,1,0.52,0.00,0.00,0.00,0", host.Sensor.Get(90, "1"));
                 host.WaitForSettings();
             }
         }

@@ -1,3 +1,5 @@
+using System;
+using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
 using ImuStandIn;
@@ -22,14 +24,19 @@ namespace MiteVex.Tests
         }
 
         [Fact]
-        public void WithNoAnsweringPortSearchAbortsAndSaysSo()
+        public void WithNoAnsweringPortSearchAbortsAndSaysSoAndTheFormStaysUsable()
         {
             using (var host = new FormHost(connect: true))
             {
                 host.WaitForSettings();
-                Config.PortName = host.Sensor.PtyPath;
-                FormHost.Post(() => host.Form.buttonSearch.PerformClick());
+                Config.PortName = "/dev/ttyMissing0";
+                // The program has no handler of its own: an exception out of the click would end it.
+                Exception error = null;
+                FormHost.Post(() => { try { host.Form.buttonSearch.PerformClick(); } catch (Exception e) { error = e; } });
                 Assert.Equal("Unable to locate IMU Motion Sensor", FormHost.CloseMessageBox(60000));
+                Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.ComPortIsNotAlive() && host.Form.Visible)));
+                Assert.Null(error);
+                FormHost.Run(() => host.Form.ChangeSettings(host.Sensor.PtyPath, Parity.None, 8, StopBits.One, 115200));
                 Assert.True(FormHost.WaitFor(() => host.Form.Active));
             }
         }

@@ -114,6 +114,7 @@ namespace MiteVex.Tests
                 case "TMC2": return Parser.TryParseTMC2(ref line, ref v[0], ref v[1], ref v[2], ref v[3], ref v[4], ref v[5], ref v[6]);
                 case "HDG": return Parser.TryParseHDG(ref line, ref v[0], ref v[1], ref v[2]);
                 case "HDM": return Parser.TryParseHDM(ref line, ref v[0]);
+                case "Aadi": return Parser.TryParseAadiWave(line, ref v[0], ref v[1], ref v[2], ref v[3]);
                 default: return Parser.TryParseAMS(ref line, ref v[0], ref v[1], ref v[2]);
             }
         }
@@ -130,6 +131,7 @@ namespace MiteVex.Tests
         [InlineData("TMC2", "$C0123.4P-01.07R+02.25X0.012Y-0.034Z1.005T25.6E0000*5A\r\n", 123.4, -1.07, 2.25, 25.6, 0.012, -0.034, 1.005)]
         [InlineData("HDG", "$HCHDG,123.4,1.5,E,2.5,W*2F\r\n", 123.4, 1.5, 2.5)]
         [InlineData("AMS", "HEADING = 123.4\r\nTILT = -1.5\r\nXTILT = 2.25\r\nSTATUS = VALID\r\n", 123.4, -1.5, 2.25)]
+        [InlineData("Aadi", "MEASUREMENT\tTide Level[m]\t1.5\tSign. Height[m]\t2.25\tMax Height[m]\t3.5\tMean Period[s]\t7.25", 1.5, 2.25, 3.5, 7.25)]
         [InlineData("TRO", "$PSTRO,1,M,2.25,P*3A\r\n")]
         [InlineData("HDM", "$HCHDM,n/a,M*2F\r\n")]
         [InlineData("AMS", "HEADING = 123.4\r\nSTATUS = INVALID\r\n")]
@@ -223,6 +225,9 @@ namespace MiteVex.Tests
                     foreach (var x in expected.Length > 0 ? expected : new double[18])
                         packet.AddRange(Enumerable.Reverse(BitConverter.GetBytes((float)x)));
                     packet.AddRange(new byte[2]);
+                    // A read that ends inside its last frame.
+                    if (kind == "BIN4 cut")
+                        packet.RemoveRange(packet.Count - 4, 4);
                     return Parser.TryParseBinary4(packet.ToArray(), ref v[0], ref v[1], ref v[2], ref v[3], ref v[4], ref v[5], ref v[6], ref v[7], ref v[8], ref v[9], ref v[10], ref v[11], ref v[12], ref v[13], ref v[14], ref v[15], ref v[16], ref v[17]);
             }
         }
@@ -245,6 +250,7 @@ namespace MiteVex.Tests
         [InlineData("DCN", "1B 01 05 00 00 00 00 00 39 30 00 00 00 40 00 00 E0 00 00 00 00 00 00 00 00 00")]
         [InlineData("Anschutz", "03 60 40 40 40 40 40 40 40 40 40 40 40 40 40 40 40 03")]
         [InlineData("BIN4", "24 42 49 4E 35 2C")]
+        [InlineData("BIN4 cut", "00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 00 24 42 49 4E 34 2C")]
         public void BinaryFrames(string kind, string hex, params double[] expected)
         {
             var v = new double[18];

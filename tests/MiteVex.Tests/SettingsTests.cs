@@ -139,16 +139,36 @@ namespace MiteVex.Tests
         }
 
         [Fact]
-        public void FactoryDefaultsPutTheOffsetsBackToZero()
+        public void TickingAnAidBoxSetsItsVelocityModeAndClearsTheOtherAidBoxes()
+        {
+            using (var host = new FormHost(connect: true))
+            {
+                host.WaitForSettings();
+                Assert.True(FormHost.Run(() => host.Form.checkNoAids.Checked));
+                FormHost.Run(() => host.Form.checkManualAid.Checked = true);
+                Assert.Equal("3", host.Sensor.Get(72));
+                Assert.False(FormHost.Run(() => host.Form.checkNoAids.Checked || host.Form.checkGPSAid.Checked));
+                FormHost.Run(() => host.Form.checkNoAids.Checked = true);
+                Assert.Equal("0", host.Sensor.Get(72));
+                Assert.True(FormHost.WaitFor(() => FormHost.Run(() => !host.Form.checkManualAid.Checked && host.Form.checkNoAids.Checked)));
+            }
+        }
+
+        [Fact]
+        public void FactoryDefaultsPutTheOffsetsMountingAndFiltersBackToTheirDefaults()
         {
             using (var host = new FormHost(connect: true))
             {
                 host.WaitForSettings();
                 host.Sensor.Set(18, "05.00");
                 host.Sensor.Set(62, "1.000");
+                host.Sensor.Set(54, "5");
+                host.Sensor.Set(34, "040.0000000");
                 FormHost.Run(() => host.Form.toolStripFactoryDefaults.PerformClick());
                 Assert.Equal("00.00", host.Sensor.Get(18));
                 Assert.Equal("0.000", host.Sensor.Get(62));
+                Assert.Equal("1", host.Sensor.Get(54));
+                Assert.Equal("100.0000000", host.Sensor.Get(34));
                 host.WaitForSettings();
                 Assert.Equal("0.00", FormHost.Run(() => host.Form.textRollOffset.Text));
             }

@@ -170,10 +170,12 @@ namespace MiteVex
 
         private void checkNoAids_CheckedChanged(object sender, EventArgs e)
         {
+            SelectAid(checkNoAids, 0);
         }
 
         private void checkGPSAid_CheckedChanged(object sender, EventArgs e)
         {
+            SelectAid(checkGPSAid, 1);
         }
 
         private void checkManualAid_CheckedChanged(object sender, EventArgs e)
@@ -694,6 +696,8 @@ namespace MiteVex
                 // the port is reopened.
                 Thread.Sleep(100);
                 comPort.Open();
+                if (!comPort.IsOpen)
+                    MessageBox.Show("Comport " + comPort.PortName + " busy");
             }
             catch (Exception)
             {

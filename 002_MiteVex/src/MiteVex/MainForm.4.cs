@@ -312,7 +312,7 @@ namespace MiteVex
             // The control holds milliseconds, but the sensor takes seconds with three decimals.
             // For example, 250 ms is sent as "0.250".
             timeShift = TimeSpan.FromMilliseconds((double)numericTimeShift.Value);
-            SendCommand(Command.CMD_SET_TIMESHIFT, timeShift.TotalSeconds.ToString("0.000"));
+            SendCommand(Command.CMD_SET_TIMESHIFT, timeShift.TotalSeconds.ToString("0.000", provider));
             WaitForAnswerSlow();
             var thread = new System.Threading.Thread(() =>
             {
@@ -909,7 +909,9 @@ namespace MiteVex
 
             var newv = (AngleType)textAngleUnit.SelectedItem;
 
-            ConvertCraneOffsets(newv, _angle);
+            // An import's offsets are already in the file's unit.
+            if (!_importingSettingsOperationInProgress)
+                ConvertCraneOffsets(newv, _angle);
             _angle = newv;
 
             UpdateCraneAngleUnit();
@@ -944,7 +946,7 @@ namespace MiteVex
                     if (this.Angle == AngleType.Hex)
                     {
                         //Azimuth: Degrees (not Hex)
-                        textAngleUnit.SelectedValue = AngleType.Degrees;
+                        textAngleUnit.SelectedItem = AngleType.Degrees;
                     }
                     textAngleUnit.Items.Remove(AngleType.Hex);
                     break;

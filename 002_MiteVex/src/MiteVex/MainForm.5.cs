@@ -555,6 +555,7 @@ namespace MiteVex
                 {
                     settings.IMUIpAddress = string.Empty;
                 }
+                settings.IsIMUIPAddressStatic = rbIMUIPAddressIsStatic.Checked;
                 settings.EthernetImuPort = txtIMUPort.Text;
 
                 settings.EthernetConfigurationSoftwarePort = txtLocalPortReceiving.Text;

@@ -96,7 +96,8 @@ namespace MiteVex
                 return;
             sensorValues = v;
             validProtocol = (SensorProtocol)found;
-            if (currentProtocol == null || currentProtocol.Index != found)
+            // A $PSMCB sentence is also sent by $PSMCB+$PSCMU (33), which keeps its name.
+            if (currentProtocol == null || (currentProtocol.Index != found && !(found == 36 && currentProtocol.Index == 33)))
                 SelectedProtocolIndex = found;
             UpdateSensorValues();
         }
@@ -325,7 +326,7 @@ namespace MiteVex
                     SetCheckedByTag(checkAcceptGPS, number == 1);
                     break;
                 case Command.CMD_GET_VELMODE:
-                    SetCheckedQuietly(checkManualAid, number == 3, checkManualAid_CheckedChanged);
+                    ShowVelocityMode((int)number);
                     break;
                 case Command.CMD_GET_VELOCITY:
                     SetNumeric(numericManualVelocity, number);
@@ -642,16 +643,42 @@ namespace MiteVex
         }
 
         /// <summary>
-        /// Clears the aiding choices before another one is made.
+        /// Clears the other aiding choices before manual aiding is made.
         /// </summary>
         private void UncheckAids()
         {
-            SetCheckedQuietly(checkManualAid, false, checkManualAid_CheckedChanged);
+            SetCheckedQuietly(checkNoAids, false, checkNoAids_CheckedChanged);
+            SetCheckedQuietly(checkGPSAid, false, checkGPSAid_CheckedChanged);
+        }
+
+        /// <summary>
+        /// Ticks the one aid box that matches the velocity mode (0 no aids, 1 GPS, 3 manual) and
+        /// clears the others, without running their handlers.
+        /// </summary>
+        private void ShowVelocityMode(int mode)
+        {
+            SetCheckedQuietly(checkNoAids, mode == 0, checkNoAids_CheckedChanged);
+            SetCheckedQuietly(checkGPSAid, mode == 1, checkGPSAid_CheckedChanged);
+            SetCheckedQuietly(checkManualAid, mode == 3, checkManualAid_CheckedChanged);
+        }
+
+        /// <summary>
+        /// The user ticked No aids or GPS velocity aid: the other aid boxes are cleared, the
+        /// velocity mode is sent and read back. Nothing is sent while the settings are read.
+        /// </summary>
+        private void SelectAid(CheckBox box, int mode)
+        {
+            if ((m_getSettingsThread != null && m_getSettingsThread.IsAlive) || !box.Checked)
+                return;
+            ShowVelocityMode(mode);
+            SetVelocityMode(mode);
+            WaitForAnswerSlow();
+            new Thread(() => SendCommand(Command.CMD_GET_VELMODE, string.Empty)).Start();
         }
 
         /// <summary>
         /// Factory defaults: the sensor's settings are reset by putting back the default values of
-        /// each setting, then the configuration is read again.
+        /// each setting and the Settings tab's filter defaults, then the configuration is read again.
         /// </summary>
         private void SetFactoryDefaults()
         {
@@ -660,6 +687,7 @@ namespace MiteVex
                 SendCommand(setting.Key, setting.Value);
                 WaitForAnswerSlow();
             }
+            buttonDefault_Click(this, EventArgs.Empty);
             StartGetSettingsThread();
         }
 
@@ -682,6 +710,9 @@ namespace MiteVex
             new KeyValuePair<Command, string>(Command.CMD_SET_CGZ, "0.000"),
             new KeyValuePair<Command, string>(Command.CMD_SET_TIMESHIFT, "0.000"),
             new KeyValuePair<Command, string>(Command.CMD_SET_ACCFILTER, "0"),
+            new KeyValuePair<Command, string>(Command.CMD_SET_MOUNTING, "1"),
+            new KeyValuePair<Command, string>(Command.CMD_SET_COORD_SYS, "1"),
+            new KeyValuePair<Command, string>(Command.CMD_SET_SURGE_SWAY_HEAVE_IN_EARTH_COORD_SYS, "1"),
         };
 
         /// <summary>

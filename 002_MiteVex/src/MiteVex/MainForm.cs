@@ -398,7 +398,7 @@ namespace MiteVex
         /// Checks for alive COM port
         /// </summary>
         /// <returns></returns>
-        private bool ComPortIsNotAlive()
+        internal bool ComPortIsNotAlive()
         {
 			// A null port and a closed port are treated alike, so callers need only this one check
 			// before talking to the sensor.

@@ -51,14 +51,9 @@ namespace MiteVex
                         return false;
                     labelTrying.Text = string.Format("Trying {0} at {1} bit/s", port, bitrate);
                     Application.DoEvents();
-                    try
-                    {
-                        MainForm.ChangeSettings(port, Parity.None, 8, StopBits.One, int.Parse(bitrate.ToString()));
-                    }
-                    catch
-                    {
+                    MainForm.ChangeSettings(port, Parity.None, 8, StopBits.One, int.Parse(bitrate.ToString()));
+                    if (MainForm.ComPortIsNotAlive())
                         break;
-                    }
                     if (WaitForSensor())
                         return true;
                 }

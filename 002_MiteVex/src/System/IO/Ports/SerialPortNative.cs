@@ -43,7 +43,7 @@ namespace System.IO.Ports
         [DllImport("libc")] private static extern int cfsetospeed(ref Termios t, uint speed);
 
         private const int O_RDWR = 2, O_NOCTTY = 0x100, O_NONBLOCK = 0x800, F_SETFL = 4;
-        private const int EPERM = 1, EINTR = 4, EAGAIN = 11, EACCES = 13;
+        private const int EINTR = 4, EAGAIN = 11;
         private const uint CSIZE = 0x30, CSTOPB = 0x40, CREAD = 0x80, PARENB = 0x100, PARODD = 0x200,
             CLOCAL = 0x800, CMSPAR = 0x40000000;
         private const short POLLIN = 1;
@@ -76,20 +76,17 @@ namespace System.IO.Ports
             if (rate < 0)
                 throw new ArgumentOutOfRangeException("BaudRate");
 
+            // A device that is missing, busy, denied or no serial port fails silently: IsOpen stays
+            // false, and the callers check it.
             int fd = open(PortName, O_RDWR | O_NOCTTY | O_NONBLOCK);
             if (fd < 0)
-            {
-                int err = Marshal.GetLastWin32Error();
-                if (err == EACCES || err == EPERM)
-                    throw new UnauthorizedAccessException("Access to the port '" + PortName + "' is denied.");
-                throw new IOException(string.Format("Cannot open port '{0}' (errno {1}).", PortName, err));
-            }
+                return;
 
             var t = new Termios { c_cc = new byte[32] };
             if (tcgetattr(fd, ref t) != 0)
             {
                 close(fd);
-                throw new IOException("'" + PortName + "' is not a serial port.");
+                return;
             }
             cfmakeraw(ref t);
             t.c_cflag &= ~(CSIZE | CSTOPB | PARENB | PARODD | CMSPAR);
@@ -112,9 +109,8 @@ namespace System.IO.Ports
             tcflush(fd, 0);
             if (tcsetattr(fd, 0, ref t) != 0 || fcntl(fd, F_SETFL, 0) != 0)
             {
-                int err = Marshal.GetLastWin32Error();
                 close(fd);
-                throw new IOException(string.Format("Cannot set up port '{0}' (errno {1}).", PortName, err));
+                return;
             }
 
             _fd = fd;
