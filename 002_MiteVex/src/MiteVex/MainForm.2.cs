@@ -787,6 +787,8 @@ namespace MiteVex
 
 				// The bitrate and parity selections are reset only when the reopen succeeds;
 				// failures are swallowed.
+				if ( !comPort.IsOpen )
+					return;
 				cbBitrate.SelectedIndex = cbBitrate.Items.Count - 1;
 				comboParity.SelectedIndex = 0;
 			}
