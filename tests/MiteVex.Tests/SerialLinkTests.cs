@@ -72,6 +72,7 @@ namespace MiteVex.Tests
         [InlineData("PSMCC,+01.50,-02.25,+123.4,+00.10,-00.20,+00.30,+00.40,+00.50,+00.60,+0.100,+0.200,+9.810*00", 14, "AccZ", 9.81)]
         [InlineData("PRDID,-02.25,01.50,123.40", 18, "Pitch", -2.25)]
         [InlineData("SELLEZO03E8FFFFFC18", 35, "HeaveVelocity", -0.001)]
+        [InlineData("PSMCT,2026/12/13,16:50:01.23,+01.50,-02.25,+00.30", 4, "Heave", 0.3)]
         [InlineData("PSMCA,01.50,oops", -1, "Roll", 0)]
         public void ProcessProtocolReadsEachTextFamilyAndLeavesMalformedAlone(string packet, int protocol, string field, double expected)
         {
@@ -98,10 +99,33 @@ namespace MiteVex.Tests
 
                 // Analog 1 (protocol 16): channel 0 carries the heave.
                 FormHost.Run(() => host.Form.SelectedProtocolIndex = 16);
-                typeof(MainForm).GetField("validProtocol", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(host.Form, SensorProtocol.None);
+                var validProtocol = typeof(MainForm).GetField("validProtocol", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                validProtocol.SetValue(host.Form, SensorProtocol.None);
                 FormHost.Call(host.Form, "comPort_Safe", Encoding.ASCII.GetBytes("#01C0+01.500\r\n"));
                 values = FormHost.Field<SensorValues>(host.Form, "sensorValues");
                 Assert.Equal(1.5, values.Heave, 3);
+
+                // TSS3 (protocol 41, offered from firmware 2.98), as set on the Protocol tab:
+                // remote heave, heave 0.93, roll 1.50, pitch -2.25.
+                typeof(MainForm).GetField("_imu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(host.Form, 3.88);
+                FormHost.Run(() => { FormHost.Call(host.Form, "UpdateProtocolsDropdownItems"); host.Form.SelectedProtocolIndex = 41; });
+                validProtocol.SetValue(host.Form, SensorProtocol.TSS3);
+                FormHost.Call(host.Form, "comPort_Safe", Encoding.ASCII.GetBytes(": -0093  0093  0150 -0225\r\n"));
+                values = FormHost.Field<SensorValues>(host.Form, "sensorValues");
+                Assert.Equal(new[] { 0.93, 1.5, -2.25 }, new[] { values.Heave, values.Roll, values.Pitch });
+                Assert.Equal(SensorProtocol.TSS3, FormHost.Field<SensorProtocol>(host.Form, "validProtocol"));
+
+                // Analog5 (protocol 40): channel 2 is roll, 4-20 mA onto +/-60 degrees.
+                FormHost.Run(() => host.Form.SelectedProtocolIndex = 40);
+                validProtocol.SetValue(host.Form, SensorProtocol.None);
+                FormHost.Call(host.Form, "comPort_Safe", Encoding.ASCII.GetBytes("#01C2+16.000\r\n"));
+                Assert.Equal(30, FormHost.Field<SensorValues>(host.Form, "sensorValues").Roll, 3);
+
+                // Analog6 (protocol 42): the heave line keeps the heave velocity of the line before.
+                FormHost.Run(() => host.Form.SelectedProtocolIndex = 42);
+                FormHost.Call(host.Form, "comPort_Safe", Encoding.ASCII.GetBytes("#01C1+04.000\r\n#01C0-02.000\r\n"));
+                values = FormHost.Field<SensorValues>(host.Form, "sensorValues");
+                Assert.Equal(new[] { -1.0, 2.0 }, new[] { values.Heave, values.HeaveVelocity });
             }
         }
 

@@ -337,9 +337,9 @@ namespace MiteVex
                 // Hands the raw bytes to the text packet assembler before the binary decoders see
                 // them. Text frames are then reported through the OnXxxPacket handlers.
                 this.textProtocolDataPacket.DataReceived(data, ref i, recLen);
-                // TSS1 and '#' frames are assembled here and decoded in OnTSS1Packet and
+                // TSS1, TSS3 and '#' frames are assembled here and decoded in OnTSS1Packet and
                 // OnBoschPacket.
-                if (validProtocol == SensorProtocol.None || validProtocol == SensorProtocol.TSS1)
+                if (validProtocol == SensorProtocol.None || validProtocol == SensorProtocol.TSS1 || validProtocol == SensorProtocol.TSS3)
                 {
                     int j = 0;
                     this.tss1ProtocolDataPacket.DataReceived(data, ref j, recLen);
@@ -438,12 +438,13 @@ namespace MiteVex
         }
 
         /// <summary>
-        /// Handles 11-character text packets for protocol indexes 16, 23 and 24. Fields this packet
-        /// format never carries are zeroed first, so stale values from another protocol are not
-        /// charted.
+        /// Handles 11-character text packets for protocol indexes 16, 23 and 24, and for Analog4 to
+        /// Analog7 (34, 40, 42 and 46). Fields this packet format never carries are zeroed first,
+        /// so stale values from another protocol are not charted.
         /// </summary>
         void OnBoschPacket(string packet)
         {
+            var before = this.sensorValues;
             this.sensorValues.Sway = 0;
             this.sensorValues.Surge = 0;
             this.sensorValues.RollVelocity = 0;
@@ -582,14 +583,74 @@ namespace MiteVex
 
                 }
             }
+            else if (packet.Length == 11 && (protocolIndex == 34 || protocolIndex == 40 || protocolIndex == 42 || protocolIndex == 46))
+            {
+                // The analog readers take the line with its '#', so the channel digit is at
+                // position 4.
+                var line = "#" + packet;
+                bool parsed;
+                // Analog6 and Analog7 carry heave velocity and acceleration on channels of their
+                // own: a line of another channel keeps them.
+                if (protocolIndex == 42 || protocolIndex == 46)
+                {
+                    this.sensorValues.HeaveVelocity = before.HeaveVelocity;
+                    this.sensorValues.AccZ = before.AccZ;
+                }
+                switch (protocolIndex)
+                {
+                    case 34:
+                        parsed = Parser.TryParseAnalogValues(ref line, ref this.sensorValues.Roll, ref this.sensorValues.Pitch);
+                        break;
+                    case 40:
+                        parsed = Parser.TryParseAnalogValues40(ref line, ref this.sensorValues.Heave, ref this.sensorValues.Pitch, ref this.sensorValues.Roll);
+                        break;
+                    case 42:
+                        parsed = Parser.TryParseAnalogValues6(ref line, ref this.sensorValues.Heave, ref this.sensorValues.HeaveVelocity, ref this.sensorValues.AccZ);
+                        break;
+                    default:
+                        parsed = Parser.TryParseAnalogValues7(ref line, ref this.sensorValues.Heave, ref this.sensorValues.HeaveVelocity, ref this.sensorValues.AccZ);
+                        break;
+                }
+                this.EchoText(line);
+                if (!startupSensorGotParams && parsed)
+                {
+                    StartGetSettingsThread();
+                    startupSensorGotParams = true;
+                }
+                if (parsed)
+                {
+                    UpdateSensorValues();
+                }
+            }
         }
 
         /// <summary>
-        /// Parses a fixed 25-character TSS1 frame. Any other length is ignored. A parse exception
-        /// marks the protocol as not recognized.
+        /// Parses a fixed 25-character TSS1 frame, or a TSS3 frame while protocol 41 is current. Any
+        /// other length is ignored. A failed parse marks the protocol as not recognized.
         /// </summary>
         void OnTSS1Packet(string packet)
         {
+            if (packet.Length == 25 && currentProtocol != null && currentProtocol.Index == (int)ProtocolIndex.TSS3)
+            {
+                // TSS3 carries remote heave, heave, roll and pitch; the remote heave is not shown.
+                double remoteHeave = 0;
+                if (Parser.TryParseTSS3(ref packet, ref remoteHeave, ref this.sensorValues.Heave, ref this.sensorValues.Roll, ref this.sensorValues.Pitch))
+                {
+                    EchoText(packet);
+                    if (!startupSensorGotParams)
+                    {
+                        StartGetSettingsThread();
+                        startupSensorGotParams = true;
+                    }
+                    UpdateSensorValues();
+                    validProtocol = SensorProtocol.TSS3;
+                }
+                else
+                {
+                    validProtocol = SensorProtocol.None;
+                }
+                return;
+            }
             if (packet.Length == 25)
             {
                 int start = 1;
