@@ -97,13 +97,24 @@ namespace MiteVex.Tests
                 Assert.Equal(-2.25, values.Pitch, 3);
                 Assert.Equal(SensorProtocol.TSS1, FormHost.Field<SensorProtocol>(host.Form, "validProtocol"));
 
-                // Analog 1 (protocol 16): channel 0 carries the heave.
+                // Analog 1 (protocol 16), under a German locale: +/-10 V onto heave +/-0.5 m and
+                // heave rate +/-0.2 m/s; the heave line keeps the rate of the line before.
                 FormHost.Run(() => host.Form.SelectedProtocolIndex = 16);
                 var validProtocol = typeof(MainForm).GetField("validProtocol", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
                 validProtocol.SetValue(host.Form, SensorProtocol.None);
-                FormHost.Call(host.Form, "comPort_Safe", Encoding.ASCII.GetBytes("#01C0+01.500\r\n"));
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try
+                {
+                    FormHost.Call(host.Form, "comPort_Safe", Encoding.ASCII.GetBytes("#01C1-05.000\r\n#01C0+05.000\r\n"));
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
                 values = FormHost.Field<SensorValues>(host.Form, "sensorValues");
-                Assert.Equal(1.5, values.Heave, 3);
+                Assert.Equal(0.25, values.Heave, 3);
+                Assert.Equal(-0.1, values.HeaveVelocity, 3);
 
                 // TSS3 (protocol 41, offered from firmware 2.98), as set on the Protocol tab:
                 // remote heave, heave 0.93, roll 1.50, pitch -2.25.

@@ -462,62 +462,7 @@ namespace MiteVex
             // is set.
             var protocolIndex = (currentProtocol != null) ? currentProtocol.Index : -1;
 
-            // Protocol 16 reads the channel tag at characters 2-3 and the value at characters
-            // 4-10. C0 is heave, C1 is heave velocity and C2 is vertical acceleration. Parse
-            // failures are swallowed and leave parsed false.
-            if (packet.Length == 11 && protocolIndex == 16)
-            {
-                var parsed = false;
-
-                if (packet.Substring(2, 2) == "C0")
-                {
-                    try
-                    {
-                        // This parse uses the current culture, unlike the provider-based parses
-                        // elsewhere.
-                        this.sensorValues.Heave = double.Parse(packet.Substring(4, 7), System.Globalization.NumberStyles.Float);
-                        parsed = true;
-                    }
-                    catch
-                    { }
-                }
-
-                if (packet.Substring(2, 2) == "C1")
-                {
-                    try
-                    {
-                        this.sensorValues.HeaveVelocity = double.Parse(packet.Substring(4, 7), System.Globalization.NumberStyles.Float);
-                        parsed = true;
-                    }
-                    catch
-                    { }
-                }
-
-                if (packet.Substring(2, 2) == "C2")
-                {
-                    try
-                    {
-                        this.sensorValues.AccZ = double.Parse(packet.Substring(4, 7), System.Globalization.NumberStyles.Float);
-                        parsed = true;
-                    }
-                    catch
-                    { }
-                }
-                this.EchoText("#" + packet);
-
-                // The first good packet starts the settings read-back once. The flag stops it from
-                // being started again on every packet.
-                if (!startupSensorGotParams && parsed)
-                {
-                    StartGetSettingsThread();
-                    startupSensorGotParams = true;
-                }
-                if (parsed)
-                {
-                    UpdateSensorValues();
-                }
-            }
-            else if (packet.Length == 11 && (protocolIndex == 23 || protocolIndex == 24))
+            if (packet.Length == 11 && (protocolIndex == 23 || protocolIndex == 24))
             {
                 // Protocols 23 and 24 use "01C" followed by an axis digit at index 3 (0=X/roll,
                 // 1=Y/pitch, 2=Z/heave) and a 7-character value.
@@ -583,21 +528,24 @@ namespace MiteVex
 
                 }
             }
-            else if (packet.Length == 11 && (protocolIndex == 34 || protocolIndex == 40 || protocolIndex == 42 || protocolIndex == 46))
+            else if (packet.Length == 11 && (protocolIndex == 16 || protocolIndex == 34 || protocolIndex == 40 || protocolIndex == 42 || protocolIndex == 46))
             {
                 // The analog readers take the line with its '#', so the channel digit is at
                 // position 4.
                 var line = "#" + packet;
                 bool parsed;
-                // Analog6 and Analog7 carry heave velocity and acceleration on channels of their
-                // own: a line of another channel keeps them.
-                if (protocolIndex == 42 || protocolIndex == 46)
+                // Analog1, Analog6 and Analog7 carry heave velocity and acceleration on channels of
+                // their own: a line of another channel keeps them.
+                if (protocolIndex == 16 || protocolIndex == 42 || protocolIndex == 46)
                 {
                     this.sensorValues.HeaveVelocity = before.HeaveVelocity;
                     this.sensorValues.AccZ = before.AccZ;
                 }
                 switch (protocolIndex)
                 {
+                    case 16:
+                        parsed = Parser.TryParseAnalogValues10(ref line, ref this.sensorValues.Heave, ref this.sensorValues.HeaveVelocity, ref this.sensorValues.AccZ);
+                        break;
                     case 34:
                         parsed = Parser.TryParseAnalogValues(ref line, ref this.sensorValues.Roll, ref this.sensorValues.Pitch);
                         break;
