@@ -25,7 +25,7 @@ namespace IMU
         // H358.2P0.03R-0.02T39.4D
         const string PatternCDL1 = @"H\d+\.\dP(-|\+){0,1}\d+\.\d+R(-|\+){0,1}\d+\.\d+T\d+\.\dD*";
         // $C0004.1P-00.07R-00.25X0.000Y0.000Z1.00T+25.6EBF
-        const string PatternTMC2 = @"\$C\d+\.\d+P(-|\+){0,1}\d+\.\d+R(-|\+){0,1}\d+\.\d+X(-|\+){0,1}\d+\.\d+Y(-|\+){0,1}\d+\.\d+Z(-|\+){0,1}\d+\.\d+T\d+.\d+E......";
+        const string PatternTMC2 = @"\$C\d+\.\d+P(-|\+){0,1}\d+\.\d+R(-|\+){0,1}\d+\.\d+X(-|\+){0,1}\d+\.\d+Y(-|\+){0,1}\d+\.\d+Z(-|\+){0,1}\d+\.\d+T(-|\+){0,1}\d+.\d+E......";
         // $--HDGx.x,x.x,a,x.x,a*hh<CR><LF>
         const string PatternHDG = @"\$..HDG,(-|\+){0,1}\d+\.\d+,(-|\+){0,1}\d+\.\d+,.,(-|\+){0,1}\d+\.\d+,.\*..";
         // $PSMCA,Roll_angle,Pitch_angle,Heave,Surge,Sway*hh<CR><LF>
@@ -2235,11 +2235,11 @@ namespace IMU
             if (string.IsNullOrEmpty(line)) return false;
             if (!line.Contains("HDM")) return false;
 
-            // Requires exactly five pieces after splitting on ',' and '*', and reads the heading
-            // from the third.
+            // Requires exactly four pieces after splitting on ',' and '*', and reads the heading
+            // from the second.
             var split = line.Split(',', '*');
             // $--HDM,x.x,M*hh<CR><LF>
-            if (split == null || split.Length != 5)
+            if (split == null || split.Length != 4)
                 return false;
 
             var head = split[0];
@@ -2247,7 +2247,7 @@ namespace IMU
                 return false;
 
             var number = 0D;
-            if (double.TryParse(split[2], NumberStyles.Float, provider, out number))
+            if (double.TryParse(split[1], NumberStyles.Float, provider, out number))
             {
                 heading = number;
                 return true;
@@ -2341,11 +2341,11 @@ namespace IMU
                 }
                 var accz = int.Parse(sAccZ, NumberStyles.HexNumber);//Hex, Z-axis acceleration
                 var cmp = 32767;
-                // Values above 32767 are treated as the negative half. For example, 0x8001 gives
-                // (32769 − 32767) * 0.000625 − 20.48 = −20.47875.
+                // Values above 32767 are the negative half of a two's-complement word. For example,
+                // 0x8001 gives (32769 − 65536) * 0.000625 = −20.479375.
                 if (accz > cmp)
                 {
-                    accZ = (accz - cmp) * 0.000625 - 20.48;
+                    accZ = (accz - 65536) * 0.000625;
                 }
                 else
                 {
@@ -2376,14 +2376,13 @@ namespace IMU
 
         /// <summary>
         /// Expects '#' at the start, the channel digit at position 4 and the value from position 5
-        /// to the end. Lines of five characters or fewer throw, and the callers' catch blocks
-        /// handle that.
+        /// to the end. Lines shorter than five characters are rejected.
         /// </summary>
         private static bool TryParseAnalogValue(ref string line, ref int index, ref double value)
         {
             if (string.IsNullOrEmpty(line)) return false;
 
-            if (!line.StartsWith("#")) return false;
+            if (!line.StartsWith("#") || line.Length < 5) return false;
 
             if (!int.TryParse(line[4].ToString(), out index))
                 return false;
@@ -2948,7 +2947,7 @@ namespace IMU
             return true;
         }
 
-        public static bool TryParseCraneQuery(string line, int node, double axisX, double axisY, double axisZ, double offset, double distX, double distY, double distZ, int mode)
+        public static bool TryParseCraneQuery(string line, ref int node, ref double axisX, ref double axisY, ref double axisZ, ref double offset, ref double distX, ref double distY, ref double distZ, ref int mode)
         {
             var split = line.Split(',');
             if (!int.TryParse(split[0], out node)) return false;

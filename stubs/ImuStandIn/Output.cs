@@ -161,12 +161,12 @@ namespace ImuStandIn
         }
 
         /// <summary>
-        /// TSS1 vertical acceleration: counts of 0.000625, values below 0 in the upper half.
+        /// TSS1 vertical acceleration: counts of 0.000625 in a two's-complement word.
         /// </summary>
         static int AccZ(double v)
         {
             var n = (int)Math.Round(v / 0.000625);
-            return n >= 0 ? Math.Min(n, 32767) : Math.Max(1, (int)Math.Round((v + 20.48) / 0.000625)) + 32767;
+            return n >= 0 ? Math.Min(n, 32767) : Math.Max(n, -32768) + 65536;
         }
 
         /// <summary>

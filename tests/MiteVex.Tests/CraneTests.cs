@@ -149,6 +149,15 @@ namespace MiteVex.Tests
                 });
                 Assert.Equal("1,0,0,1,1.57,0.00,0.00,5.00,0", host.Sensor.Get(90, "1"));
                 Assert.EndsWith(",1", host.Sensor.Get(88));
+
+                // PenCO has no Hex unit: choosing it while Hex is shown switches to Degrees.
+                FormHost.Run(() =>
+                {
+                    f.comboCraneProtocol.SelectedItem = CraneProtocol.PenCR;
+                    f.textAngleUnit.SelectedItem = AngleType.Hex;
+                    f.comboCraneProtocol.SelectedItem = CraneProtocol.PenCO;
+                });
+                Assert.Equal(AngleType.Degrees, FormHost.Run(() => f.textAngleUnit.SelectedItem));
             }
         }
     }

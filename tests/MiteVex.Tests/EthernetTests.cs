@@ -27,6 +27,11 @@ namespace MiteVex.Tests
                 sensor.Set(133, "19600");
                 sensor.Set(130, "1");
                 sensor.Start();
+                // A command to the known address goes out before any packet has come in.
+                var early = new MiteVex.AppCode.UDPCommunicator(19500, 19502, "127.0.0.1", false);
+                Assert.True(early.SendData("$SMC025#"));
+                early.StopListening();
+                Assert.True(FormHost.WaitFor(() => sensor.Received.Contains("$SMC025#")));
                 var form = host.Form;
                 var dialog = OpenSelectSensor(form);
                 FormHost.Run(() =>

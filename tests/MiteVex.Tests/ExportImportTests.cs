@@ -64,6 +64,15 @@ namespace MiteVex.Tests
                 Assert.Equal("1,1", host.Sensor.Get(87));
                 Assert.Equal("1,0,0,1,0.52,0.00,0.00,0.00,0", host.Sensor.Get(90, "1"));
                 host.WaitForSettings();
+
+                // Hardware without Ethernet still exports its roll, pitch and yaw rates.
+                var settings = FormHost.Run(() =>
+                {
+                    typeof(MainForm).GetField("_hwid", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(host.Form, 250);
+                    host.Form.cbRPYRates.SelectedIndex = 1;
+                    return (IMUConfigurationSettings)FormHost.Call(host.Form, "BuildSettingsObjectFromApplicationControls");
+                });
+                Assert.Equal(1, settings.RPYRates);
             }
         }
 

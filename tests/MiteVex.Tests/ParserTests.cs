@@ -128,11 +128,12 @@ namespace MiteVex.Tests
         [InlineData("Digilog", "H1205P-0310R+0045E\r\n", 120.5, -3.1, 0.45)]
         [InlineData("MicroTilt", "P+00.16R-01.25\r\n", 0.16, -1.25)]
         [InlineData("CDL1", "H358.2P+000.03R-000.02T39.4D\r\n", 358.2, 0.03, -0.02)]
-        [InlineData("TMC2", "$C0123.4P-01.07R+02.25X0.012Y-0.034Z1.005T25.6E0000*5A\r\n", 123.4, -1.07, 2.25, 25.6, 0.012, -0.034, 1.005)]
+        [InlineData("TMC2", "$C0123.4P-01.07R+02.25X0.012Y-0.034Z1.005T+25.6E0000*5A\r\n", 123.4, -1.07, 2.25, 25.6, 0.012, -0.034, 1.005)]
         [InlineData("HDG", "$HCHDG,123.4,1.5,E,2.5,W*2F\r\n", 123.4, 1.5, 2.5)]
         [InlineData("AMS", "HEADING = 123.4\r\nTILT = -1.5\r\nXTILT = 2.25\r\nSTATUS = VALID\r\n", 123.4, -1.5, 2.25)]
         [InlineData("Aadi", "MEASUREMENT\tTide Level[m]\t1.5\tSign. Height[m]\t2.25\tMax Height[m]\t3.5\tMean Period[s]\t7.25", 1.5, 2.25, 3.5, 7.25)]
         [InlineData("TRO", "$PSTRO,1,M,2.25,P*3A\r\n")]
+        [InlineData("HDM", "$HCHDM,123.4,M*2F\r\n", 123.4)]
         [InlineData("HDM", "$HCHDM,n/a,M*2F\r\n")]
         [InlineData("AMS", "HEADING = 123.4\r\nSTATUS = INVALID\r\n")]
         public void LoggerLines(string kind, string line, params double[] expected)
@@ -143,7 +144,7 @@ namespace MiteVex.Tests
 
         [Theory]
         [InlineData("TSS1", ":1A0010 -0123 +0250 -0075", 2.5, -0.75, -1.23, 0.9958, 0.9958, 0.01)]
-        [InlineData("TSS1 swapped", ":1A0180 -0123 +0250 -0075", 2.5, -0.75, -1.23, 0.9958, 0.9958, -20.47875)]
+        [InlineData("TSS1 swapped", ":1A0180 -0123 +0250 -0075", 2.5, -0.75, -1.23, 0.9958, 0.9958, -20.479375)]
         [InlineData("TSS3", ": -0930 +0916 -0880 +0962", -9.3, 9.16, -8.8, 9.62)]
         [InlineData("TSS1", ":1A0010 -01X3 +0250 -0075")]
         [InlineData("TSS3", ": -0930 +0916 -0880 +09.2")]
@@ -184,6 +185,7 @@ namespace MiteVex.Tests
         [InlineData("7", "#AI 0 16.00", 2.5, 0.0, 0.0)]
         [InlineData("10", "#AI 3 5.00")]
         [InlineData("20", "#AI 0 1,5")]
+        [InlineData("40", "#AI")]
         public void AnalogLines(string kind, string line, params double[] expected)
         {
             var v = new double[3];

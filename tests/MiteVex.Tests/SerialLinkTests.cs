@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -48,7 +49,7 @@ namespace MiteVex.Tests
         }
 
         [Fact]
-        public void SelectSensorRefusesEqualUdpPorts()
+        public void SelectSensorRefusesEqualUdpPortsAndANonNumericBitrate()
         {
             using (var host = new FormHost())
             {
@@ -62,6 +63,13 @@ namespace MiteVex.Tests
                 });
                 Assert.Equal("Port numbers must be different from each other!", FormHost.CloseMessageBox());
                 Assert.False(Config.UdpCommunicationActive);
+                FormHost.Post(() =>
+                {
+                    Control<RadioButton>(dialog, "rbUseSerialForCommunication").Checked = true;
+                    Control<ComboBox>(dialog, "cbBaudrate").Text = "fast";
+                    Control<Button>(dialog, "btnOK").PerformClick();
+                });
+                Assert.Equal("The bitrate and data bits must be numbers!", FormHost.CloseMessageBox());
                 FormHost.Run(() => dialog.Close());
             }
         }
@@ -82,6 +90,9 @@ namespace MiteVex.Tests
                 var values = FormHost.Field<SensorValues>(host.Form, "sensorValues");
                 Assert.Equal(expected, values.GetDataValue(field), 3);
                 Assert.Equal(protocol < 0 ? SensorProtocol.None : (SensorProtocol)protocol, FormHost.Field<SensorProtocol>(host.Form, "validProtocol"));
+                // The protocol list and the cached protocol agree.
+                var current = FormHost.Field<Protocol>(host.Form, "currentProtocol");
+                Assert.Equal(current == null ? 0 : current.Index, FormHost.Run(() => host.Form.SelectedProtocolIndex));
             }
         }
 
@@ -156,6 +167,17 @@ namespace MiteVex.Tests
                 Assert.True(FormHost.Run(() => host.Form.lboxReceivedData.Items.Cast<object>().Any(i => i.ToString().StartsWith(">$SMC025#"))));
                 FormHost.Run(() => FormHost.Call(host.Form, "buttonClear_Click", null, EventArgs.Empty));
                 Assert.Equal(0, FormHost.Run(() => host.Form.lboxReceivedData.Items.Count));
+                // The emptied list paints in the background colour set on it.
+                Assert.Equal(Color.Navy.ToArgb(), FormHost.Run(() =>
+                {
+                    var list = host.Form.lboxReceivedData;
+                    list.BackColor = Color.Navy;
+                    using (var image = new Bitmap(list.Width, list.Height))
+                    {
+                        list.DrawToBitmap(image, new Rectangle(0, 0, list.Width, list.Height));
+                        return image.GetPixel(list.Width / 2, list.Height / 2).ToArgb();
+                    }
+                }));
             }
         }
     }

@@ -135,6 +135,14 @@ namespace MiteVex.Tests
                 Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.labelAidingInstrumentValue.Text) == "GPS"));
                 Assert.True(FormHost.WaitFor(() => FormHost.Run(() => host.Form.numericYear.Value) == host.Sensor.Clock.Year));
                 Assert.Equal((decimal)host.Sensor.Clock.Hour, FormHost.Run(() => host.Form.spedtHour.Value));
+                // A day the month does not have is reported.
+                FormHost.Post(() =>
+                {
+                    host.Form.numericMonth.Value = 4;
+                    host.Form.numericDay.Value = 31;
+                    Click(host.Form, "buttonSetDateTime_Click");
+                });
+                Assert.Equal("Invalid date", FormHost.CloseMessageBox());
             }
         }
 

@@ -12,12 +12,15 @@ namespace MiteVex.Tests
         [Fact]
         public void MainFormShowsItsTabsMenuAndStatusBarAndHelpAboutOpens()
         {
+            // A flag with nothing after its "=" is ignored at start.
+            typeof(MainForm).Assembly.GetType("MiteVex.Program").GetMethod("Parse", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new[] { "-overlapped=" } });
             using (var host = new FormHost())
             {
                 MainForm form = host.Form;
                 string[] tabs = FormHost.Run(() => form.tabControl.TabPages.Cast<TabPage>().Select(p => p.Name).ToArray());
                 Assert.Equal(new[] { "tabMonitor", "tabProtocol", "tabEthernet", "tabSettings", "tabAiding", "tabMagnetometer", "tabRemoteHeave", "tabReceivedData" }, tabs);
                 Assert.True(FormHost.Run(() => form.Visible && form.MainMenuStrip == form.menuStrip && form.menuStrip.Visible && form.statusStrip.Visible));
+                Assert.Equal(form.Angle, FormHost.Run(() => form.textAngleUnit.SelectedItem));
 
                 FormHost.Post(() => form.miHelpAbout.PerformClick());
                 string text = null;

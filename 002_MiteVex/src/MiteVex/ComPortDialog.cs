@@ -122,14 +122,15 @@ namespace MiteVex
             {
 
                 port = cbComport.Text;
-                // The parity items must stay in the order None, Odd, Even, Mark, Space, because
-                // the index is cast straight to the Parity enum, whose values run 0 to 4 in that
-                // order.
-                parity = (Parity)cbParity.SelectedIndex;
-                // The serial fields are not validated, so int.Parse throws on empty or non-numeric
-                // text typed into the combo boxes.
-                baudrate = int.Parse(cbBaudrate.Text);
-                dataBits = int.Parse(cbDataBits.Text);
+                // The parity items must stay in the order None, Odd, Even, Mark, Space, as GetParity
+                // reads them; no selection gives None.
+                parity = GetParity();
+                // Empty or non-numeric text typed into the combo boxes is reported.
+                if (!int.TryParse(cbBaudrate.Text, out baudrate) || !int.TryParse(cbDataBits.Text, out dataBits))
+                {
+                    MessageBox.Show("The bitrate and data bits must be numbers!", "Input error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 // With no stop-bit selection (index -1), the value stays One, unlike GetStopBits,
                 // which returns None.
                 stopBits = StopBits.One;

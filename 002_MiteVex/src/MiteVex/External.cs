@@ -149,13 +149,14 @@ namespace MiteVex{
         }
 
         /// <summary>
-        /// Unlike GetData and the RemoveExternal methods, this clears both lists without taking the
-        /// lock.
+        /// Clears both lists under the lock, as GetData and the RemoveExternal methods do.
         /// </summary>
         public void Clear(){
-            hdg.Clear();
-            vel.Clear();
-            HasChanges = false;
+            lock (sync) {
+                hdg.Clear();
+                vel.Clear();
+                HasChanges = false;
+            }
         }
 
         /// <summary>

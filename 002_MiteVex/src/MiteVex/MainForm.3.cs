@@ -750,9 +750,10 @@ namespace MiteVex
             int hour = (int)spedtHour.Value;
             int minute = (int)spedtMinute.Value;
             int second = (int)spedtSecond.Value;
-            // DateTime throws on an impossible date such as 31 February. That exception is not
-            // caught here.
-            DateTime dt = new DateTime(year, month, day, hour, minute, second);
+            // DateTime throws on an impossible date such as 31 February, which is reported.
+            DateTime dt;
+            try { dt = new DateTime(year, month, day, hour, minute, second); }
+            catch (ArgumentOutOfRangeException) { MessageBox.Show("Invalid date"); return; }
             string dateCmd = IMU.Generator.GenerateSetDate(dt);
             string timeCmd = IMU.Generator.GenerateSetTime(dt);
 

@@ -144,7 +144,7 @@ namespace MiteVex
                     SetRemoteHeaveZ(remoteHeave);
                 }
             }
-            catch { }
+            catch (Exception) { MessageBox.Show("The remote heave values could not be set"); }
         }
 
         private void buttonHeaveClear_Click(object sender, EventArgs e)
@@ -620,12 +620,12 @@ namespace MiteVex
                     }
                     int accZ = Int32.Parse(str, System.Globalization.NumberStyles.HexNumber);
                     int v = 32767;
-                    // Values above 32767 are treated as the negative half. For example, 0x8000 =
-                    // 32768 gives (1 × 0.000625) − 20.48 = −20.479375, while 0x0010 = 16 gives
-                    // 0.01.
+                    // Values above 32767 are the negative half of a two's-complement word. For
+                    // example, 0x8000 = 32768 gives (32768 − 65536) × 0.000625 = −20.48, while
+                    // 0x0010 = 16 gives 0.01.
                     if (accZ > v)
                     {
-                        this.sensorValues.AccZ = ((double)(accZ - v) * 0.000625) - 20.48;
+                        this.sensorValues.AccZ = (double)(accZ - 65536) * 0.000625;
                     }
                     else
                     {
@@ -731,8 +731,8 @@ namespace MiteVex
 
         private void miHelpAbout_Click(object sender, EventArgs e)
         {
-            AboutDlg dlg = new AboutDlg();
-            dlg.ShowDialog(this);
+            using (AboutDlg dlg = new AboutDlg())
+                dlg.ShowDialog(this);
         }
 
         private void bgwGetParams_DoWork(object sender, DoWorkEventArgs e)
@@ -961,9 +961,8 @@ namespace MiteVex
                     break;
 
                 case CraneProtocol.PenCR:
-                    // Add does not check for an existing entry, so selecting PenCR more than once
-                    // lists Hex more than once.
-                    textAngleUnit.Items.Add(AngleType.Hex);
+                    if (!textAngleUnit.Items.Contains(AngleType.Hex))
+                        textAngleUnit.Items.Add(AngleType.Hex);
                     break;
             }
         }

@@ -637,31 +637,32 @@ namespace MiteVex
                 settings.ARPTimeout = frmTCPAdvSettings.ARPTimeout.ToString();
                 settings.ARPFrequency = frmTCPAdvSettings.ARPFrequency.ToString();
                 settings.TCPHandshakeTimeout = frmTCPAdvSettings.TCPHandshakeTimeout.ToString();
+            }
 
-                if (RollPitchYawRateAvailable())
-                {
-                    settings.RPYRates = cbRPYRates.SelectedIndex;
-                }
+            // The features below have their own hardware checks, as import has.
+            if (RollPitchYawRateAvailable())
+            {
+                settings.RPYRates = cbRPYRates.SelectedIndex;
+            }
 
-                if (UDPEncoderInputAvailable())
-                {
-                    settings.EncoderUDPInputPort = txtEncoderUDPInputPort.Text;
-                }
+            if (UDPEncoderInputAvailable())
+            {
+                settings.EncoderUDPInputPort = txtEncoderUDPInputPort.Text;
+            }
 
-                if (MultiOutputRateAvailable())
-                {
-                    settings.OutputRatePort1_2 = nudPort1And2.Value.ToString();
-                    // SelectedItem must be set here, otherwise ToString throws
-                    // NullReferenceException.
-                    settings.OutputRatePort3 = cmbPort3OutputRate.SelectedItem.ToString().Trim();
-                    settings.OutputRateEthernet = cmbEthernetOutputRate.SelectedItem.ToString().Trim();
-                }
-                if (RemoteHeaveFilterAvailable())
-                {
-                    // Format is "length,enabled". Example: length 10 with the filter on gives
-                    // "10,1".
-                    settings.RemoteHeaveFilter = nudRemoteHeaveFilterLength.Value + "," + (chkEnableRemoteHeaveFilter.Checked ? "1" : "0");
-                }
+            if (MultiOutputRateAvailable())
+            {
+                settings.OutputRatePort1_2 = nudPort1And2.Value.ToString();
+                // SelectedItem must be set here, otherwise ToString throws
+                // NullReferenceException.
+                settings.OutputRatePort3 = cmbPort3OutputRate.SelectedItem.ToString().Trim();
+                settings.OutputRateEthernet = cmbEthernetOutputRate.SelectedItem.ToString().Trim();
+            }
+            if (RemoteHeaveFilterAvailable())
+            {
+                // Format is "length,enabled". Example: length 10 with the filter on gives
+                // "10,1".
+                settings.RemoteHeaveFilter = nudRemoteHeaveFilterLength.Value + "," + (chkEnableRemoteHeaveFilter.Checked ? "1" : "0");
             }
 
 			return settings;

@@ -26,9 +26,10 @@ namespace MiteVex
                 Active = false;
                 AllowStopEthernet = true;
                 _udpCommunicator.StartListening();
-                // The communicator learns where to send from the sensor's first packet, so the
-                // commands that follow wait for it (the sensor streams its frames).
-                long start = Environment.TickCount;
+                // Without an IMU address the communicator learns where to send from the sensor's
+                // first packet, so the commands that follow wait for it (the sensor streams its
+                // frames).
+                int start = Environment.TickCount;
                 while (!Active && Environment.TickCount - start < answerTimeOutSlow)
                     Thread.Sleep(1);
             }

@@ -53,12 +53,11 @@ namespace MiteVex
 
         private void GotCraneAnswer(string value, string[] parts)
         {
-            if (parts.Length < 9 || !Parser.TryParseCraneQuery(value, 0, 0, 0, 0, 0, 0, 0, 0, 0))
+            int node = 0, mode = 0;
+            double[] v = new double[7];
+            if (parts.Length < 9 || !Parser.TryParseCraneQuery(value, ref node, ref v[0], ref v[1], ref v[2], ref v[3], ref v[4], ref v[5], ref v[6], ref mode))
                 return;
-            double[] v = new double[9];
-            for (int i = 0; i < 9; i++)
-                v[i] = double.Parse(parts[i], NumberStyles.Float, provider);
-            GotCraneData((int)v[0], v[1], v[2], v[3], v[4], v[5], v[6], v[7], (int)v[8]);
+            GotCraneData(node, v[0], v[1], v[2], v[3], v[4], v[5], v[6], mode);
             DrawCrane();
         }
 

@@ -115,9 +115,8 @@ namespace MiteVex
         public int SelectedProtocolIndex { get { return (comboProtocols.SelectedItem != null) ? ((Protocol)comboProtocols.SelectedItem).Index : 0; } 
             set 
             {
-                // Only the cached currentProtocol changes; the combo selection is left alone, so
-                // the getter keeps returning the combo's index. With no match, currentProtocol
-                // keeps its old value.
+                // The cached currentProtocol and the combo selection change together, so the
+                // getter returns the new index. With no match, both keep their old values.
                 foreach (object item in comboProtocols.Items)
                 {
                     if (item is Protocol)
@@ -127,6 +126,7 @@ namespace MiteVex
                             if (protocol.Index == value)
                             {
                                 currentProtocol = protocol;
+                                RunOnForm(delegate { comboProtocols.SelectedItem = protocol; });
                                 break;
                             }
                     }
@@ -164,8 +164,8 @@ namespace MiteVex
 
         public CraneProtocol SelectedCraneProtocol
         {
-            get { return (CraneProtocol)comboCraneProtocol.SelectedValue; }
-            set { comboCraneProtocol.SelectedValue = value; }
+            get { return (CraneProtocol)comboCraneProtocol.SelectedItem; }
+            set { comboCraneProtocol.SelectedItem = value; }
         }
 
 
@@ -323,9 +323,9 @@ namespace MiteVex
             textAngleUnit.Items.Clear();
             textAngleUnit.Items.Add(AngleType.Degrees);
             textAngleUnit.Items.Add(AngleType.Radians);
-            // Index 1 is Radians, the second item added above, so the form starts in radians
-            // although the _angle field starts at Degrees.
-            textAngleUnit.SelectedIndex = 1;
+            // Index 0 is Degrees, the first item added above, so the form starts in degrees as
+            // the _angle field does.
+            textAngleUnit.SelectedIndex = 0;
             textAngleUnit.SelectedIndexChanged += textAngleUnit_SelectedIndexChanged;
 
             comboCraneProtocol.Items.Clear();
@@ -537,9 +537,8 @@ namespace MiteVex
         protected void WaitForAnswerFast()
         {
             // Environment.TickCount is an int that wraps after about 24.9 days; the subtraction is
-            // done in long, so a wrap during a wait gives a large negative difference and the wait
-            // keeps going past the timeout.
-            long time = Environment.TickCount;
+            // done in int, so a wrap during a wait still gives the elapsed time.
+            int time = Environment.TickCount;
             // The wait ends as soon as dataReceived becomes true or the timeout passes;
             // dataReceived is not reset here, so a caller must clear it before sending or the wait
             // returns at once.
@@ -552,7 +551,7 @@ namespace MiteVex
         /// </summary>
         protected void WaitForAnswerSlow()
         {
-            long time = Environment.TickCount;
+            int time = Environment.TickCount;
             // Same rule as the fast wait, with a 1000 ms limit; each pass sleeps 1 ms, so the real
             // limit is rounded up by the timer resolution.
             while ((Environment.TickCount - time) < answerTimeOutSlow && (!dataReceived))

@@ -42,11 +42,11 @@ namespace MiteVex
                     else if (arg.Contains("="))
                     {
                         // Empty entries are dropped, so "-overlapped=" yields a single element and
-                        // reading the value below throws IndexOutOfRangeException. Any text after
-                        // a second "=" is also lost, since only the first two parts are read.
+                        // an empty value. Any text after a second "=" is lost, since only the
+                        // first two parts are read.
                         string[] nvPair = arg.Split(new []{"="}, StringSplitOptions.RemoveEmptyEntries);
                         string name = nvPair[0];
-                        string value = nvPair[1];
+                        string value = nvPair.Length > 1 ? nvPair[1] : string.Empty;
 
                         // Names with no matching case are ignored without any message.
                         switch (name)

@@ -9,7 +9,8 @@ namespace MiteVex.AppCode
     public class FastListBox : ListBox
     {
         /// <summary>
-        /// Brushes are created once from the colors set at construction and reused for every paint.
+        /// Brushes are created once, follow the BackColor and ForeColor set later, and are reused for
+        /// every paint.
         /// </summary>
         private SolidBrush _back;
         private SolidBrush _text;
@@ -36,6 +37,30 @@ namespace MiteVex.AppCode
 
             _back = new SolidBrush(BackColor);
             _text = new SolidBrush(ForeColor);
+        }
+
+        protected override void OnBackColorChanged(EventArgs e)
+        {
+            if (_back != null)
+                _back.Color = BackColor;
+            base.OnBackColorChanged(e);
+        }
+
+        protected override void OnForeColorChanged(EventArgs e)
+        {
+            if (_text != null)
+                _text.Color = ForeColor;
+            base.OnForeColorChanged(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _back.Dispose();
+                _text.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         protected override void OnDrawItem(DrawItemEventArgs e)
@@ -103,6 +128,7 @@ namespace MiteVex.AppCode
                     }
                 }
             }
+            region.Dispose();
 
             base.OnPaint(e); // raise Paint event
         }

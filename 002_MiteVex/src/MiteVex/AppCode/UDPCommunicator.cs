@@ -241,6 +241,11 @@ namespace MiteVex.AppCode
                 }
                 else
                 {
+                    if (_remoteEndPointFromLocalToImu == null)
+                    {
+                        _remoteEndPointFromLocalToImu = new IPEndPoint(IPAddress.Parse(_imuIpAddress), _imuPort);
+                    }
+
                     _udpListener.Send(UDPHelper.CombineByteArrays(imuIpAddressBytes, dataBytes),
                     imuIpAddressBytes.Length + dataBytes.Length,
                     _remoteEndPointFromLocalToImu);
@@ -257,6 +262,7 @@ namespace MiteVex.AppCode
         public bool SendScanCommand()
         {
             var networkBroadcastAddresses = UDPHelper.GetNetworkBroadcastAddresses();
+            var sent = true;
 
             foreach (var networkBroadcastAddress in networkBroadcastAddresses)
             {
@@ -272,11 +278,11 @@ namespace MiteVex.AppCode
                 }
                 catch
                 {
-                    return false;
+                    sent = false;
                 }
             }
 
-            return true;
+            return sent;
         }
 
         #endregion

@@ -59,6 +59,8 @@ namespace MiteVex.CraneVisualization
             }
 
             Bitmap returnBitmap = resultIMage.composeImage();
+            foreach (ImagePart part in resultIMage.images)
+                part.image.Dispose();
             return returnBitmap;
         }
 
@@ -114,8 +116,11 @@ namespace MiteVex.CraneVisualization
                     }
                 }
                 // Tiles are drawn in list order onto a canvas sized to the full display rectangle,
-                // and the result is cropped before return.
-                return CustomImageCropper.Crop(image);
+                // and the result is cropped before return; the uncropped canvas is then freed.
+                Bitmap cropped = CustomImageCropper.Crop(image);
+                if (cropped != image)
+                    image.Dispose();
+                return cropped;
             }
         }
 

@@ -29,8 +29,9 @@ namespace System.Windows.Forms
 
 		protected override void OnHandleDestroyed( EventArgs e )
 		{
-			// The tooltip is disposed only at runtime, not while the designer recreates handles.
-			if((!DesignMode) && (System.ComponentModel.LicenseManager.UsageMode == LicenseUsageMode.Runtime))
+			// The tooltip is disposed only at runtime, not while the designer or a property change
+			// recreates the handle.
+			if((!DesignMode) && (!RecreatingHandle) && (System.ComponentModel.LicenseManager.UsageMode == LicenseUsageMode.Runtime))
 			{
 				_tip.Dispose();
 				_tip = null;
@@ -46,7 +47,10 @@ namespace System.Windows.Forms
 			set
 			{
 				_caption = value;
-				_tip.SetToolTip( this, _caption );
+				if( _on )
+				{
+					_tip.SetToolTip( this, _caption );
+				}
 			}
 		}
 

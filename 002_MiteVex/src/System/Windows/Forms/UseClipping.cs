@@ -13,6 +13,7 @@ namespace System.Windows.Forms
 	{
 		private Graphics _g;
 		private Region _old;
+		private Region _new;
 
 		/// <summary>
 		/// Constructor
@@ -35,7 +36,7 @@ namespace System.Windows.Forms
 			n.Intersect( path );
 
 			//Set new clip
-			_g.Clip = n;
+			_g.Clip = _new = n;
 		}
 
 		/// <summary>
@@ -57,7 +58,7 @@ namespace System.Windows.Forms
 			n.Intersect( region );
 
 			//Set new clip
-			_g.Clip = n;
+			_g.Clip = _new = n;
 		}
 
 		/// <summary>
@@ -65,9 +66,12 @@ namespace System.Windows.Forms
 		/// </summary>
 		public void Dispose()
 		{
-			// Assigns the saved region back. Nested instances must be disposed in reverse order,
-			// or an outer clip is restored too early.
+			// Assigns the saved region back, then frees both regions (the Graphics keeps its own
+			// copy). Nested instances must be disposed in reverse order, or an outer clip is
+			// restored too early.
 			_g.Clip = _old;
+			_new.Dispose();
+			_old.Dispose();
 		}
 	}
 }
