@@ -42,6 +42,22 @@ namespace MiteVex.Tests
             Assert.Equal(new double[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, nodes.Select(n => n.Value));
             Assert.Equal(nodes.Select(n => n.Time).OrderBy(t => t), nodes.Select(n => n.Time));
             Assert.Equal(new[] { 10d, 1d }, new[] { buffer.Max, buffer.Min });
+
+            // Both old nodes expire in one pass, and the NaN among them leaves the sum as it is.
+            var gaps = new TimeBuffer(TimeSpan.FromSeconds(1));
+            gaps.Add(new DataNode(double.NaN, now.AddSeconds(-5)));
+            gaps.Add(new DataNode(2, now.AddSeconds(-3)));
+            gaps.Add(new DataNode(4, now));
+            Assert.Equal(new[] { 4d, 4d }, new[] { gaps.Total, gaps.Avg });
+
+            // A buffer with an id is collected once unused, and a replaced one keeps its successor's entry.
+            Guid gone = Guid.NewGuid(), kept = Guid.NewGuid();
+            new Action(() => { new TimeBuffer(gaps.Length, gone); new TimeBuffer(gaps.Length, kept); })();
+            var successor = new TimeBuffer(gaps.Length, kept);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Equal(new[] { false, true }, new[] { TimeBuffer.Directory.ContainsKey(gone), TimeBuffer.Directory.ContainsKey(kept) });
+            GC.KeepAlive(successor);
         }
 
         [Fact]
@@ -103,8 +119,14 @@ namespace MiteVex.Tests
             DateTime now = DateTime.Now;
             for (int i = 999; i >= 0; i--)
                 buffer.Add(new DataNode(2, now.AddMilliseconds(-10 * i)));
+            // A column beyond the decimal range, drawn first, must not stop the chart repainting.
+            var spike = new TimeBuffer(TimeSpan.FromSeconds(5));
+            spike.Add(new DataNode(2, now.AddSeconds(-1)));
+            spike.Add(new DataNode(1e30, now.AddSeconds(-0.7)));
+            spike.Add(new DataNode(2, now.AddSeconds(-0.5)));
             Form form = null;
             MSChart chart = null;
+            bool painted = false;
             FormHost.Run(() =>
             {
                 form = new Form { ClientSize = new Size(600, 300) };
@@ -113,13 +135,19 @@ namespace MiteVex.Tests
                 form.Show();
                 chart.SetRange(false, 5, -5);
                 chart.SetLimitationCritical(4, -4);
+                chart.Inner.Paint += delegate { painted = true; };
+                chart.Draw(spike);
                 chart.Draw(buffer);
             });
             Thread.Sleep(300);
+            FormHost.Run(() => { painted = false; chart.Draw(buffer); });
+            Assert.True(FormHost.WaitFor(() => painted), "repainted");
             RectangleF plot = RectangleF.Empty;
             Color line = Color.Empty;
             Bitmap bitmap = FormHost.Run(() =>
             {
+                // Rebuilt while no data comes in, the map keeps the idle time empty at the right.
+                chart.Recalculate();
                 chart.Draw(buffer);
                 var area = chart.Inner.ChartAreas[0];
                 var outer = Apply(new RectangleF(PointF.Empty, chart.Inner.ClientSize), area.Position);
@@ -138,7 +166,23 @@ namespace MiteVex.Tests
                 Assert.True(Has(bitmap, Color.Firebrick, plot, row(4)), "upper limit");
                 Assert.True(Has(bitmap, Color.Firebrick, plot, row(-4)), "lower limit");
                 Assert.False(Has(bitmap, Color.Firebrick, plot, row(0)), "limit at 0");
+                Assert.False(Has(bitmap, line, RectangleF.FromLTRB(plot.Right - 10, plot.Top, plot.Right, plot.Bottom), row(2)), "line in the idle time");
             }
+
+            // VirtualDraw fills the given series afresh; the column of 2 and 8 shows their geometric mean 4.
+            var gap = new TimeBuffer(TimeSpan.FromSeconds(10));
+            gap.Add(new DataNode(2, now.AddSeconds(-5)));
+            gap.Add(new DataNode(8, now.AddSeconds(-4.5)));
+            gap.Add(new DataNode(4, now.AddSeconds(-1.5)));
+            var series = new System.Windows.Forms.DataVisualization.Charting.Series("External");
+            FormHost.Run(() =>
+            {
+                var other = new MSChart { Algorith = 4 };
+                other.VirtualDraw(series, 10, gap);
+                other.Recalculate();
+                other.VirtualDraw(series, 10, gap);
+            });
+            Assert.Equal(new[] { 4d, 4d }, series.Points.Select(p => p.YValues[0]).Where(y => !double.IsNaN(y)));
         }
 
         private static RectangleF Apply(RectangleF r, System.Windows.Forms.DataVisualization.Charting.ElementPosition p)

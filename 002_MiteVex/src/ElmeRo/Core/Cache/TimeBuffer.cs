@@ -31,10 +31,10 @@ namespace ElmeRo.Core.Cache
 
         /// <summary>
         /// Static registry keyed by UniqueID. Only buffers with a non-empty Guid are entered, and a
-        /// later buffer with the same id replaces the earlier entry. Entries are removed in the
-        /// finalizer through Unregister.
+        /// later buffer with the same id replaces the earlier entry. Entries are weak, so an unused
+        /// buffer can be collected; its finalizer then removes its entry through Unregister.
         /// </summary>
-        public static Dictionary<Guid, TimeBuffer> Directory = new Dictionary<Guid, TimeBuffer>();
+        public static Dictionary<Guid, WeakReference> Directory = new Dictionary<Guid, WeakReference>();
 
         private object _owner = null;
         private readonly Guid _uniqueID;
@@ -84,6 +84,7 @@ namespace ElmeRo.Core.Cache
             _sum = buffer._sum;
             _indexMax = buffer._indexMax;
             _indexMin = buffer._indexMin;
+            _totalAvg = buffer._totalAvg;
             Register();
         }
 
@@ -96,15 +97,28 @@ namespace ElmeRo.Core.Cache
         {
             if (HasUniqueID)
             {
-                Directory[UniqueID] = this;
+                lock (Directory)
+                {
+                    Directory[UniqueID] = new WeakReference(this);
+                }
             }
         }
 
         private void Unregister()
         {
+            WeakReference entry;
+
+            // Runs on the finalizer thread. An entry still alive belongs to a later buffer with the
+            // same id and is kept.
             if (HasUniqueID)
             {
-                Directory.Remove(UniqueID);
+                lock (Directory)
+                {
+                    if (Directory.TryGetValue(UniqueID, out entry) && !entry.IsAlive)
+                    {
+                        Directory.Remove(UniqueID);
+                    }
+                }
             }
         }
 
@@ -259,8 +273,9 @@ namespace ElmeRo.Core.Cache
                 _indexMin = _list.Count - 1;
             }
 
-            // Adds up the running average after every add; MasterAvg divides this total by Count.
-            _totalAvg += (float)Avg;
+            // Adds up the average each node was stamped with, which SelfCheck subtracts again on
+            // expiry; MasterAvg divides this total by Count.
+            _totalAvg += node.Average;
         }
 
         public virtual void Add(TimeBuffer buffer)
@@ -314,7 +329,7 @@ namespace ElmeRo.Core.Cache
             // nodes must be in time order. FirstValue moves forward as _nullStart grows.
             // compareWithFirst measures the span from oldest to newest; otherwise age is measured
             // against DateTime.Now.
-            for (int i = _nullStart; i < Count; i++)
+            for (int i = _nullStart; i < _list.Count; i++)
             {
                 //boolean to set depending if should be removed
                 bool t;
@@ -387,10 +402,13 @@ namespace ElmeRo.Core.Cache
         }
 
         //RemoveValue:
-        //Subtracts given "value" from Sum
+        //Subtracts given "value" from Sum; NaN was never added to it
         protected virtual void RemoveValue(double value)
         {
-            _sum -= value;
+            if (!double.IsNaN(value))
+            {
+                _sum -= value;
+            }
         }
 
         public List<DataNode> GetRawData()
@@ -461,6 +479,7 @@ namespace ElmeRo.Core.Cache
             _avg = 0d;
             _maxAvg = 0d;
             _sum = 0d;
+            _totalAvg = 0;
             _indexMax = 0;
             _indexMin = 0;
         }

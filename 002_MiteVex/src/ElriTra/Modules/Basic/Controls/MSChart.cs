@@ -270,8 +270,8 @@ namespace ElriTra.Modules.Basic.Controls
 										Value value = both[i];
 
 										// A value beyond the decimal range makes the whole draw
-										// give up; the catch below logs it and the series stays
-										// suspended.
+										// give up; the catch below logs it and the finally resumes
+										// the series.
 										if (value.Invalid)
 										{
 											throw new Exception();
@@ -335,12 +335,15 @@ namespace ElriTra.Modules.Basic.Controls
 										}
 									}
 
-									_series.Points.ResumeUpdates();
 									UpdateCustomLabels();
 								}
 								catch (Exception e)
 								{
 									Console.WriteLine("[E] [Chart] {0} ({1}).", e.Message, e.ToString());
+								}
+								finally
+								{
+									_series.Points.ResumeUpdates();
 								}
 							};
 
@@ -663,6 +666,11 @@ namespace ElriTra.Modules.Basic.Controls
 			{
 				_limitWarningUp.IntervalOffset = Int16.MaxValue;
 				_limitWarningDown.IntervalOffset = Int16.MinValue;
+			}
+
+			if (ChildChart != null)
+			{
+				ChildChart.SetLimitationWarning(top, bottom);
 			}
 		}
 
@@ -1086,10 +1094,8 @@ namespace ElriTra.Modules.Basic.Controls
 						{
 							System.Array.Copy(_map, pos2, copy, 0, _map.Length - pos2);
 						}
-						else
-						{
-							_map = copy;
-						}
+
+						_map = copy;
 
 						int i3 = _map.Length - 1;
 						bool isSolid = false;
@@ -1458,7 +1464,7 @@ namespace ElriTra.Modules.Basic.Controls
 					avg *= d;
 				}
 
-				avg = avg * (1d / points.Count);
+				avg = Math.Pow(avg, 1d / points.Count);
 
 				q = avg;
 			}
@@ -1633,7 +1639,7 @@ namespace ElriTra.Modules.Basic.Controls
 
 			if (CompressData2(width, buffer.GetRawData(), ref l))
 			{
-				_series.Points.Clear();
+				s.Points.Clear();
 
 				for (int i = 0; i < l.Count; i++)
 				{
