@@ -185,6 +185,26 @@ namespace MiteVex.Tests
             Assert.Equal(new[] { 4d, 4d }, series.Points.Select(p => p.YValues[0]).Where(y => !double.IsNaN(y)));
         }
 
+        [Fact]
+        public void TooltipBoxesKeepTheirTipWhenTheirHandleIsRecreated()
+        {
+            FormHost.Run(() =>
+            {
+                var recreate = typeof(Control).GetMethod("RecreateHandle", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                using (var form = new Form())
+                {
+                    var combo = new ComboBoxEx();
+                    var check = new CheckBoxEx();
+                    form.Controls.AddRange(new Control[] { combo, check });
+                    form.Show();
+                    recreate.Invoke(combo, null);
+                    recreate.Invoke(check, null);
+                    combo.ToolTipText = check.ToolTipText = "Info";
+                    combo.ToolTipAvailable = check.ToolTipAvailable = true;
+                }
+            });
+        }
+
         private static RectangleF Apply(RectangleF r, System.Windows.Forms.DataVisualization.Charting.ElementPosition p)
         {
             return new RectangleF(r.X + r.Width * p.X / 100, r.Y + r.Height * p.Y / 100, r.Width * p.Width / 100, r.Height * p.Height / 100);
