@@ -213,11 +213,7 @@ namespace MiteVex
                     if (parts.Length > 1 && parts[1].Trim() == "2")
                         SelectedProtocolIndex3 = (int)number;
                     else
-                    {
                         SelectedProtocolIndex = (int)number;
-                        if (currentProtocol != null && currentProtocol.Index == (int)number)
-                            comboProtocols.SelectedItem = currentProtocol;
-                    }
                     break;
                 case Command.CMD_GET_UPDATE_INTERVAL:
                     _currentOutputFrequency = (int)number;
