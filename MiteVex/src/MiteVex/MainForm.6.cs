@@ -119,7 +119,7 @@ namespace MiteVex
                 return 1;
             if (Parser.StartsWith(ref line, "$PSMCV") && Parser.TryParsePSMCV(ref line, ref v.Roll, ref v.Pitch, ref v.Heave, ref v.RollVelocity, ref v.PitchVelocity, ref v.HeaveVelocity))
                 return 3;
-            // $PSMCT,date,time,roll,pitch,heave: 001_IMU has no reader of its own for it.
+            // $PSMCT,date,time,roll,pitch,heave: the IMU library has no reader of its own for it.
             string[] psmct = Parser.StartsWith(ref line, "$PSMCT") ? line.Split(',') : null;
             if (psmct != null && psmct.Length == 6 && double.TryParse(psmct[3], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out v.Roll)
                 && double.TryParse(psmct[4], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out v.Pitch)
