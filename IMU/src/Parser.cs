@@ -25,7 +25,7 @@ namespace IMU
         // H358.2P0.03R-0.02T39.4D
         const string PatternCDL1 = @"H\d+\.\dP(-|\+){0,1}\d+\.\d+R(-|\+){0,1}\d+\.\d+T\d+\.\dD*";
         // $C0004.1P-00.07R-00.25X0.000Y0.000Z1.00T+25.6EBF
-        const string PatternTMC2 = @"\$C\d+\.\d+P(-|\+){0,1}\d+\.\d+R(-|\+){0,1}\d+\.\d+X(-|\+){0,1}\d+\.\d+Y(-|\+){0,1}\d+\.\d+Z(-|\+){0,1}\d+\.\d+T(-|\+){0,1}\d+.\d+E......";
+        const string PatternTCM2 = @"\$C\d+\.\d+P(-|\+){0,1}\d+\.\d+R(-|\+){0,1}\d+\.\d+X(-|\+){0,1}\d+\.\d+Y(-|\+){0,1}\d+\.\d+Z(-|\+){0,1}\d+\.\d+T(-|\+){0,1}\d+.\d+E......";
         // $--HDGx.x,x.x,a,x.x,a*hh<CR><LF>
         const string PatternHDG = @"\$..HDG,(-|\+){0,1}\d+\.\d+,(-|\+){0,1}\d+\.\d+,.,(-|\+){0,1}\d+\.\d+,.\*..";
         // $PSMCA,Roll_angle,Pitch_angle,Heave,Surge,Sway*hh<CR><LF>
@@ -64,7 +64,7 @@ namespace IMU
         private static readonly Regex regexDigilog;
         private static readonly Regex regexMicroTilt;
         private static readonly Regex regexCDL1;
-        private static readonly Regex regexTMC2;
+        private static readonly Regex regexTCM2;
         private static readonly Regex regexHDG;
         private static readonly Regex regexPSMCA;
         private static readonly Regex regexPSMCC;
@@ -96,7 +96,7 @@ namespace IMU
             regexMDL = new Regex(PatternMDL, options);
             regexMicroTilt = new Regex(PatternMicroTilt, options);
             regexCDL1 = new Regex(PatternCDL1, options);
-            regexTMC2 = new Regex(PatternTMC2, options);
+            regexTCM2 = new Regex(PatternTCM2, options);
             regexHDG = new Regex(PatternHDG, options);
             regexPSMCA = new Regex(PatternPSMCA, options);
             regexPSMCC = new Regex(PatternPSMCC, options);
@@ -1998,25 +1998,25 @@ namespace IMU
             return status;
         }
 
-        public static bool TryParseTMC2(ref string line, ref double heading, ref double pitch, ref double roll)
+        public static bool TryParseTCM2(ref string line, ref double heading, ref double pitch, ref double roll)
         {
             double value = 0;
-            return TryParseTMC2(ref line, ref heading, ref pitch, ref roll, ref value);
+            return TryParseTCM2(ref line, ref heading, ref pitch, ref roll, ref value);
         }
 
-        public static bool TryParseTMC2(ref string line, ref double heading, ref double pitch, ref double roll, ref double temperature)
+        public static bool TryParseTCM2(ref string line, ref double heading, ref double pitch, ref double roll, ref double temperature)
         {
             double value1 = 0;
             double value2 = 0;
             double value3 = 0;
-            return TryParseTMC2(ref line, ref heading, ref pitch, ref roll, ref temperature, ref value1, ref value2, ref value3);
+            return TryParseTCM2(ref line, ref heading, ref pitch, ref roll, ref temperature, ref value1, ref value2, ref value3);
         }
 
         /// <summary>
         /// Field boundaries come from the first occurrence of each letter in the match. This works
         /// because the letters C, P, R, X, Y, Z, T and E appear there only as field tags.
         /// </summary>
-        public static bool TryParseTMC2(ref string line, ref double heading, ref double pitch, ref double roll, ref double temperature, ref double bx, ref double by, ref double bz)
+        public static bool TryParseTCM2(ref string line, ref double heading, ref double pitch, ref double roll, ref double temperature, ref double bx, ref double by, ref double bz)
         {
             if (string.IsNullOrEmpty(line)) return false;
 
@@ -2029,7 +2029,7 @@ namespace IMU
             double headingN = 0;
             var status = false;
 
-            var matches = regexTMC2.Matches(line);
+            var matches = regexTCM2.Matches(line);
             foreach (Match m in matches)
             {
                 if (m.Success)

@@ -111,7 +111,7 @@ namespace MiteVex.Tests
                 case "Digilog": return Parser.TryParseDigilog(ref line, ref v[0], ref v[1], ref v[2]);
                 case "MicroTilt": return Parser.TryParseMicroTilt(ref line, ref v[0], ref v[1]);
                 case "CDL1": return Parser.TryParseCDL1(ref line, ref v[0], ref v[1], ref v[2]);
-                case "TMC2": return Parser.TryParseTMC2(ref line, ref v[0], ref v[1], ref v[2], ref v[3], ref v[4], ref v[5], ref v[6]);
+                case "TCM2": return Parser.TryParseTCM2(ref line, ref v[0], ref v[1], ref v[2], ref v[3], ref v[4], ref v[5], ref v[6]);
                 case "HDG": return Parser.TryParseHDG(ref line, ref v[0], ref v[1], ref v[2]);
                 case "HDM": return Parser.TryParseHDM(ref line, ref v[0]);
                 case "Aadi": return Parser.TryParseAadiWave(line, ref v[0], ref v[1], ref v[2], ref v[3]);
@@ -128,7 +128,7 @@ namespace MiteVex.Tests
         [InlineData("Digilog", "H1205P-0310R+0045E\r\n", 120.5, -3.1, 0.45)]
         [InlineData("MicroTilt", "P+00.16R-01.25\r\n", 0.16, -1.25)]
         [InlineData("CDL1", "H358.2P+000.03R-000.02T39.4D\r\n", 358.2, 0.03, -0.02)]
-        [InlineData("TMC2", "$C0123.4P-01.07R+02.25X0.012Y-0.034Z1.005T+25.6E0000*5A\r\n", 123.4, -1.07, 2.25, 25.6, 0.012, -0.034, 1.005)]
+        [InlineData("TCM2", "$C0123.4P-01.07R+02.25X0.012Y-0.034Z1.005T+25.6E0000*5A\r\n", 123.4, -1.07, 2.25, 25.6, 0.012, -0.034, 1.005)]
         [InlineData("HDG", "$HCHDG,123.4,1.5,E,2.5,W*2F\r\n", 123.4, 1.5, 2.5)]
         [InlineData("AMS", "HEADING = 123.4\r\nTILT = -1.5\r\nXTILT = 2.25\r\nSTATUS = VALID\r\n", 123.4, -1.5, 2.25)]
         [InlineData("Aadi", "MEASUREMENT\tTide Level[m]\t1.5\tSign. Height[m]\t2.25\tMax Height[m]\t3.5\tMean Period[s]\t7.25", 1.5, 2.25, 3.5, 7.25)]

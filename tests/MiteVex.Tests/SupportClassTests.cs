@@ -177,7 +177,7 @@ namespace MiteVex.Tests
             var series = new System.Windows.Forms.DataVisualization.Charting.Series("External");
             FormHost.Run(() =>
             {
-                var other = new MSChart { Algorith = 4 };
+                var other = new MSChart { Algorithm = 4 };
                 other.VirtualDraw(series, 10, gap);
                 other.Recalculate();
                 other.VirtualDraw(series, 10, gap);

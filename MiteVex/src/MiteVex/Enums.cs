@@ -36,7 +36,7 @@ namespace MiteVex {
         MicroTilt = 24,
         TRH = 25,
         TRO = 26,
-        TMC2 = 27,
+        TCM2 = 27,
         CDL1 = 28,
         PSMCBPSMCU = 33,
         Analog = 34,

@@ -208,7 +208,7 @@ namespace MiteVex{
         /// Drops only pending velocity readings, but resets HasChanges even while heading readings
         /// remain.
         /// </summary>
-        public void RemoveExternal1() {
+        public void RemoveVelocityReadings() {
             lock (sync) {
                 vel.Clear();
                 HasChanges = false;
@@ -219,7 +219,7 @@ namespace MiteVex{
         /// Drops only pending heading readings, but resets HasChanges even while velocity readings
         /// remain.
         /// </summary>
-        public void RemoveExternal2() {
+        public void RemoveHeadingReadings() {
             lock (sync) {
                 hdg.Clear();
                 HasChanges = false;

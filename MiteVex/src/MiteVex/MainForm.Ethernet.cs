@@ -81,7 +81,7 @@ namespace MiteVex
                 if (chkReceiveUDPData.Checked && DateTime.Now - LastDrawEthernet > TimeRefresh)
                 {
                     LastDrawEthernet = DateTime.Now;
-                    EchoEthernet("Packet " + e.TmpPacketNr + ": " + BitConverter.ToString(e.Packet, 0, 20));
+                    EchoEthernet("Packet " + e.PacketNumber + ": " + BitConverter.ToString(e.Packet, 0, 20));
                 }
                 return;
             }

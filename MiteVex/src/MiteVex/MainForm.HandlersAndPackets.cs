@@ -166,7 +166,7 @@ namespace MiteVex
 
         private void buttonGPSVerify_Click(object sender, EventArgs e)
         {
-            _external.RemoveExternal1();
+            _external.RemoveVelocityReadings();
             labelAidingInstrumentValue.Text = "N/A";
             labelLastReadingValue.Text = "N/A";
             labelAgeValue.Text = "N/A";
@@ -175,7 +175,7 @@ namespace MiteVex
 
         private void buttonHGVerify_Click(object sender, EventArgs e)
         {
-            _external.RemoveExternal2();
+            _external.RemoveHeadingReadings();
             labelAidingInstrumentValue2.Text = "N/A";
             labelLastReadingValue2.Text = "N/A";
             labelAgeValue2.Text = "N/A";

@@ -153,7 +153,7 @@ namespace MiteVex
                 return 31;
             if (Parser.TryParseTRH(ref line, ref v.Roll, ref v.Pitch, ref v.AccZ))
                 return 32;
-            if (Parser.TryParseTMC2(ref line, ref v.Yaw, ref v.Pitch, ref v.Roll))
+            if (Parser.TryParseTCM2(ref line, ref v.Yaw, ref v.Pitch, ref v.Roll))
                 return 30;
             return -1;
         }
@@ -458,7 +458,7 @@ namespace MiteVex
         private void ShowSensorValues(SensorValues values)
         {
             SensorValues miss;
-            bool unchanged = SensorValues.Equals(ref values, ref shownValues, out miss);
+            bool unchanged = SensorValues.AnyUnchanged(ref values, ref shownValues, out miss);
             string format = "0.00";
             foreach (string name in SensorValues.GetDataNames())
             {

@@ -62,7 +62,7 @@ namespace MiteVex
         /// change between samples. Each unchanged field is marked in miss with NaN, "@" or
         /// DateTime.MinValue; the other fields keep their default values.
         /// </summary>
-        public static bool Equals(ref SensorValues x,ref  SensorValues y, out SensorValues miss)
+        public static bool AnyUnchanged(ref SensorValues x, ref SensorValues y, out SensorValues miss)
         {
             miss = new SensorValues();
 

@@ -14,7 +14,7 @@ namespace MiteVex.AppCode
         public byte[] Packet { get; set; }
         public bool IsChecksumCorrect { get; set; }
         public string ImuIPAddress { get; set; }
-        public byte TmpPacketNr { get; set; }
+        public byte PacketNumber { get; set; }
 
         public bool NeedsSpecialParsing { get; set; }
     }

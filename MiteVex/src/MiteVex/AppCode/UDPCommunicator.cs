@@ -143,7 +143,7 @@ namespace MiteVex.AppCode
                         Packet = packet,
                         IsChecksumCorrect = UDPHelper.IsChecksumCorrect(packet),
                         ImuIPAddress = imuIPAddress,
-                        TmpPacketNr = packet[19]
+                        PacketNumber = packet[19]
                     });
                 }
             }

@@ -756,7 +756,7 @@ namespace ElriTra.Modules.Basic.Controls
 		public bool HasNewData { get; set; }
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public int Algorith
+		public int Algorithm
 		{
 			get { return _algorithm; }
 			set
