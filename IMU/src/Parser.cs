@@ -48,7 +48,7 @@ namespace IMU
         const string PatternPSMCR = @"\$PSMCR,((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+)";
         // $PSMCM,Roll_angle,Pitch_angle,Yaw_angle,Surge,Sway,Heave,Roll_velocity,Pitch_velocity,Yaw_velocity,Acc_X,Acc_Y,Acc_Z*hh<CR><LF>
         const string PatternPSMCM = @"\$PSMCC,((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+)\*..";
-        // $PSMCB,Roll_angle,Pitch_angle,Yaw_angle,Roll_velocity,Pitch_velocity,Yaw_veolocity,Roll_acc,Pitch_acc,Yaw_acc,Surge,Sway,Heave,Surge_velocity,Sway_velocity,Heave_velocity,Acc_X,Acc_Y,Acc_Z*hh<CR><LF>
+        // $PSMCB,Roll_angle,Pitch_angle,Yaw_angle,Roll_velocity,Pitch_velocity,Yaw_velocity,Roll_acc,Pitch_acc,Yaw_acc,Surge,Sway,Heave,Surge_velocity,Sway_velocity,Heave_velocity,Acc_X,Acc_Y,Acc_Z*hh<CR><LF>
         const string PatternPSMCB = @"\$PSMCB,((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+),((-|\+){0,1}\d+\.\d+)";
 
         #endregion
@@ -124,8 +124,8 @@ namespace IMU
         private static bool TryParseDouble(ref string line, int index, int length, ref double value)
         {
             if (line.Length < index + length) return false;
-            var dbl = line.Substring(index, length);
-            if (!double.TryParse(dbl, NumberStyles.Float, provider, out value))
+            var text = line.Substring(index, length);
+            if (!double.TryParse(text, NumberStyles.Float, provider, out value))
                 return false;
 
             return true;
@@ -203,14 +203,14 @@ namespace IMU
                 // finds that same comma.
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 5; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     // Only the last field may run to the end of the string without a terminator.
                     // Any earlier field without one makes Substring throw, and the catch turns
@@ -219,25 +219,25 @@ namespace IMU
                         lineEndIndex = line.Length;
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 2:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                         case 3:
-                            surgeN = Double;
+                            surgeN = fieldValue;
                             break;
                         case 4:
-                            swayN = Double;
+                            swayN = fieldValue;
                             break;
                     }
                 }
@@ -283,56 +283,56 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 12; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 2:
-                            yawN = Double;
+                            yawN = fieldValue;
                             break;
                         case 3:
-                            surgeN = Double;
+                            surgeN = fieldValue;
                             break;
                         case 4:
-                            swayN = Double;
+                            swayN = fieldValue;
                             break;
                         case 5:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                         case 6:
-                            surgeVelocityN = Double;
+                            surgeVelocityN = fieldValue;
                             break;
                         case 7:
-                            swayVelocityN = Double;
+                            swayVelocityN = fieldValue;
                             break;
                         case 8:
-                            heaveVelocityN = Double;
+                            heaveVelocityN = fieldValue;
                             break;
                         case 9:
-                            accXN = Double;
+                            accXN = fieldValue;
                             break;
                         case 10:
-                            accYN = Double;
+                            accYN = fieldValue;
                             break;
                         case 11:
-                            accZN = Double;
+                            accZN = fieldValue;
                             break;
                     }
                 }
@@ -382,56 +382,56 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 12; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 2:
-                            yawN = Double;
+                            yawN = fieldValue;
                             break;
                         case 3:
-                            rollVelocityN = Double;
+                            rollVelocityN = fieldValue;
                             break;
                         case 4:
-                            pitchVelocityN = Double;
+                            pitchVelocityN = fieldValue;
                             break;
                         case 5:
-                            yawVelocityN = Double;
+                            yawVelocityN = fieldValue;
                             break;
                         case 6:
-                            surgeN = Double;
+                            surgeN = fieldValue;
                             break;
                         case 7:
-                            swayN = Double;
+                            swayN = fieldValue;
                             break;
                         case 8:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                         case 9:
-                            surgeVelocityN = Double;
+                            surgeVelocityN = fieldValue;
                             break;
                         case 10:
-                            swayVelocityN = Double;
+                            swayVelocityN = fieldValue;
                             break;
                         case 11:
-                            heaveVelocityN = Double;
+                            heaveVelocityN = fieldValue;
                             break;
                     }
                 }
@@ -480,35 +480,35 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 5; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 2:
-                            rollVelocityN = Double;
+                            rollVelocityN = fieldValue;
                             break;
                         case 3:
-                            pitchVelocityN = Double;
+                            pitchVelocityN = fieldValue;
                             break;
                         case 4:
-                            yawVelocityN = Double;
+                            yawVelocityN = fieldValue;
                             break;
                     }
                 }
@@ -547,24 +547,24 @@ namespace IMU
 
                 // Substring throws on lines shorter than 13 characters. The catch turns that into
                 // a false return.
-                var value = line.Substring(6, 7);
-                if (string.IsNullOrEmpty(value)) return false;
-                if (!int.TryParse(value, out serialN))
+                var serialText = line.Substring(6, 7);
+                if (string.IsNullOrEmpty(serialText)) return false;
+                if (!int.TryParse(serialText, out serialN))
                     return false;
 
                 // Splitting on CR and LF as well as commas keeps line endings out of the last
                 // value.
-                var framents = line.Split(new char[] { ',', '\n', '\r' });
+                var fragments = line.Split(new char[] { ',', '\n', '\r' });
 
-                if (!double.TryParse(framents[1], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out rollN))
+                if (!double.TryParse(fragments[1], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out rollN))
                     return false;
-                if (!double.TryParse(framents[2], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out pitchN))
+                if (!double.TryParse(fragments[2], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out pitchN))
                     return false;
-                if (!double.TryParse(framents[3], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out heaveN))
+                if (!double.TryParse(fragments[3], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out heaveN))
                     return false;
-                if (!double.TryParse(framents[4], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out surgeN))
+                if (!double.TryParse(fragments[4], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out surgeN))
                     return false;
-                if (!double.TryParse(framents[5], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out swayN))
+                if (!double.TryParse(fragments[5], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out swayN))
                     return false;
 
                 serial = serialN;
@@ -602,35 +602,35 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 4; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     if (lineEndIndex == -1 && i == 3)
                         lineEndIndex = line.Length;
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 2:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                         case 3:
-                            heaveVelocityN = Double;
+                            heaveVelocityN = fieldValue;
                             break;
                     }
                 }
@@ -672,41 +672,41 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 6; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     if (lineEndIndex == -1 && i == 5)
                         lineEndIndex = line.Length;
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 2:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                         case 3:
-                            rollVelocityN = Double;
+                            rollVelocityN = fieldValue;
                             break;
                         case 4:
-                            pitchVelocityN = Double;
+                            pitchVelocityN = fieldValue;
                             break;
                         case 5:
-                            heaveVelocityN = Double;
+                            heaveVelocityN = fieldValue;
                             break;
                     }
                 }
@@ -749,32 +749,32 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 3; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     if (lineEndIndex == -1 && i == 2)
                         lineEndIndex = line.Length;
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 2:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                     }
                 }
@@ -813,41 +813,41 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 6; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     if (lineEndIndex == -1 && i == 5)
                         lineEndIndex = line.Length;
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 2:
-                            yawN = Double;
+                            yawN = fieldValue;
                             break;
                         case 3:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                         case 4:
-                            surgeN = Double;
+                            surgeN = fieldValue;
                             break;
                         case 5:
-                            swayN = Double;
+                            swayN = fieldValue;
                             break;
                     }
                 }
@@ -890,29 +890,29 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 2; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     if (lineEndIndex == -1 && i == 1)
                         lineEndIndex = line.Length;
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                     }
                 }
@@ -951,56 +951,56 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 12; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 1:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 2:
-                            yawN = Double;
+                            yawN = fieldValue;
                             break;
                         case 3:
-                            surgeN = Double;
+                            surgeN = fieldValue;
                             break;
                         case 4:
-                            swayN = Double;
+                            swayN = fieldValue;
                             break;
                         case 5:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                         case 6:
-                            rollVelocityN = Double;
+                            rollVelocityN = fieldValue;
                             break;
                         case 7:
-                            pitchVelocityN = Double;
+                            pitchVelocityN = fieldValue;
                             break;
                         case 8:
-                            yawVelocityN = Double;
+                            yawVelocityN = fieldValue;
                             break;
                         case 9:
-                            accXN = Double;
+                            accXN = fieldValue;
                             break;
                         case 10:
-                            accYN = Double;
+                            accYN = fieldValue;
                             break;
                         case 11:
-                            accZN = Double;
+                            accZN = fieldValue;
                             break;
                     }
                 }
@@ -1050,29 +1050,29 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 3; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
 
                     if (lineEndIndex == -1 && i == 2)
                         lineEndIndex = line.Length;
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
-                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (!Double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
                     {
                         case 0:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 1:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                     }
                 }
@@ -1113,21 +1113,21 @@ namespace IMU
                 var commaIndex = line.IndexOf(',', HeaderIndex);
                 var offsetIndex = commaIndex - 1;
                 var lineEndIndex = 0;
-                char[] c = { ',', '*', '\r', '\n' };
+                char[] terminators = { ',', '*', '\r', '\n' };
                 string valueString = null;
-                double Double = 0;
+                double fieldValue = 0;
 
                 for (int i = 0; i < 10; i++)
                 {
                     offsetIndex = line.IndexOf(',', offsetIndex + 1);
-                    lineEndIndex = line.IndexOfAny(c, offsetIndex + 1);
+                    lineEndIndex = line.IndexOfAny(terminators, offsetIndex + 1);
                     if (lineEndIndex == -1 && i == 9)
                         lineEndIndex = line.Length;
 
                     valueString = line.Substring(offsetIndex + 1, lineEndIndex - offsetIndex - 1);
                     // The date and time fields are not numbers, so the double parse is applied
                     // only from the third field on.
-                    if (i > 1 && !double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (i > 1 && !double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
@@ -1144,28 +1144,28 @@ namespace IMU
                                 return false;
                             break;
                         case 2:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 3:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 4:
-                            surgeN = Double;
+                            surgeN = fieldValue;
                             break;
                         case 5:
-                            swayN = Double;
+                            swayN = fieldValue;
                             break;
                         case 6:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                         case 7:
-                            accxN = Double;
+                            accxN = fieldValue;
                             break;
                         case 8:
-                            accyN = Double;
+                            accyN = fieldValue;
                             break;
                         case 9:
-                            acczN = Double;
+                            acczN = fieldValue;
                             break;
                     }
                 }
@@ -1324,7 +1324,7 @@ namespace IMU
         }
 
         /// <summary>
-        /// The state counter, named checksum, steps through a 15-byte frame. After the 1, any, 0,
+        /// The state counter steps through a 15-byte frame. After the 1, any, 0,
         /// 30 lead-in come two little-endian 32-bit values: joint_2 first, then joint_1. Two more
         /// bytes are skipped, and the next byte completes the frame.
         /// </summary>
@@ -1333,7 +1333,7 @@ namespace IMU
             if (data == null) return false;
             if (data.Length < 15) return false;
 
-            var checksum = 0;
+            var state = 0;
             var joint_1 = 0;
             var joint_2 = 0;
             var status = false;
@@ -1341,55 +1341,55 @@ namespace IMU
             {
                 var current = data[i];
 
-                switch (checksum)
+                switch (state)
                 {
                     case 0:
-                        if (current == 1) checksum++;
+                        if (current == 1) state++;
                         continue;
                     case 1:
-                        checksum++;
+                        state++;
                         continue;
                     case 2:
-                        if (current == 0) checksum++;
+                        if (current == 0) state++;
                         continue;
                     case 3:
-                        if (current == (30)) checksum++;
+                        if (current == 30) state++;
                         continue;
                     case 4:
                         joint_2 = current;
-                        checksum++;
+                        state++;
                         continue;
                     case 5:
                         joint_2 |= (current << 8);
-                        checksum++;
+                        state++;
                         continue;
                     case 6:
                         joint_2 |= (current << 16);
-                        checksum++;
+                        state++;
                         continue;
                     case 7:
                         joint_2 |= (current << 24);
-                        checksum++;
+                        state++;
                         continue;
                     case 8:
                         joint_1 = current;
-                        checksum++;
+                        state++;
                         continue;
                     case 9:
                         joint_1 |= (current << 8);
-                        checksum++;
+                        state++;
                         continue;
                     case 10:
                         joint_1 |= (current << 16);
-                        checksum++;
+                        state++;
                         continue;
                     case 11:
                         joint_1 |= (current << 24);
-                        checksum++;
+                        state++;
                         continue;
                     case 12:
                     case 13:
-                        checksum++;
+                        state++;
                         continue;
                     case 14:
                         break;
@@ -1418,22 +1418,22 @@ namespace IMU
             if (data.Length < 9) return false;
 
             short pitch_value = 0, roll_value = 0, heave_value = 0;
-            int checksum = 0;
+            int state = 0;
             byte current = 0;
             for (int i = 0; i < data.Length; i++)
             {
                 current = data[i];
 
-                switch (checksum)
+                switch (state)
                 {
-                    case 0: if (current == 0x10) checksum++; continue;
-                    case 1: roll_value = (short)(current << 8); checksum++; continue;
-                    case 2: roll_value |= (current); checksum++; continue;
-                    case 3: pitch_value = (short)(current << 8); checksum++; continue;
-                    case 4: pitch_value |= (current); checksum++; continue;
-                    case 5: heave_value = (short)(current << 8); checksum++; continue;
-                    case 6: heave_value |= (current); checksum++; continue;
-                    case 7: checksum++; continue;
+                    case 0: if (current == 0x10) state++; continue;
+                    case 1: roll_value = (short)(current << 8); state++; continue;
+                    case 2: roll_value |= (current); state++; continue;
+                    case 3: pitch_value = (short)(current << 8); state++; continue;
+                    case 4: pitch_value |= (current); state++; continue;
+                    case 5: heave_value = (short)(current << 8); state++; continue;
+                    case 6: heave_value |= (current); state++; continue;
+                    case 7: state++; continue;
                     case 8:
                         if (current == 0x10)
                         {
@@ -1449,7 +1449,7 @@ namespace IMU
                 // Runs after every byte that does not continue, so a mismatch or a finished frame
                 // starts the next search from the start state.
                 pitch_value = roll_value = heave_value = 0;
-                checksum = 0;
+                state = 0;
             }
             return status;
         }
@@ -1462,11 +1462,11 @@ namespace IMU
         public static bool TryParseSimrad(byte[] data, ref double roll, ref double pitch, ref double heave, ref double yaw)
         {
             bool status = false;
-            var checksum = 0;
-            short rolld = 0;
-            short pitchd = 0;
-            short heaved = 0;
-            short yawd = 0;
+            var state = 0;
+            short rollRaw = 0;
+            short pitchRaw = 0;
+            short heaveRaw = 0;
+            short yawRaw = 0;
 
             if (simradBuffer == null)
                 simradBuffer = new ArrayList();
@@ -1476,48 +1476,48 @@ namespace IMU
             {
                 byte current = (byte)simradBuffer[i];
 
-                switch (checksum)
+                switch (state)
                 {
                     case 0:
                         if (current == 0x90 || current == 0)
                         {
-                            checksum++;
+                            state++;
                             continue;
                         }
                         break;
                     case 1:
                         if (current == 0x90)
                         {
-                            checksum++;
+                            state++;
                             continue;
                         }
                         break;
-                    case 2: rolld = (short)(current); checksum++; continue;
+                    case 2: rollRaw = current; state++; continue;
                     // The cast to ushort stops the sign of the low-byte short from smearing into
                     // the high byte during the OR.
-                    case 3: rolld = (short)((ushort)rolld | (current << 8)); checksum++; continue;
-                    case 4: pitchd = (short)(current); checksum++; continue;
-                    case 5: pitchd = (short)((ushort)pitchd | (current << 8)); checksum++; continue;
-                    case 6: heaved = (short)(current); checksum++; continue;
-                    case 7: heaved = (short)((ushort)heaved | (current << 8)); checksum++; continue;
-                    case 8: yawd = (short)(current); checksum++; continue;
+                    case 3: rollRaw = (short)((ushort)rollRaw | (current << 8)); state++; continue;
+                    case 4: pitchRaw = current; state++; continue;
+                    case 5: pitchRaw = (short)((ushort)pitchRaw | (current << 8)); state++; continue;
+                    case 6: heaveRaw = current; state++; continue;
+                    case 7: heaveRaw = (short)((ushort)heaveRaw | (current << 8)); state++; continue;
+                    case 8: yawRaw = current; state++; continue;
                     case 9:
-                        var yawMyd = (ushort)(yawd) | (current << 8);
-                        roll = (double)(rolld) / 100d;
-                        pitch = (double)(pitchd) / 100d;
-                        heave = (double)(heaved) / 100d;
-                        yaw = (double)(yawMyd) / 100d;
+                        var yawUnsigned = (ushort)(yawRaw) | (current << 8);
+                        roll = rollRaw / 100d;
+                        pitch = pitchRaw / 100d;
+                        heave = heaveRaw / 100d;
+                        yaw = yawUnsigned / 100d;
                         status = true;
                         break;
                 }
 
-                rolld = pitchd = heaved = yawd = 0;
-                checksum = 0;
+                rollRaw = pitchRaw = heaveRaw = yawRaw = 0;
+                state = 0;
             }
 
-            // Keeps only the last 'checksum' bytes, which are a frame still being assembled, so
+            // Keeps only the last 'state' bytes, which are a frame still being assembled, so
             // the next call can complete it. Everything before them has already been consumed.
-            simradBuffer.RemoveRange(0, simradBuffer.Count - checksum);
+            simradBuffer.RemoveRange(0, simradBuffer.Count - state);
             return status;
         }
 
@@ -1599,14 +1599,14 @@ namespace IMU
                     case 13:
                         if (index == 13)
                         {
-                            var tempValue = new byte[4];
+                            var rollBytes = new byte[4];
                             // The three bytes go into the upper bytes of the Int32 and the low
                             // byte stays zero. This makes the 24-bit value signed through the top
                             // byte, scaled up by 256 before the constant is applied.
-                            tempValue[1] = data[i - 2];
-                            tempValue[2] = data[i - 1];
-                            tempValue[3] = data[i];
-                            int rollData = BitConverter.ToInt32(tempValue, 0);
+                            rollBytes[1] = data[i - 2];
+                            rollBytes[2] = data[i - 1];
+                            rollBytes[3] = data[i];
+                            int rollData = BitConverter.ToInt32(rollBytes, 0);
                             roll = rollData * 2.0954757928848267E-08;
                         }
                         index++;
@@ -1617,11 +1617,11 @@ namespace IMU
                     case 16:
                         if (index == 16)
                         {
-                            var tempValue = new byte[4];
-                            tempValue[1] = data[i - 2];
-                            tempValue[2] = data[i - 1];
-                            tempValue[3] = data[i];
-                            int pitchData = BitConverter.ToInt32(tempValue, 0);
+                            var pitchBytes = new byte[4];
+                            pitchBytes[1] = data[i - 2];
+                            pitchBytes[2] = data[i - 1];
+                            pitchBytes[3] = data[i];
+                            int pitchData = BitConverter.ToInt32(pitchBytes, 0);
                             pitch = pitchData * 2.0954757928848267E-08;
                             valid = true;
                         }
@@ -1645,7 +1645,7 @@ namespace IMU
                     case 26:
                         // A frame that began with 0x1B completes at state 26. Other frames must
                         // continue through the zero checks.
-                        if (index == 26 && lengthDataFound != false)
+                        if (index == 26 && lengthDataFound)
                         {
                             valid = true;
                             break;
@@ -1725,15 +1725,14 @@ namespace IMU
                     case 2:
                         if (lineIndex == 2)
                         {
-                            uint value = 0;
                             // Joins two 6-bit groups into a 12-bit heading, with the first byte as
                             // the upper six bits.
-                            value = (uint)(((data[i - 1] & 0x3F) << 6) + (data[i] & 0x3F));
+                            uint value = (uint)(((data[i - 1] & 0x3F) << 6) + (data[i] & 0x3F));
                             // Repeats the 12-bit value down a 32-bit word so that full scale
                             // reaches 0xFFFFFFFF. The factor is about 360 / 2^32. For example,
                             // 0x800 becomes 0x80080080, which gives about 180.0 degrees.
                             value = (value << 20) + (value << 8) + (value >> 4);
-                            heading = 8.381903e-8f * (float)value;
+                            heading = 8.381903e-8f * value;
                             status = true;
                         }
                         checkSum = checkSum ^ singleByte;
@@ -2000,16 +1999,16 @@ namespace IMU
 
         public static bool TryParseTCM2(ref string line, ref double heading, ref double pitch, ref double roll)
         {
-            double value = 0;
-            return TryParseTCM2(ref line, ref heading, ref pitch, ref roll, ref value);
+            double temperature = 0;
+            return TryParseTCM2(ref line, ref heading, ref pitch, ref roll, ref temperature);
         }
 
         public static bool TryParseTCM2(ref string line, ref double heading, ref double pitch, ref double roll, ref double temperature)
         {
-            double value1 = 0;
-            double value2 = 0;
-            double value3 = 0;
-            return TryParseTCM2(ref line, ref heading, ref pitch, ref roll, ref temperature, ref value1, ref value2, ref value3);
+            double bx = 0;
+            double by = 0;
+            double bz = 0;
+            return TryParseTCM2(ref line, ref heading, ref pitch, ref roll, ref temperature, ref bx, ref by, ref bz);
         }
 
         /// <summary>
@@ -2328,7 +2327,7 @@ namespace IMU
             try
             {
                 // One hex count is 0.0383. For example, "1A" (26) gives about 0.996.
-                var sAccX = int.Parse(line.Substring(offset, 2), NumberStyles.HexNumber) * 0.0383;//Hex, X-axis acceleration
+                var accXN = int.Parse(line.Substring(offset, 2), NumberStyles.HexNumber) * 0.0383;//Hex, X-axis acceleration
                 offset += 2;
                 var sAccZ = line.Substring(offset, 4);
                 // When fixAcc is set, the two byte pairs of the Z acceleration are swapped before
@@ -2339,17 +2338,16 @@ namespace IMU
                     var sAccZFixed = new char[] { sAccZ[2], sAccZ[3], sAccZ[0], sAccZ[1] };
                     sAccZ = new string(sAccZFixed);
                 }
-                var accz = int.Parse(sAccZ, NumberStyles.HexNumber);//Hex, Z-axis acceleration
-                var cmp = 32767;
+                var rawAccZ = int.Parse(sAccZ, NumberStyles.HexNumber);//Hex, Z-axis acceleration
                 // Values above 32767 are the negative half of a two's-complement word. For example,
                 // 0x8001 gives (32769 − 65536) * 0.000625 = −20.479375.
-                if (accz > cmp)
+                if (rawAccZ > short.MaxValue)
                 {
-                    accZ = (accz - 65536) * 0.000625;
+                    accZ = (rawAccZ - 65536) * 0.000625;
                 }
                 else
                 {
-                    accZ = accz * 0.000625;
+                    accZ = rawAccZ * 0.000625;
                 }
                 offset += 4;
                 offset += 1;//Skip 'H' character
@@ -2363,7 +2361,7 @@ namespace IMU
                 offset += 1;//Skip 'S' character
                 var pitchN = int.Parse(line.Substring(offset, 5), NumberStyles.Integer) / 100.0D;
 
-                accX = sAccX;
+                accX = accXN;
                 // accY receives the X acceleration, because the frame carries no Y value.
                 accY = accX;
                 heave = heaveN;
@@ -2388,8 +2386,7 @@ namespace IMU
                 return false;
 
             var sValue = line.Substring(5, line.Length - 5);
-            if (!double.TryParse(sValue, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out value)) return false;
-            return true;
+            return double.TryParse(sValue, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out value);
         }
 
         public static bool TryParseAnalogValues(ref string line, ref double roll, ref double pitch)
@@ -2598,11 +2595,11 @@ namespace IMU
         /// Every match is tried, and the last one whose eighteen fields all parse wins. Values are
         /// split on ',' and '*', so field n is split[n].
         /// </summary>
-        public static bool TryParsePSMCB(ref string line, ref double roll, ref double pitch, ref double yaw, ref double roll_velocity, ref double pitch_velocity, ref double yaw_veolocity, ref double roll_acc, ref double pitch_acc, ref double yaw_acc, ref double surge, ref double sway, ref double heave, ref double surge_velocity, ref double sway_velocity, ref double heave_velocity, ref double acc_x, ref double acc_y, ref double acc_z)
+        public static bool TryParsePSMCB(ref string line, ref double roll, ref double pitch, ref double yaw, ref double roll_velocity, ref double pitch_velocity, ref double yaw_velocity, ref double roll_acc, ref double pitch_acc, ref double yaw_acc, ref double surge, ref double sway, ref double heave, ref double surge_velocity, ref double sway_velocity, ref double heave_velocity, ref double acc_x, ref double acc_y, ref double acc_z)
         {
             if (string.IsNullOrEmpty(line)) return false;
 
-            double rollN = 0, pitchN = 0, yawN = 0, roll_velocityN = 0, pitch_velocityN = 0, yaw_veolocityN = 0,
+            double rollN = 0, pitchN = 0, yawN = 0, roll_velocityN = 0, pitch_velocityN = 0, yaw_velocityN = 0,
                 roll_accN = 0, pitch_accN = 0, yaw_accN = 0, heaveN = 0, swayN = 0, surgeN = 0, heave_velocityN = 0, sway_velocityN = 0, 
                 surge_velocityN = 0, accXN = 0, accYN = 0, accZN = 0;
             var status = false;
@@ -2631,7 +2628,7 @@ namespace IMU
                             continue;
                         if (!double.TryParse(split[5], NumberStyles.Float, provider, out pitch_velocityN))
                             continue;
-                        if (!double.TryParse(split[6], NumberStyles.Float, provider, out yaw_veolocityN))
+                        if (!double.TryParse(split[6], NumberStyles.Float, provider, out yaw_velocityN))
                             continue;
                         if (!double.TryParse(split[7], NumberStyles.Float, provider, out roll_accN))
                             continue;
@@ -2663,7 +2660,7 @@ namespace IMU
                         yaw = yawN;
                         roll_velocity = roll_velocityN;
                         pitch_velocity = pitch_velocityN;
-                        yaw_veolocity = yaw_veolocityN;
+                        yaw_velocity = yaw_velocityN;
                         roll_acc = roll_accN;
                         pitch_acc = pitch_accN;
                         yaw_acc = yaw_accN;
@@ -2693,15 +2690,15 @@ namespace IMU
         {
             if (string.IsNullOrEmpty(line)) return false;
 
-            var caret = line.LastIndexOf('#');
-            if (caret < 0) return false;
+            var hashIndex = line.LastIndexOf('#');
+            if (hashIndex < 0) return false;
 
-            caret += 1;
+            hashIndex += 1;
 
-            var length = line.Length - caret;
+            var length = line.Length - hashIndex;
             if (length < 0) return false;
 
-            var sVal = line.Substring(caret, length);
+            var sVal = line.Substring(hashIndex, length);
             if (string.IsNullOrEmpty(sVal)) return false;
 
             Int32 version = 0;
@@ -2832,20 +2829,20 @@ namespace IMU
             if (line.Length < 16)
                 return false;
 
-            var syear = 0;
-            var smonth = 0;
-            var sday = 0;
+            var year = 0;
+            var month = 0;
+            var day = 0;
 
-            if (!int.TryParse(line.Substring(8, 4), out syear))
+            if (!int.TryParse(line.Substring(8, 4), out year))
                 return false;
 
-            if (!int.TryParse(line.Substring(12, 2), out smonth))
+            if (!int.TryParse(line.Substring(12, 2), out month))
                 return false;
 
-            if (!int.TryParse(line.Substring(14, 2), out sday))
+            if (!int.TryParse(line.Substring(14, 2), out day))
                 return false;
 
-            date = new DateTime(syear, smonth, sday);
+            date = new DateTime(year, month, day);
             return true;
         }
 
@@ -2864,20 +2861,20 @@ namespace IMU
             if (line.Length < 14)
                 return false;
 
-            var shour = 0;
-            var smin = 0;
-            var ssec = 0;
+            var hour = 0;
+            var minute = 0;
+            var second = 0;
 
-            if (!int.TryParse(line.Substring(8, 2), out shour))
+            if (!int.TryParse(line.Substring(8, 2), out hour))
                 return false;
 
-            if (!int.TryParse(line.Substring(10, 2), out smin))
+            if (!int.TryParse(line.Substring(10, 2), out minute))
                 return false;
 
-            if (!int.TryParse(line.Substring(12, 2), out ssec))
+            if (!int.TryParse(line.Substring(12, 2), out second))
                 return false;
 
-            time = DateTime.Today + new TimeSpan(shour, smin, ssec);
+            time = DateTime.Today + new TimeSpan(hour, minute, second);
             return true;
         }
 
@@ -2896,26 +2893,26 @@ namespace IMU
             if (split == null || split.Length != 5)
                 return false;
 
-            var sValue = 0;
-            if (int.TryParse(split[0], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out sValue))
+            var raw = 0;
+            if (int.TryParse(split[0], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out raw))
             {
-                value1 = sValue / 65535d;
+                value1 = raw / 65535d;
             }
-            if (!int.TryParse(split[1], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out sValue))
+            if (!int.TryParse(split[1], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out raw))
                 return false;
-            value2 = sValue / 65535d;
+            value2 = raw / 65535d;
 
-            if (!int.TryParse(split[2], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out sValue))
+            if (!int.TryParse(split[2], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out raw))
                 return false;
-            value3 = sValue / 65535d;
+            value3 = raw / 65535d;
 
-            if (!int.TryParse(split[3], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out sValue))
+            if (!int.TryParse(split[3], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out raw))
                 return false;
-            value4 = sValue / 65535d;
+            value4 = raw / 65535d;
 
-            if (!int.TryParse(split[4], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out sValue))
+            if (!int.TryParse(split[4], System.Globalization.NumberStyles.HexNumber, System.Globalization.NumberFormatInfo.InvariantInfo, out raw))
                 return false;
-            value5 = sValue / 65535d;
+            value5 = raw / 65535d;
 
             return true;
         }
@@ -2974,14 +2971,14 @@ namespace IMU
             var split = line.Split(',');
             if (split.Length != 6) return false;
 
-            var sum = 0;
+            var failures = 0;
 
-            if (!int.TryParse(split[1], out presentWeather)) sum++;
+            if (!int.TryParse(split[1], out presentWeather)) failures++;
             if (!double.TryParse(split[2], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out visibility)) return false;
-            if (!double.TryParse(split[3], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out water)) sum++;
-            if (!double.TryParse(split[4], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out temperature)) sum++;
+            if (!double.TryParse(split[3], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out water)) failures++;
+            if (!double.TryParse(split[4], NumberStyles.Float, NumberFormatInfo.InvariantInfo, out temperature)) failures++;
 
-            return sum <= 1;
+            return failures <= 1;
         }
 
         /// <summary>
@@ -3179,20 +3176,20 @@ namespace IMU
 
             try
             {
-                bool HeaderIndex = line.IndexOf("$PSMCJ") > -1;
-                if (!HeaderIndex) return false;
+                bool hasHeader = line.IndexOf("$PSMCJ") > -1;
+                if (!hasHeader) return false;
 
 
                 string[] fragments = line.Split(',');
 
-                double Double = 0;
+                double fieldValue = 0;
 
                 // Fields 1 and 2 are date and time, and fields 3–10 are numeric. A line with fewer
                 // than eleven comma fields throws, and the catch turns that into false.
                 for (int i = 1; i < 11; i++)
                 {
                     var valueString = fragments[i];
-                    if (i > 2 && !double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out Double))
+                    if (i > 2 && !double.TryParse(valueString, NumberStyles.Float, NumberFormatInfo.InvariantInfo, out fieldValue))
                         return false;
 
                     switch (i)
@@ -3206,28 +3203,28 @@ namespace IMU
                                 return false;
                             break;
                         case 3:
-                            rollN = Double;
+                            rollN = fieldValue;
                             break;
                         case 4:
-                            pitchN = Double;
+                            pitchN = fieldValue;
                             break;
                         case 5:
-                            rollAccN = Double;
+                            rollAccN = fieldValue;
                             break;
                         case 6:
-                            pitchAccN = Double;
+                            pitchAccN = fieldValue;
                             break;
                         case 7:
-                            heaveN = Double;
+                            heaveN = fieldValue;
                             break;
                         case 8:
-                            accxN = Double;
+                            accxN = fieldValue;
                             break;
                         case 9:
-                            accyN = Double;
+                            accyN = fieldValue;
                             break;
                         case 10:
-                            acczN = Double;
+                            acczN = fieldValue;
                             break;
                     }
                 }
@@ -3256,34 +3253,32 @@ namespace IMU
         /// it. The bytes are reversed so that big-endian wire data decodes with BitConverter on a
         /// little-endian host.
         /// </summary>
-        public static bool TryParseBinary4(byte[] packet, ref double roll, ref double pitch, ref double yaw, ref double roll_velocity, ref double pitch_velocity, ref double yaw_veolocity, ref double roll_acc, ref double pitch_acc, ref double yaw_acc, ref double surge, ref double sway, ref double heave, ref double surge_velocity, ref double sway_velocity, ref double heave_velocity, ref double acc_x, ref double acc_y, ref double acc_z)
+        public static bool TryParseBinary4(byte[] packet, ref double roll, ref double pitch, ref double yaw, ref double roll_velocity, ref double pitch_velocity, ref double yaw_velocity, ref double roll_acc, ref double pitch_acc, ref double yaw_acc, ref double surge, ref double sway, ref double heave, ref double surge_velocity, ref double sway_velocity, ref double heave_velocity, ref double acc_x, ref double acc_y, ref double acc_z)
         {
             if (packet.Length < 80) return false;
-            int BINIndex = -1;
+            int headerIndex = -1;
             for (int i = 0; i <= (packet.Length - 78); i++)
             {
                 if (packet[i] == 0x24 && packet[i + 1] == 0x42 && packet[i + 2] == 0x49 && packet[i + 3] == 0x4E && packet[i + 4] == 0x34)
                 {
-                    BINIndex = i; break;
+                    headerIndex = i; break;
                 }
             }
-            if (BINIndex == -1) return false;
+            if (headerIndex == -1) return false;
 
             List<float> result = new List<float>(18);
             byte[] fourByte = new byte[4];
-            int start = 0;
-            start = BINIndex + 6;
+            int start = headerIndex + 6;
             // 6 + 18 * 4 = 78, so reading ends at header + 77. The search stops where a whole
             // frame still fits in the packet.
-            for (int i = start; i < (BINIndex + 76); i += 4)
+            for (int i = start; i < (headerIndex + 76); i += 4)
             {
                 fourByte[0] = packet[i + 3];
                 fourByte[1] = packet[i + 2];
                 fourByte[2] = packet[i + 1];
                 fourByte[3] = packet[i];
 
-                var convert = BitConverter.ToSingle(fourByte, 0);
-                result.Add(convert);
+                result.Add(BitConverter.ToSingle(fourByte, 0));
             }
 
             roll = result[0];
@@ -3291,7 +3286,7 @@ namespace IMU
             yaw = result[2];
             roll_velocity = result[3];
             pitch_velocity = result[4];
-            yaw_veolocity = result[5];
+            yaw_velocity = result[5];
             roll_acc = result[6];
             pitch_acc = result[7];
             yaw_acc = result[8];
