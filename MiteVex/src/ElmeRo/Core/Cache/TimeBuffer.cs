@@ -184,9 +184,9 @@ namespace ElmeRo.Core.Cache
             // Built with TimeSpan.MaxValue so nothing can expire while it is filled; the real
             // Length is assigned at the end. It has no id, so it is not registered.
             var buffer = new TimeBuffer(TimeSpan.MaxValue);
-            var array = new DataNode[_list.Count];
-            _list.CopyTo(array);
-            buffer._list = new List<DataNode>(array);
+            var nodes = new DataNode[_list.Count];
+            _list.CopyTo(nodes);
+            buffer._list = new List<DataNode>(nodes);
             buffer._avg = _avg;
             buffer._indexMax = _indexMax;
             buffer._indexMin = _indexMin;
@@ -302,7 +302,7 @@ namespace ElmeRo.Core.Cache
             }
         }
 
-        //SelfTimeCheck:
+        //SelfCheck:
         //Scans values from NullStart to the end, and removes any
         //values which are too old for th buffer's length
         private void SelfCheck()
@@ -310,7 +310,7 @@ namespace ElmeRo.Core.Cache
             SelfCheck(false);
         }
 
-        //SelfTimeCheck:
+        //SelfCheck:
         //Scans values from NullStart to the end, and removes any
         //values which are too old for th buffer's length
         private void SelfCheck(bool compareWithFirst)
@@ -321,9 +321,8 @@ namespace ElmeRo.Core.Cache
                 return;
             }
 
-            double oldmax, oldmin;
-            oldmax = Max;
-            oldmin = Min;
+            double oldMax = Max;
+            double oldMin = Min;
             bool forceReIndex = false;
             // Walks from the oldest live node and stops at the first one still inside the span, so
             // nodes must be in time order. FirstValue moves forward as _nullStart grows.
@@ -331,27 +330,26 @@ namespace ElmeRo.Core.Cache
             // against DateTime.Now.
             for (int i = _nullStart; i < _list.Count; i++)
             {
-                //boolean to set depending if should be removed
-                bool t;
+                bool expired;
 
                 if (compareWithFirst)
                 {
-                    t = LastValue.Time - FirstValue.Time > _length;
+                    expired = LastValue.Time - FirstValue.Time > _length;
                 }
                 else
                 {
                     if (FirstValue != DataNode.Empty)
                     {
-                        t = DateTime.Now - FirstValue.Time > _length;
+                        expired = DateTime.Now - FirstValue.Time > _length;
                     }
                     else
                     {
-                        t = true;
+                        expired = true;
                     }
                 }
 
                 //If true, the value is to be removed
-                if (t)
+                if (expired)
                 {
                     double value = _list[i].Value;
                     _totalAvg -= _list[i].Average;
@@ -361,12 +359,12 @@ namespace ElmeRo.Core.Cache
                     _nullStart++;
                     // If the removed value held an extreme and that extreme's index now lies in
                     // the dead prefix, the indices have to be rebuilt.
-                    if (value >= oldmax && _nullStart > _indexMax)
+                    if (value >= oldMax && _nullStart > _indexMax)
                     {
                         forceReIndex = true;
                     }
 
-                    if (value <= oldmin && _nullStart > _indexMin)
+                    if (value <= oldMin && _nullStart > _indexMin)
                     {
                         forceReIndex = true;
                     }
@@ -379,10 +377,10 @@ namespace ElmeRo.Core.Cache
                 }
             }
 
-            //Change procent
-            double changeprocent = (_nullStart / (double)_list.Count) * 100.0d;
+            //Change percent
+            double changePercent = (_nullStart / (double)_list.Count) * 100.0d;
 
-            if (changeprocent > 20.0d || forceReIndex)
+            if (changePercent > 20.0d || forceReIndex)
             {
                 _list.RemoveRange(0, _nullStart);
                 _nullStart = _indexMax = _indexMin = 0;
@@ -419,18 +417,16 @@ namespace ElmeRo.Core.Cache
         /// <summary>
         /// Returns a copy of the live nodes after an expiry pass.
         /// </summary>
-        public List<DataNode> GetRawData(bool comparewithFirst)
+        public List<DataNode> GetRawData(bool compareWithFirst)
         {
             //Force a self time check
-            SelfCheck(comparewithFirst);
+            SelfCheck(compareWithFirst);
 
             //Create list and copy values in
-            int length;
             List<DataNode> list;
             lock (_list)
             {
-                length = _list.Count - _nullStart;
-                list = new List<DataNode>(length);
+                list = new List<DataNode>(_list.Count - _nullStart);
                 list.AddRange(_list.GetRange(_nullStart, _list.Count - _nullStart));
             }
 
@@ -499,9 +495,9 @@ namespace ElmeRo.Core.Cache
         /// </summary>
         /// <param name="time">TimeSpan given</param>
         /// <returns>Sub Buffer</returns>
-        public TimeBuffer GetBuffer(TimeSpan time, DateTime lengh)
+        public TimeBuffer GetBuffer(TimeSpan time, DateTime end)
         {
-            // Keeps nodes younger than time as measured from lengh. The target has an unlimited
+            // Keeps nodes younger than time as measured from end. The target has an unlimited
             // length while it is filled, so nothing expires during the copy.
             TimeBuffer buffer;
             buffer = new TimeBuffer(TimeSpan.MaxValue);
@@ -511,7 +507,7 @@ namespace ElmeRo.Core.Cache
                 {
                     for (int i = 0; i < Count; i++)
                     {
-                        if (((lengh - this[i].Time) < time))
+                        if (((end - this[i].Time) < time))
                         {
                             buffer.Add(this[i]);
                         }

@@ -7,8 +7,8 @@ namespace System.Windows.Forms
 	public class CheckBoxEx :CheckBox
 	{
 		private ToolTip _tip;
-		private bool _on;
-		private string _caption;
+		private bool _toolTipAvailable;
+		private string _toolTipText;
 		public CheckBoxEx()
 		{
 			InitToolTip();
@@ -24,7 +24,7 @@ namespace System.Windows.Forms
 			_tip.UseAnimation = true;
 			_tip.UseFading = true;
 			
-			_on = false;
+			_toolTipAvailable = false;
 		}
 
 		protected override void OnHandleDestroyed( EventArgs e )
@@ -43,13 +43,13 @@ namespace System.Windows.Forms
 		[DefaultValue( null )]
 		public string ToolTipText
 		{
-			get{ return _caption; }
+			get{ return _toolTipText; }
 			set
 			{
-				_caption = value;
-				if( _on )
+				_toolTipText = value;
+				if( _toolTipAvailable )
 				{
-					_tip.SetToolTip( this, _caption );
+					_tip.SetToolTip( this, _toolTipText );
 				}
 			}
 		}
@@ -57,15 +57,15 @@ namespace System.Windows.Forms
 		[DefaultValue( false ), Category( "Tooltip" )]
 		public bool ToolTipAvailable
 		{
-			get { return _on; }
+			get { return _toolTipAvailable; }
 			set
 			{
 				// Turning this on re-applies the stored caption. Turning it off calls RemoveAll,
 				// which clears every tip on this ToolTip; the ToolTip serves only this control.
-				_on = value;
+				_toolTipAvailable = value;
 				if( value )
 				{
-					_tip.SetToolTip( this, _caption );
+					_tip.SetToolTip( this, _toolTipText );
 				}
 				else
 				{

@@ -26,17 +26,17 @@ namespace System.Windows.Forms
 			// original shape. The new clip can only shrink the old one.
 			_g = g;
 
-			//Save preivious clip
+			//Save previous clip
 			_old = g.Clip;
 
 			//Clone it
-			Region n = _old.Clone();
+			Region clip = _old.Clone();
 
 			//Add in path
-			n.Intersect( path );
+			clip.Intersect( path );
 
 			//Set new clip
-			_g.Clip = _new = n;
+			_g.Clip = _new = clip;
 		}
 
 		/// <summary>
@@ -48,17 +48,17 @@ namespace System.Windows.Forms
 		{
 			_g = g;
 
-			//Save preivious clip
+			//Save previous clip
 			_old = g.Clip;
 
 			//Clone it
-			Region n = _old.Clone();
+			Region clip = _old.Clone();
 			
 			//Add in region
-			n.Intersect( region );
+			clip.Intersect( region );
 
 			//Set new clip
-			_g.Clip = _new = n;
+			_g.Clip = _new = clip;
 		}
 
 		/// <summary>

@@ -54,19 +54,19 @@ namespace ElriTra.Modules.Basic.Controls
 		private double _fullAvg = 0;
 		private int _algorithm = 15;
 		private Value[] _map;
-		private long _hash;
-		private double _delta;
+		private long _lastNodeId;
+		private double _columnCarry;
 		private bool _recalculatePoints = true;
 		private TimeSpan _currentLength = TimeSpan.FromSeconds(0);
 		private TimeSpan _requestLength = TimeSpan.FromSeconds(0);
-		private object l = new object();
+		private object _mapLock = new object();
 		/// <summary>
 		/// Ключ нулевой линии.
 		/// </summary>
 		private bool validZero = true;
 		private bool minMax = false;
 		//приоритет отображения min/max
-		private DateTime _empty = DateTime.Now;
+		private DateTime _mapTime = DateTime.Now;
 		//крайний node, когда есть данные
 		private bool _incoming = true;
 		//ключ того, что данные поступают
@@ -226,32 +226,27 @@ namespace ElriTra.Modules.Basic.Controls
 		private void DrawData(List<DataNode> list)
 		{
 			int pixels;
-            List<DataNode> _list;
             List<Value> values;
             TimeSpan length;
-            bool required;
             DrawList draw = null;
 
 			try
 			{
 				if (_chart.Visible && _chart.Width > 0)
 				{
-					pixels = pixels = GetInnerPlot();
+					pixels = GetInnerPlot();
                     _series.LegendText = Text;
 
                     if (list.Count > 0 && pixels > 0)
 					{
-                        _list = list;
                         values = new List<Value>();
 						// Nothing is redrawn when the map did not change.
-						if (CompressData2(pixels, _list, ref values))
+						if (CompressData2(pixels, list, ref values))
 						{
 							HasNewData = true;
-							length = _list[_list.Count - 1].Time - _list[0].Time;
+							length = list[list.Count - 1].Time - list[0].Time;
 
-							required = _chart.InvokeRequired;
-
-							draw = delegate (List<Value> both, TimeSpan interval)
+							draw = delegate (List<Value> columns, TimeSpan interval)
 							{
 								try
 								{
@@ -262,12 +257,10 @@ namespace ElriTra.Modules.Basic.Controls
 									// stroke.
 									_series.YValuesPerPoint = (validZero) ? 2 : 1;
 
-									DateTime dt = DateTime.Now;
-
-									for (int i = 0; i < both.Count; i++)
+									for (int i = 0; i < columns.Count; i++)
 									{
 										double pos = i;
-										Value value = both[i];
+										Value value = columns[i];
 
 										// A value beyond the decimal range makes the whole draw
 										// give up; the catch below logs it and the finally resumes
@@ -279,53 +272,48 @@ namespace ElriTra.Modules.Basic.Controls
 
 										if (validZero)
 										{
-											List<double> list2 = new List<double>();
-
 											if (value.Both)
 											{
-												bool initial = i > 0;
-
-												if (initial)
+												if (i > 0)
 												{
 													double last = _series.Points[_series.Points.Count - 1].YValues[0];
-													double very = _series.Points[_series.Points.Count - 2].YValues[0];
 
 													// The min/max pair is ordered from the last drawn
 													// point, so the line carries on from the nearer end
 													// and does not cross back.
-													if (last >= both[i].Max)
+													if (last >= columns[i].Max)
 													{
-														_series.Points.AddXY(pos, ConvertValue(both[i].Max));
-														_series.Points.AddXY(pos, ConvertValue(both[i].Min));
+														_series.Points.AddXY(pos, ConvertValue(columns[i].Max));
+														_series.Points.AddXY(pos, ConvertValue(columns[i].Min));
 													}
 													else
 													{
-														_series.Points.AddXY(pos, ConvertValue(both[i].Min));
-														_series.Points.AddXY(pos, ConvertValue(both[i].Max));
+														_series.Points.AddXY(pos, ConvertValue(columns[i].Min));
+														_series.Points.AddXY(pos, ConvertValue(columns[i].Max));
 													}
 												}
 												else
 												{
-													_series.Points.AddXY(pos, ConvertValue(both[i].Max));
-													_series.Points.AddXY(pos, ConvertValue(both[i].Min));
+													_series.Points.AddXY(pos, ConvertValue(columns[i].Max));
+													_series.Points.AddXY(pos, ConvertValue(columns[i].Min));
 												}
 											}
 											else
 											{
 												if (value.IsAbove)
 												{
-													_series.Points.AddXY(pos, ConvertValue(both[i].Max));
-													_series.Points.AddXY(pos, ConvertValue(both[i].Max));
+													_series.Points.AddXY(pos, ConvertValue(columns[i].Max));
+													_series.Points.AddXY(pos, ConvertValue(columns[i].Max));
 												}
 												else if (value.IsBelow)
 												{
-													_series.Points.AddXY(pos, ConvertValue(both[i].Min));
-													_series.Points.AddXY(pos, ConvertValue(both[i].Min));
+													_series.Points.AddXY(pos, ConvertValue(columns[i].Min));
+													_series.Points.AddXY(pos, ConvertValue(columns[i].Min));
 												}
 												else
 												{
-													_series.Points.AddXY(pos, ConvertValue(both[i].Data));
-													_series.Points.AddXY(pos, ConvertValue(both[i].Data));
+													_series.Points.AddXY(pos, ConvertValue(columns[i].Data));
+													_series.Points.AddXY(pos, ConvertValue(columns[i].Data));
 												}
 											}
 										}
@@ -380,72 +368,70 @@ namespace ElriTra.Modules.Basic.Controls
 			// The X index runs over pixels, doubled when each column has two points; the five
 			// labels sit at 100%, 75%, 50%, 25% and 0% of it, and the label text counts back in
 			// time from the right edge.
-			double up = GetInnerPlot() * ( (validZero) ? 2 : 1 );
+			double xEnd = GetInnerPlot() * ( (validZero) ? 2 : 1 );
 
-			if (!double.IsNaN(up))
+			if (!double.IsNaN(xEnd))
 			{
-				double right = 35;
+				double halfWidth = 35;
 
-				_label1.FromPosition = up - right;
-				_label1.ToPosition = up + right /1.75;
+				_label1.FromPosition = xEnd - halfWidth;
+				_label1.ToPosition = xEnd + halfWidth /1.75;
 
-				_label2.FromPosition = up * 0.75 - right;
-				_label2.ToPosition = up * 0.75 + right;
+				_label2.FromPosition = xEnd * 0.75 - halfWidth;
+				_label2.ToPosition = xEnd * 0.75 + halfWidth;
 
-				_label3.FromPosition = up * 0.5 - right;
-				_label3.ToPosition = up * 0.5 + right;
+				_label3.FromPosition = xEnd * 0.5 - halfWidth;
+				_label3.ToPosition = xEnd * 0.5 + halfWidth;
 
-				_label4.FromPosition = up * 0.25 - right;
-				_label4.ToPosition = up * 0.25 + right;
+				_label4.FromPosition = xEnd * 0.25 - halfWidth;
+				_label4.ToPosition = xEnd * 0.25 + halfWidth;
 
-				_label5.FromPosition = up * 0.0 - right;
-				_label5.ToPosition = up * 0.0 + right;
+				_label5.FromPosition = xEnd * 0.0 - halfWidth;
+				_label5.ToPosition = xEnd * 0.0 + halfWidth;
 
 				_label1.GridTicks = _label2.GridTicks = _label3.GridTicks = _label4.GridTicks = GridTickTypes.All;
 
 				// E.g. a 120 s window labels the columns from the right as 0, 00:30, 01:00, 01:30
 				// and 02:00. Minutes wrap past an hour, because TimeSpan.Minutes is only 0 to 59.
-				TimeSpan delta = TimeSpan.FromSeconds(Math.Round(_requestLength.TotalSeconds));
-				TimeSpan encode;
+				TimeSpan window = TimeSpan.FromSeconds(Math.Round(_requestLength.TotalSeconds));
+				TimeSpan labelTime;
 
-				encode = TimeSpan.FromSeconds(delta.TotalSeconds * 0.25);
-				_label2.Text = string.Format("{0}:{1}", encode.Minutes.ToString("00"), encode.Seconds.ToString("00"));
-				encode = TimeSpan.FromSeconds(delta.TotalSeconds * 0.50);
-				_label3.Text = string.Format("{0}:{1}", encode.Minutes.ToString("00"), encode.Seconds.ToString("00"));
-				encode = TimeSpan.FromSeconds(delta.TotalSeconds * 0.75);
-				_label4.Text = string.Format("{0}:{1}", encode.Minutes.ToString("00"), encode.Seconds.ToString("00"));
-				encode = TimeSpan.FromSeconds(delta.TotalSeconds * 1.0);
-				_label5.Text = string.Format("{0}:{1}", encode.Minutes.ToString("00"), encode.Seconds.ToString("00"));
+				labelTime = TimeSpan.FromSeconds(window.TotalSeconds * 0.25);
+				_label2.Text = string.Format("{0}:{1}", labelTime.Minutes.ToString("00"), labelTime.Seconds.ToString("00"));
+				labelTime = TimeSpan.FromSeconds(window.TotalSeconds * 0.50);
+				_label3.Text = string.Format("{0}:{1}", labelTime.Minutes.ToString("00"), labelTime.Seconds.ToString("00"));
+				labelTime = TimeSpan.FromSeconds(window.TotalSeconds * 0.75);
+				_label4.Text = string.Format("{0}:{1}", labelTime.Minutes.ToString("00"), labelTime.Seconds.ToString("00"));
+				labelTime = TimeSpan.FromSeconds(window.TotalSeconds * 1.0);
+				_label5.Text = string.Format("{0}:{1}", labelTime.Minutes.ToString("00"), labelTime.Seconds.ToString("00"));
 				_label1.Text = "0";
 			}
 		}
 
 		private void CompressData1(int count, List<DataNode> nodes, ref List<double> valuesX, ref List<double> valuesY)
 		{
-			// avg is the number of nodes per output column, e.g. 1000 nodes over 400 columns gives
-			// 2.5, and the fraction carries over into containsTicks.
-			double avg = nodes.Count / (double)(count);
-			double containsTicks = 0;
+			// nodesPerColumn is the number of nodes per output column, e.g. 1000 nodes over 400
+			// columns gives 2.5, and the fraction carries over into pendingNodes.
+			double nodesPerColumn = nodes.Count / (double)(count);
+			double pendingNodes = 0;
 			double avgdiff = 0;
-			int lastindex = 0;
+			int startIndex = 0;
 
-			for (int o = 0; o < count; o++)
+			for (int column = 0; column < count; column++)
 			{
-				avgdiff += avg;
-				containsTicks += avg;
+				avgdiff += nodesPerColumn;
+				pendingNodes += nodesPerColumn;
 
-				bool gainValue = false;
-				DateTime time = nodes[lastindex].Time;
-				double total;
-
-				total = 0;
+				bool hasValue = false;
+				DateTime time = nodes[startIndex].Time;
+				double total = 0;
 				double max = double.MinValue;
 				double min = double.MaxValue;
-				int q = 0;
+				int taken = 0;
 
-				while (containsTicks >= 1)
+				while (pendingNodes >= 1)
 				{
-					double value = nodes[lastindex + q].Value;
+					double value = nodes[startIndex + taken].Value;
 
 					total += value;
 
@@ -459,18 +445,18 @@ namespace ElriTra.Modules.Basic.Controls
 						min = value;
 					}
 
-					q++;
-					containsTicks -= 1;
-					gainValue = true;
+					taken++;
+					pendingNodes -= 1;
+					hasValue = true;
 				}
 
-				if (gainValue)
+				if (hasValue)
 				{
-					double j = Math.Round(total / q, 4);
+					double average = Math.Round(total / taken, 4);
 
-					lastindex = lastindex + q;
+					startIndex = startIndex + taken;
 
-					valuesY.Add(j);
+					valuesY.Add(average);
 
 					valuesX.Add(time.ToOADate());
 				}
@@ -679,8 +665,7 @@ namespace ElriTra.Modules.Basic.Controls
 			if (buffer != null)
 			{
 				_fullAvg = buffer.Avg;
-                List<DataNode> list = buffer.GetRawData(true);
-                Draw(list, buffer.Length);
+                Draw(buffer.GetRawData(true), buffer.Length);
 			}
 		}
 
@@ -699,7 +684,7 @@ namespace ElriTra.Modules.Basic.Controls
 				_text = Text;
 				try
 				{
-					new Action<List<DataNode>>(DrawData).Invoke(list);
+					DrawData(list);
 				}
 				catch(Exception e)
 				{
@@ -860,20 +845,20 @@ namespace ElriTra.Modules.Basic.Controls
 		{
 			get
 			{
-				int begin = 1000;
-				TimeSpan delta = _requestLength;
+				int defaultRate = 1000;
+				TimeSpan window = _requestLength;
 
 				int innerPlot = GetInnerPlot();
 
-				if (innerPlot > 0 && delta.TotalSeconds > 0)
+				if (innerPlot > 0 && window.TotalSeconds > 0)
 				{
 					// Milliseconds per pixel column, e.g. a 120 s window over 600 pixels gives 200
 					// ms. Falls back to 1000 ms before the control has been laid out.
-					double calculate = delta.TotalSeconds / innerPlot;
-					return (int)(TimeSpan.FromSeconds(calculate).TotalMilliseconds);
+					double secondsPerColumn = window.TotalSeconds / innerPlot;
+					return (int)(TimeSpan.FromSeconds(secondsPerColumn).TotalMilliseconds);
 				}
 
-				return begin;
+				return defaultRate;
 			}
 		}
 
@@ -892,7 +877,7 @@ namespace ElriTra.Modules.Basic.Controls
 					}
 
 					_activity.Add(new DataActivity { Date = DateTime.Now, Value = value});
-					_empty = DateTime.Now;
+					_mapTime = DateTime.Now;
 				}
 
 				_active = value;
@@ -930,12 +915,12 @@ namespace ElriTra.Modules.Basic.Controls
 			bool result = false;
 			// Width of one pixel column in time, e.g. a 120 s window over 600 pixels gives 0.2 s
 			// per column.
-			TimeSpan actual = TimeSpan.FromSeconds(_requestLength.TotalSeconds / count);
+			TimeSpan columnSpan = TimeSpan.FromSeconds(_requestLength.TotalSeconds / count);
 
-			lock (l)
+			lock (_mapLock)
 			{
 				// Full rebuild when the width changed, a recalculation was requested, or no map
-				// exists yet; otherwise only the new samples since the node with hash _hash are
+				// exists yet; otherwise only the new samples since the node with id _lastNodeId are
 				// appended.
 				if (_map == null || _map.Length != count || _recalculatePoints)
 				{
@@ -951,29 +936,29 @@ namespace ElriTra.Modules.Basic.Controls
 					// Number of columns the buffered data fills, e.g. 60 s of data in a 120 s
 					// window over 600 pixels gives 300, so drawing starts at column 300 and the
 					// left half stays empty.
-					int pos = (int)Math.Round(_currentLength.TotalSeconds / _requestLength.TotalSeconds * count);
-					int begin = count - pos;
-					int skip = 0;
-					DateTime init = nodes[0].Time;
+					int filledColumns = (int)Math.Round(_currentLength.TotalSeconds / _requestLength.TotalSeconds * count);
+					int firstColumn = count - filledColumns;
+					int emptyRun = 0;
+					DateTime firstTime = nodes[0].Time;
 
 					// Data longer than the requested window would give a negative start; clamp so
 					// the map is filled from column 0.
-					if (begin < 0)
+					if (firstColumn < 0)
 					{
-						begin = 0;
+						firstColumn = 0;
 					}
 
-					for (int i = begin; i < _map.Length; i++)
+					for (int i = firstColumn; i < _map.Length; i++)
 					{
 						double total = 0;
 						double max = double.MinValue;
 						double min = double.MaxValue;
 						double avg = 0;
-						int count2 = 0;
+						int sampleCount = 0;
 						// Column i covers the time range [offset, extent) measured from the first
 						// node.
-						TimeSpan offset = TimeSpan.FromSeconds(actual.TotalSeconds * (i - begin));
-						TimeSpan extent = TimeSpan.FromSeconds(actual.TotalSeconds * (i - begin)) + actual;
+						TimeSpan offset = TimeSpan.FromSeconds(columnSpan.TotalSeconds * (i - firstColumn));
+						TimeSpan extent = TimeSpan.FromSeconds(columnSpan.TotalSeconds * (i - firstColumn)) + columnSpan;
 						DateTime date = DateTime.MinValue;
 
 						List<double> points = new List<double>();
@@ -982,7 +967,7 @@ namespace ElriTra.Modules.Basic.Controls
 						{
 							DataNode node = nodes[j];
 
-							TimeSpan time = node.Time - init;
+							TimeSpan time = node.Time - firstTime;
 
 							if (time >= offset && time < extent)
 							{
@@ -1000,7 +985,7 @@ namespace ElriTra.Modules.Basic.Controls
 
 								avg += node.Average;
 								total += node.Value;
-								count2++;
+								sampleCount++;
 
 								if (date == DateTime.MinValue)
 								{
@@ -1013,9 +998,9 @@ namespace ElriTra.Modules.Basic.Controls
 							}
 						}
 
-						if (count2 > 0)
+						if (sampleCount > 0)
 						{
-							_map[i] = new Value(GetValue(total, count2, i, points, ref max, ref min, avg / count2), max, min, (_algorithm == 15) ? _fullAvg : 0);
+							_map[i] = new Value(GetValue(total, sampleCount, i, points, ref max, ref min, avg / sampleCount), max, min, (_algorithm == 15) ? _fullAvg : 0);
 							max = double.MinValue;
 							min = double.MaxValue;
 							avg = 0;
@@ -1023,15 +1008,13 @@ namespace ElriTra.Modules.Basic.Controls
 							// Columns skipped for lack of samples are back-filled from the column
 							// before the gap while the source was active, or left empty while it
 							// was not.
-							for (int i2 = 0; i2 < skip; i2++)
+							for (int i2 = 0; i2 < emptyRun; i2++)
 							{
-								DateTime other = date - TimeSpan.FromSeconds(actual.TotalSeconds * i2);
+								DateTime gapTime = date - TimeSpan.FromSeconds(columnSpan.TotalSeconds * i2);
 
-								bool active = WasActive(other);
-
-								if (active)
+								if (WasActive(gapTime))
 								{
-									_map[i - i2 - 1] = _map[i - skip - 1];
+									_map[i - i2 - 1] = _map[i - emptyRun - 1];
 								}
 								else
 								{
@@ -1042,24 +1025,24 @@ namespace ElriTra.Modules.Basic.Controls
 							}
 
 							points.Clear();
-							skip = 0;
+							emptyRun = 0;
 						}
 						else
 						{
-							skip++;
+							emptyRun++;
 						}
 					}
 
 					// Columns still empty at the right end are moved to the left: the map is
-					// shifted right by skip and the front is cleared, so the newest data stays at
+					// shifted right by emptyRun and the front is cleared, so the newest data stays at
 					// the right edge.
-					if (skip > 0)
+					if (emptyRun > 0)
 					{
 						// Array.Copy handles overlapping source and destination, so the map can be
 						// shifted right in place.
-						System.Array.Copy(_map, 0, _map, skip, _map.Length - skip);
+						System.Array.Copy(_map, 0, _map, emptyRun, _map.Length - emptyRun);
 
-						for (int i = 0; i < skip; i++)
+						for (int i = 0; i < emptyRun; i++)
 						{
 							_map[i] = Value.Empty;
 						}
@@ -1068,19 +1051,19 @@ namespace ElriTra.Modules.Basic.Controls
 					}
 
 					// Remembers the newest node so the next call can find where new samples begin.
-					_hash = nodes[nodes.Count - 1].GetUnique();
+					_lastNodeId = nodes[nodes.Count - 1].GetUnique();
 					_recalculatePoints = false;
 
-					// No data has come in since _empty: the map is shifted left by the idle time,
+					// No data has come in since _mapTime: the map is shifted left by the idle time,
 					// and the last known value is then held to the right edge for the periods when
 					// the source was active.
 					if (!_incoming)
 					{
 						DateTime last = nodes[nodes.Count - 1].Time;
-						TimeSpan delta = _empty - last;
+						TimeSpan delta = _mapTime - last;
 						// Idle time measured in columns, less one, e.g. 2 s idle at 0.2 s per
 						// column gives 9.
-						int pos2 = (int)Math.Round(delta.TotalSeconds / actual.TotalSeconds) - 1;
+						int idleColumns = (int)Math.Round(delta.TotalSeconds / columnSpan.TotalSeconds) - 1;
 
 						Value[] copy = new Value[count];
 
@@ -1090,35 +1073,35 @@ namespace ElriTra.Modules.Basic.Controls
 						}
 
 						// A shift that is not positive or runs past the map leaves a blank map.
-						if (pos2 > 0 && pos2 < _map.Length)
+						if (idleColumns > 0 && idleColumns < _map.Length)
 						{
-							System.Array.Copy(_map, pos2, copy, 0, _map.Length - pos2);
+							System.Array.Copy(_map, idleColumns, copy, 0, _map.Length - idleColumns);
 						}
 
 						_map = copy;
 
-						int i3 = _map.Length - 1;
-						bool isSolid = false;
+						int lastFilled = _map.Length - 1;
+						bool hasValue = false;
 						Value found = Value.Empty;
 
-						while (i3 >= 0)
+						while (lastFilled >= 0)
 						{
-							found = _map[i3];
+							found = _map[lastFilled];
 
 							if (!double.IsNaN(found.Data))
 							{
-								isSolid = true;
+								hasValue = true;
 								break;
 							}
 
-							i3--;
+							lastFilled--;
 						}
 
-						if (isSolid)
+						if (hasValue)
 						{
-							for (int i4 = i3; i4 < _map.Length; i4++)
+							for (int i4 = lastFilled; i4 < _map.Length; i4++)
 							{
-								DateTime point = DateTime.Now - _requestLength + TimeSpan.FromSeconds(actual.TotalSeconds * i4);
+								DateTime point = DateTime.Now - _requestLength + TimeSpan.FromSeconds(columnSpan.TotalSeconds * i4);
 
 								if (WasActive(point))
 								{
@@ -1133,53 +1116,53 @@ namespace ElriTra.Modules.Basic.Controls
 
 						result = true;
 
-						_empty = DateTime.Now;
+						_mapTime = DateTime.Now;
 					}
 				}
 				else
 				{
-					bool has = false;
+					bool anchorFound = false;
 					bool applyChanges = false;
-					int lostIndex = 0;
-					int lost = 0;
+					int anchorIndex = 0;
+					int shiftedColumns = 0;
 
 					for (int i = nodes.Count - 1; i >= 0; i--)
 					{
 						DataNode node = nodes[i];
 						long unique = node.GetUnique();
 
-						// A hash of zero matches any node, so the newest node becomes the anchor.
-						if (unique == _hash || _hash == 0)
+						// A _lastNodeId of zero matches any node, so the newest node becomes the anchor.
+						if (unique == _lastNodeId || _lastNodeId == 0)
 						{
-							has = true;
+							anchorFound = true;
 
 							// Only when the anchor is older than one column are there enough new
 							// samples to fill at least one column.
-							if (nodes[nodes.Count - 1].Time - node.Time > actual)
+							if (nodes[nodes.Count - 1].Time - node.Time > columnSpan)
 							{
 								applyChanges = true;
-								lostIndex = i;
+								anchorIndex = i;
 							}
 							else
 							{
 								if (!Active)
 								{
-									_hash = 0;
+									_lastNodeId = 0;
 									applyChanges = false;
 								} else
 								{
 									applyChanges = true;
 								}
 
-								_hash = unique;
-								lostIndex = i;
+								_lastNodeId = unique;
+								anchorIndex = i;
 							}
 
 							break;
 						}
 					}
 
-					if (has)
+					if (anchorFound)
 					{
 						_incoming = true;
 
@@ -1189,21 +1172,21 @@ namespace ElriTra.Modules.Basic.Controls
 							double max = double.MinValue;
 							double min = double.MaxValue;
 							double avg = 0;
-							int count2 = 0;
-							DateTime date = nodes[lostIndex].Time;
+							int sampleCount = 0;
+							DateTime date = nodes[anchorIndex].Time;
 
 							List<double> points = new List<double>();
 
 							// Samples after the anchor are gathered until one falls a full column
 							// or more later; that column is then pushed in at the right edge and
 							// the oldest column falls off the left.
-							for (int i = lostIndex + 1; i < nodes.Count; i++)
+							for (int i = anchorIndex + 1; i < nodes.Count; i++)
 							{
 								DataNode node = nodes[i];
 
 								TimeSpan time = node.Time - date;
 
-								if (time < actual)
+								if (time < columnSpan)
 								{
 									total += node.Value;
 									avg += node.Average;
@@ -1220,84 +1203,84 @@ namespace ElriTra.Modules.Basic.Controls
 
 									points.Add(node.Value);
 
-									count2++;
+									sampleCount++;
 								}
 								else
 								{
-									double pixel = 0;
+									double columnValue = 0;
 
-									if (count2 == 0)
+									if (sampleCount == 0)
 									{
-										// _delta carries the fractional column over between calls,
-										// so rounding does not make the time axis drift; index is
+										// _columnCarry carries the fractional column over between calls,
+										// so rounding does not make the time axis drift; extraColumns is
 										// the number of columns this gap spans.
-										double newDelta = time.TotalSeconds / actual.TotalSeconds + _delta;
-										int index = (int)newDelta - 1;
-										_delta = newDelta - index;
+										double columns = time.TotalSeconds / columnSpan.TotalSeconds + _columnCarry;
+										int extraColumns = (int)columns - 1;
+										_columnCarry = columns - extraColumns;
 
-										pixel = node.Value;
+										columnValue = node.Value;
 
 										if ((max == double.MinValue) || (min == double.MaxValue))
 										{
-											max = pixel;
-											min = pixel;
+											max = columnValue;
+											min = columnValue;
 										}
 
-										Value been = new Value(pixel, max, min);
+										Value gapValue = new Value(columnValue, max, min);
 
-										// A gap wider than one column repeats the same value index
+										// A gap wider than one column repeats the same value extraColumns
 										// times, so the map keeps pace with real time.
-										if (index > 0)
+										if (extraColumns > 0)
 										{
-											for (int i2 = 0; i2 < index; i2++)
+											for (int i2 = 0; i2 < extraColumns; i2++)
 											{
 												System.Array.Copy(_map, 1, _map, 0, _map.Length - 1);
-												_map[_map.Length - 1] = been;
-												lost++;
+												_map[_map.Length - 1] = gapValue;
+												shiftedColumns++;
 											}
 										}
 										else
 										{
 											System.Array.Copy(_map, 1, _map, 0, _map.Length - 1);
-											_map[_map.Length - 1] = been;
-											lost++;
+											_map[_map.Length - 1] = gapValue;
+											shiftedColumns++;
 										}
 									}
 									else
 									{
-										double newDelta = time.TotalSeconds / actual.TotalSeconds + _delta;
-										int index = (int)newDelta - 1;
-										_delta = newDelta - index;
+										double columns = time.TotalSeconds / columnSpan.TotalSeconds + _columnCarry;
+										int extraColumns = (int)columns - 1;
+										_columnCarry = columns - extraColumns;
 
-										pixel = GetValue(total, count2, _map.Length - 1, points, ref max, ref min, avg / count2);
+										columnValue = GetValue(total, sampleCount, _map.Length - 1, points, ref max, ref min, avg / sampleCount);
 
 										if ((max == double.MinValue) || (min == double.MaxValue))
 										{
-											max = pixel;
-											min = pixel;
+											max = columnValue;
+											min = columnValue;
 										}
 
-										if (index > 0)
+										if (extraColumns > 0)
 										{
-											for (int i2 = 0; i2 < index; i2++)
+											for (int i2 = 0; i2 < extraColumns; i2++)
 											{
 												System.Array.Copy(_map, 1, _map, 0, _map.Length - 1);
-												_map[_map.Length - 1] = new Value(pixel, max, min, (_algorithm == 15) ? _fullAvg : 0);
-												lost++;
+												_map[_map.Length - 1] = new Value(columnValue, max, min, (_algorithm == 15) ? _fullAvg : 0);
+												shiftedColumns++;
 											}
 										}
 										else
 										{
 											System.Array.Copy(_map, 1, _map, 0, _map.Length - 1);
-											_map[_map.Length - 1] = new Value(pixel, max, min, (_algorithm == 15) ? _fullAvg : 0);
+											_map[_map.Length - 1] = new Value(columnValue, max, min, (_algorithm == 15) ? _fullAvg : 0);
 
-											lost++;
+											shiftedColumns++;
 										}
 
 										// With only one sample in the column, the loop steps back
 										// so the boundary node is counted again as the start of
 										// the next column.
-										if (count2 == 1)
+										if (sampleCount == 1)
 										{
 											i--;
 										}
@@ -1305,15 +1288,15 @@ namespace ElriTra.Modules.Basic.Controls
 
 									points.Clear();
 
-									_hash = node.GetUnique();
+									_lastNodeId = node.GetUnique();
 									date = node.Time;
 									max = double.MinValue;
 									min = double.MaxValue;
 									avg = 0;
 									total = 0;
-									count2 = 0;
+									sampleCount = 0;
 
-									_empty = DateTime.Now + actual;
+									_mapTime = DateTime.Now + columnSpan;
 								}
 							}
 						}
@@ -1323,32 +1306,32 @@ namespace ElriTra.Modules.Basic.Controls
 						_recalculatePoints = true;
 					}
 
-					if (lost > 0)
+					if (shiftedColumns > 0)
 					{
-						_empty = DateTime.Now + actual;
+						_mapTime = DateTime.Now + columnSpan;
 						_incoming = true;
 
 						result = true;
 					}
 
 					// When no new columns arrived, empty columns are scrolled in for each column
-					// of wall-clock time since _empty, and while the source was active the last
+					// of wall-clock time since _mapTime, and while the source was active the last
 					// real value is held out to the right edge.
-					if (!has || lost == 0)
+					if (!anchorFound || shiftedColumns == 0)
 					{
 						DateTime now = DateTime.Now;
 
-						while (now - _empty > actual)
+						while (now - _mapTime > columnSpan)
 						{
 							result = true;
-							_empty += actual;
+							_mapTime += columnSpan;
 							System.Array.Copy(_map, 1, _map, 0, _map.Length - 1);
 							_map[_map.Length - 1] = Value.Empty;
 							Value last = Value.Empty;
 
 							for (int i = _map.Length - 1; i >= 0; i--)
 							{
-								bool active = WasActive(_empty);
+								bool active = WasActive(_mapTime);
 
 								if (i < 0 || active == false)
 								{
@@ -1389,14 +1372,14 @@ namespace ElriTra.Modules.Basic.Controls
 		/// </summary>
 		private double GetValue(double total, int count, int offset, List<double> points, ref double max, ref double min, double masterAvg)
 		{
-			double newValue = total / count;
+			double mean = total / count;
 
 			if (_algorithm == 0)
 			{
-				return newValue;
+				return mean;
 			}
 
-			double q = newValue;
+			double result = mean;
 
 			// Methods 1, 2, 3 and 15 keep whichever extreme lies further from a reference (the
 			// mean, zero, the mid-range, or the buffer-wide average), so short spikes still show
@@ -1404,30 +1387,30 @@ namespace ElriTra.Modules.Basic.Controls
 			if (_algorithm == 1 || _algorithm == 2 || _algorithm == 3 
                 || _algorithm == 15)
             {
-                double mostValue = 0;
+                double reference = 0;
 
                 if (_algorithm == 1)
                 {
-                    mostValue = newValue;
+                    reference = mean;
                 }
 
                 if (_algorithm == 2)
                 {
-                    mostValue = 0;
+                    reference = 0;
                 }
 
                 if (_algorithm == 3)
                 {
-                    mostValue = (max + min) / 2;
+                    reference = (max + min) / 2;
                 }
 
                 if (_algorithm == 15)
                 {
-                    mostValue = masterAvg;
+                    reference = masterAvg;
                 }
 
-                double top = Math.Abs(mostValue - max);
-                double bottom = Math.Abs(mostValue - min);
+                double top = Math.Abs(reference - max);
+                double bottom = Math.Abs(reference - min);
 
                 // When both extremes are equally far away, the sign of the mean decides, e.g.
                 // samples -1 and 1 around 0 give the minimum, because the mean is 0 and is not
@@ -1436,148 +1419,148 @@ namespace ElriTra.Modules.Basic.Controls
                 {
                     if (top > bottom)
                     {
-                        q = max;
+                        result = max;
                     }
                     else
                     {
-                        q = min;
+                        result = min;
                     }
                 } else
                 {
-                    if (newValue > 0)
+                    if (mean > 0)
                     {
-                        q = max;
+                        result = max;
                     }
                     else
                     {
-                        q = min;
+                        result = min;
                     }
                 }
             }
 
 			if (_algorithm == 4)
 			{
-				double avg = 1;
+				double product = 1;
 
 				foreach (double d in points)
 				{
-					avg *= d;
+					product *= d;
 				}
 
-				avg = Math.Pow(avg, 1d / points.Count);
+				product = Math.Pow(product, 1d / points.Count);
 
-				q = avg;
+				result = product;
 			}
 			
 			if (_algorithm == 5)
 			{
-				double avg = 0;
+				double reciprocalSum = 0;
 
 				foreach (double d in points)
 				{
-					avg += 1 / d;
+					reciprocalSum += 1 / d;
 				}
 
-				avg = points.Count / avg;
+				reciprocalSum = points.Count / reciprocalSum;
 
-				q = avg;
+				result = reciprocalSum;
 			}
 
 			if (_algorithm == 6)
 			{
-				double avg = 0;
+				double reciprocalSum = 0;
 
 				foreach (double d in points)
 				{
-					avg += 1 / d;
+					reciprocalSum += 1 / d;
 				}
 
-				double mostValue = points.Count / avg;
+				double reference = points.Count / reciprocalSum;
 
-				double top = Math.Abs(mostValue - max);
-				double bottom = Math.Abs(mostValue - min);
+				double top = Math.Abs(reference - max);
+				double bottom = Math.Abs(reference - min);
 
 				if (top != bottom)
 				{
 					if (top > bottom)
 					{
-						q = max;
+						result = max;
 					}
 					else
 					{
-						q = min;
+						result = min;
 					}
 				}
 				else
 				{
-					if (newValue > 0)
+					if (mean > 0)
 					{
-						q = max;
+						result = max;
 					}
 					else
 					{
-						q = min;
+						result = min;
 					}
 				}
 			}
 
 			if (_algorithm == 14)
 			{
-				double sko = 0;
-				double count3 = 0;
-				double avg70 = 0;
-				double avg71 = 0;
+				double variance = 0;
+				double pointCount = 0;
+				double sum = 0;
+				double sumOfSquares = 0;
 
 				foreach (double val in points)
 				{
-					count3++;
-					avg70 += val;
-					avg71 += val * val;
+					pointCount++;
+					sum += val;
+					sumOfSquares += val * val;
 				}
 
-				double avgaverage = avg70 / count3;
+				double pointMean = sum / pointCount;
 
-				sko = (avg71 - avg70 * avgaverage) / (count3 - 1);
+				variance = (sumOfSquares - sum * pointMean) / (pointCount - 1);
 
-				double avg = (max + min) / 2d;
-				double mostValue = avg;
+				double midRange = (max + min) / 2d;
+				double reference = midRange;
 
-				double avg2500 = max;
-				double avg300 = min;
+				double refMax = max;
+				double refMin = min;
 
 				// The reference range comes from up to four columns to the left of offset, so a
 				// value is drawn at an extreme only when it goes beyond the recent extremes.
 				if (offset > 0)
 				{
-					int indexTop = 1;
-					double sizeMax = 4;
+					int back = 1;
+					double maxBack = 4;
 
-					double avg1 = 0;
+					double midSum = 0;
 
-					double remax = 0;
-					double remin = 0;
+					double maxSum = 0;
+					double minSum = 0;
 
-					while (offset - indexTop >= 0)
+					while (offset - back >= 0)
 					{
-						if (indexTop > sizeMax)
+						if (back > maxBack)
 							break;
 
-						var k = (_map[offset - indexTop].Max + _map[offset - indexTop].Min) / 2d;
+						var mid = (_map[offset - back].Max + _map[offset - back].Min) / 2d;
 
-						remax += _map[offset - indexTop].Max;
-						remin += _map[offset - indexTop].Min;
+						maxSum += _map[offset - back].Max;
+						minSum += _map[offset - back].Min;
 
-						avg1 += k;
+						midSum += mid;
 
-						indexTop++;
+						back++;
 					}
 
-					double avg2 = avg1 / (indexTop - 1);
+					double recentMid = midSum / (back - 1);
 
-					avg2500 = remax / (indexTop - 1);
-					avg300 = remin / (indexTop - 1);
+					refMax = maxSum / (back - 1);
+					refMin = minSum / (back - 1);
 
-					mostValue = avg2;
+					reference = recentMid;
 				}
 
 				double below = 0;
@@ -1591,61 +1574,59 @@ namespace ElriTra.Modules.Basic.Controls
 
 				foreach (double d in sortPoints)
 				{
-					if (d > avg)
+					if (d > midRange)
 					{
 						above += d;
 						abovec++;
 					}
-					else if (d < avg)
+					else if (d < midRange)
 					{
 						below += d;
 						belowc++;
 					}
 				}
 
-				if (max > avg2500)
+				if (max > refMax)
 				{
-					q = max;
+					result = max;
 				}
-				else if (min < avg300)
+				else if (min < refMin)
 				{
-					q = min;
+					result = min;
 				}
 				else
 				{
-					q = avg;
+					result = midRange;
 				}
 			}
 
 			// A column with no samples leaves the sentinels in place; NaN makes it an empty point
 			// instead of an extreme spike.
-			if (q == double.MinValue || q == double.MaxValue)
+			if (result == double.MinValue || result == double.MaxValue)
 			{
-				q = double.NaN;
+				result = double.NaN;
 			}
 
-			return q;
+			return result;
 		}
 
 		#endregion
 
-		#region New method
+		#region Virtual drawing
 
 		public bool VirtualDraw(Series s, int width, TimeBuffer buffer)
 		{
-			List<Value> l = new List<Value>();
+			List<Value> values = new List<Value>();
 
 			_requestLength = buffer.Length;
 
-			if (CompressData2(width, buffer.GetRawData(), ref l))
+			if (CompressData2(width, buffer.GetRawData(), ref values))
 			{
 				s.Points.Clear();
 
-				for (int i = 0; i < l.Count; i++)
+				for (int i = 0; i < values.Count; i++)
 				{
-					Value value = l[i];
-
-					s.Points.AddXY(i, ConvertValue(value.Data));
+					s.Points.AddXY(i, ConvertValue(values[i].Data));
 				}
 				return true;
 			}
@@ -1730,12 +1711,7 @@ namespace ElriTra.Modules.Basic.Controls
 			{
 				get
 				{
-					if (Max > 7.922816251426434E+28 || Min < -7.922816251426434E+28)
-					{
-						return true;
-					}
-
-					return false;
+					return Max > (double)decimal.MaxValue || Min < -(double)decimal.MaxValue;
 				}
 			}
 		}
