@@ -44,7 +44,7 @@ namespace MiteVex
 
         private void GetCraneSettings()
         {
-            if (_aptType != ApplicationType.Crane)
+            if (_applicationType != ApplicationType.Crane)
                 return;
             Ask(Command.CMD_GET_CRT);
             for (int node = 1; node <= 5; node++)
@@ -54,10 +54,10 @@ namespace MiteVex
         private void GotCraneAnswer(string value, string[] parts)
         {
             int node = 0, mode = 0;
-            double[] v = new double[7];
-            if (parts.Length < 9 || !Parser.TryParseCraneQuery(value, ref node, ref v[0], ref v[1], ref v[2], ref v[3], ref v[4], ref v[5], ref v[6], ref mode))
+            double[] nodeValues = new double[7];
+            if (parts.Length < 9 || !Parser.TryParseCraneQuery(value, ref node, ref nodeValues[0], ref nodeValues[1], ref nodeValues[2], ref nodeValues[3], ref nodeValues[4], ref nodeValues[5], ref nodeValues[6], ref mode))
                 return;
-            GotCraneData(node, v[0], v[1], v[2], v[3], v[4], v[5], v[6], mode);
+            GotCraneData(node, nodeValues[0], nodeValues[1], nodeValues[2], nodeValues[3], nodeValues[4], nodeValues[5], nodeValues[6], mode);
             DrawCrane();
         }
 
@@ -87,9 +87,9 @@ namespace MiteVex
             if (parts.Length < 2 || !int.TryParse(parts[1].Trim(), out unit) || !textAngleUnit.Items.Contains((AngleType)unit)
                 || (unit == (int)AngleType.Degrees && _angle == AngleType.Hex))
                 return;
-            _anglechanging = true;
+            _angleChanging = true;
             textAngleUnit.SelectedItem = _angle = (AngleType)unit;
-            _anglechanging = false;
+            _angleChanging = false;
         }
 
         private void ApplyCraneAnswer(Command command, string value, string[] parts, double number)
@@ -131,7 +131,7 @@ namespace MiteVex
         private void DrawCrane()
         {
             PlaceCrane();
-            if (DateTime.Now - lastDraw < TimeRefresh)
+            if (DateTime.Now - lastCraneDraw < TimeRefresh)
             {
                 if (craneTimer == null)
                 {
@@ -146,16 +146,16 @@ namespace MiteVex
                 craneTimer.Start();
                 return;
             }
-            lastDraw = DateTime.Now;
+            lastCraneDraw = DateTime.Now;
             var v = CraneVisualizationValues;
-            bool[] tele = { v.IsTelescopic1, v.IsTelescopic2, v.IsTelescopic3, v.IsTelescopic4, v.IsTelescopic5 };
+            bool[] isTelescopic = { v.IsTelescopic1, v.IsTelescopic2, v.IsTelescopic3, v.IsTelescopic4, v.IsTelescopic5 };
             PictureBox[] boxes = { pbArm1, pbArm2, pbArm3, pbArm4, pbArm5 };
             Arm[] arms = { arm1, arm2, arm3, arm4, arm5 };
-            int plain = 0, telescopic = 0;
+            int plainCount = 0, telescopicCount = 0;
             SetLayer(pbBase, g => g.DrawImage(bmpBase, based.point));
             for (int i = 0; i < 5; i++)
             {
-                Image image = tele[i] ? images[3 + Math.Min(telescopic++, 2)] : images[Math.Min(plain++, 2)];
+                Image image = isTelescopic[i] ? armImages[3 + Math.Min(telescopicCount++, 2)] : armImages[Math.Min(plainCount++, 2)];
                 Arm arm = arms[i];
                 SetLayer(boxes[i], g => DrawArm(g, image, arm));
             }
@@ -190,7 +190,7 @@ namespace MiteVex
             foreach (double length in lengths)
                 total += Math.Abs(length);
             // Three millimetres on the screen per metre, divided by the track ratio of long cranes.
-            double scale = ratio * 3 / Utilities.GetTrackRatioValueForTotalArmsLength(total);
+            double scale = pixelsPerMillimetre * 3 / Utilities.GetTrackRatioValueForTotalArmsLength(total);
             PointF joint = based.rotPoint;
             double angle = 0;
             for (int i = 0; i < 5; i++)

@@ -39,15 +39,15 @@ namespace MiteVex
             }
 
             double yawOffsetValue;
-            var decimalNumberformat = new System.Globalization.NumberFormatInfo();
-            decimalNumberformat.NumberDecimalSeparator = ",";
+            var commaDecimalFormat = new System.Globalization.NumberFormatInfo();
+            commaDecimalFormat.NumberDecimalSeparator = ",";
             try
             {
                 // Tries the shared provider first and then a comma decimal separator, so both
                 // "1.5" and "1,5" are accepted. The value is always sent with the provider's
                 // format.
                 if (!double.TryParse(edtYawOffset.Text, System.Globalization.NumberStyles.Float, provider, out yawOffsetValue))
-                    if (!double.TryParse(edtYawOffset.Text, System.Globalization.NumberStyles.Float, decimalNumberformat, out yawOffsetValue))
+                    if (!double.TryParse(edtYawOffset.Text, System.Globalization.NumberStyles.Float, commaDecimalFormat, out yawOffsetValue))
                         throw new Exception();
             }
             catch (Exception)
@@ -184,20 +184,20 @@ namespace MiteVex
 
         private void buttonSetGPSInput1_Click(object sender, EventArgs e)
         {
-            int j = 0;
-            if (!string.IsNullOrEmpty(comboGPS1.Text) && int.TryParse(comboGPS1.Text, out j))
+            int bitrate = 0;
+            if (!string.IsNullOrEmpty(comboGPS1.Text) && int.TryParse(comboGPS1.Text, out bitrate))
             {
-                SendCommand(Command.CMD_SET_BIT_EX1, j.ToString("0"));
+                SendCommand(Command.CMD_SET_BIT_EX1, bitrate.ToString("0"));
                 WaitForAnswerSlow();
             }
         }
 
         private void buttonSetGPSInput2_Click(object sender, EventArgs e)
         {
-            int j = 0;
-            if (!string.IsNullOrEmpty(comboGPS2.Text) && int.TryParse(comboGPS2.Text, out j))
+            int bitrate = 0;
+            if (!string.IsNullOrEmpty(comboGPS2.Text) && int.TryParse(comboGPS2.Text, out bitrate))
             {
-                SendCommand(Command.CMD_SET_BIT_EX2, j.ToString("0"));
+                SendCommand(Command.CMD_SET_BIT_EX2, bitrate.ToString("0"));
                 WaitForAnswerSlow();
             }
         }
@@ -352,15 +352,15 @@ namespace MiteVex
                 // decoders that follow get a chance on the same data.
                 if (validProtocol == SensorProtocol.None || validProtocol == SensorProtocol.Binary4)
                 {
-                    // packetLen, unk and unk2 take outputs from TryParseBinary4 that this method
-                    // never reads afterwards.
-                    double packetLen = 0;
-                    double unk = 0;
-                    double unk2 = 0;
+                    // rollAcc, pitchAcc and yawAcc take the roll, pitch and yaw acceleration outputs
+                    // of TryParseBinary4, which this method never reads afterwards.
+                    double yawAcc = 0;
+                    double rollAcc = 0;
+                    double pitchAcc = 0;
                     if (Parser.TryParseBinary4(data,
                         ref sensorValues.Roll, ref sensorValues.Pitch, ref sensorValues.Yaw,
                         ref sensorValues.RollVelocity, ref sensorValues.PitchVelocity, ref sensorValues.YawVelocity,
-                        ref unk, ref unk2, ref packetLen,
+                        ref rollAcc, ref pitchAcc, ref yawAcc,
                         ref this.sensorValues.Surge, ref this.sensorValues.Sway, ref this.sensorValues.Heave,
                         ref sensorValues.SurgeVelocity, ref sensorValues.SwayVelocity, ref sensorValues.HeaveVelocity,
                         ref this.sensorValues.AccX, ref this.sensorValues.AccY, ref this.sensorValues.AccZ))
@@ -458,44 +458,40 @@ namespace MiteVex
             this.sensorValues.AccY = 0;
             this.sensorValues.AccZ = 0;
 
-            // Shadows the protocolIndex field. This method uses currentProtocol, with −1 when none
-            // is set.
-            var protocolIndex = (currentProtocol != null) ? currentProtocol.Index : -1;
+            var currentIndex = (currentProtocol != null) ? currentProtocol.Index : -1;
 
-            if (packet.Length == 11 && (protocolIndex == 23 || protocolIndex == 24))
+            if (packet.Length == 11 && (currentIndex == 23 || currentIndex == 24))
             {
                 // Protocols 23 and 24 use "01C" followed by an axis digit at index 3 (0=X/roll,
                 // 1=Y/pitch, 2=Z/heave) and a 7-character value.
                 if (packet.StartsWith("01C"))
                 {
-                    var index = (currentProtocol != null) ? currentProtocol.Index : -1;
-
-                    var sgg = packet.Substring(4, 7);
-                    var sdata = 0.0;
+                    var valueText = packet.Substring(4, 7);
+                    var value = 0.0;
                     bool isX = (packet[3] == '0');
                     bool isY = (packet[3] == '1');
                     bool isZ = (packet[3] == '2');
 
-                    if (double.TryParse(sgg, System.Globalization.NumberStyles.Float, provider, out sdata))
+                    if (double.TryParse(valueText, System.Globalization.NumberStyles.Float, provider, out value))
                     {
-                        switch (protocolIndex)
+                        switch (currentIndex)
                         {
                             case 23:
                                 // Protocol 23 maps every axis on the -10..10 range for both input
                                 // and output.
-                                sdata = NumberHelpers.AnalogCalculator(sdata, -10, 10, -10, 10);
+                                value = NumberHelpers.AnalogCalculator(value, -10, 10, -10, 10);
                                 break;
 
                             case 24:
                                 if (isZ)
                                 {
-                                    sdata = NumberHelpers.AnalogCalculator(sdata, -10, 10, -10, 10);
+                                    value = NumberHelpers.AnalogCalculator(value, -10, 10, -10, 10);
                                 }
                                 else if (isX || isY)
                                 {
                                     // Protocol 24 scales X and Y from -30..30 onto -10..10. Z
                                     // stays on -10..10.
-                                    sdata = NumberHelpers.AnalogCalculator(sdata, -30, 30, -10, 10);
+                                    value = NumberHelpers.AnalogCalculator(value, -30, 30, -10, 10);
                                 }
                                 break;
 
@@ -505,30 +501,22 @@ namespace MiteVex
 
                         if (isX)
                         {
-                            this.sensorValues.Roll = sdata;
+                            this.sensorValues.Roll = value;
                         }
                         else if (isY)
                         {
-                            this.sensorValues.Pitch = sdata;
+                            this.sensorValues.Pitch = value;
                         }
                         else if (isZ)
                         {
-                            this.sensorValues.Heave = sdata;
+                            this.sensorValues.Heave = value;
                         }
                         this.EchoText("#" + packet);
                         UpdateSensorValues();
                     }
-                    else
-                    {
-
-                    }
-                }
-                else
-                {
-
                 }
             }
-            else if (packet.Length == 11 && (protocolIndex == 16 || protocolIndex == 34 || protocolIndex == 40 || protocolIndex == 42 || protocolIndex == 46))
+            else if (packet.Length == 11 && (currentIndex == 16 || currentIndex == 34 || currentIndex == 40 || currentIndex == 42 || currentIndex == 46))
             {
                 // The analog readers take the line with its '#', so the channel digit is at
                 // position 4.
@@ -536,12 +524,12 @@ namespace MiteVex
                 bool parsed;
                 // Analog1, Analog6 and Analog7 carry heave velocity and acceleration on channels of
                 // their own: a line of another channel keeps them.
-                if (protocolIndex == 16 || protocolIndex == 42 || protocolIndex == 46)
+                if (currentIndex == 16 || currentIndex == 42 || currentIndex == 46)
                 {
                     this.sensorValues.HeaveVelocity = before.HeaveVelocity;
                     this.sensorValues.AccZ = before.AccZ;
                 }
-                switch (protocolIndex)
+                switch (currentIndex)
                 {
                     case 16:
                         parsed = Parser.TryParseAnalogValues10(ref line, ref this.sensorValues.Heave, ref this.sensorValues.HeaveVelocity, ref this.sensorValues.AccZ);
@@ -611,21 +599,20 @@ namespace MiteVex
 
                     this.sensorValues.AccY = this.sensorValues.AccX;
 
-                    string str = packet.Substring(start, 4);
+                    string accZHex = packet.Substring(start, 4);
                     // With this option set, the two byte pairs of the 4-hex-digit field are
                     // swapped before parsing. For example, "3412" becomes "1234".
                     if (this._useHacksTSS1)
                     {
-                        str = new string(new char[] { str[2], str[3], str[0], str[1] });
+                        accZHex = new string(new char[] { accZHex[2], accZHex[3], accZHex[0], accZHex[1] });
                     }
-                    int accZ = Int32.Parse(str, System.Globalization.NumberStyles.HexNumber);
-                    int v = 32767;
+                    int accZ = Int32.Parse(accZHex, System.Globalization.NumberStyles.HexNumber);
                     // Values above 32767 are the negative half of a two's-complement word. For
                     // example, 0x8000 = 32768 gives (32768 − 65536) × 0.000625 = −20.48, while
                     // 0x0010 = 16 gives 0.01.
-                    if (accZ > v)
+                    if (accZ > short.MaxValue)
                     {
-                        this.sensorValues.AccZ = (double)(accZ - 65536) * 0.000625;
+                        this.sensorValues.AccZ = (accZ - 65536) * 0.000625;
                     }
                     else
                     {
@@ -636,13 +623,13 @@ namespace MiteVex
                     start += 1;
                     // The heave, roll and pitch fields are 5-character signed integers in
                     // hundredths. For example, "-0123" gives −1.23.
-                    this.sensorValues.Heave = (double)Int32.Parse(packet.Substring(start, 5), System.Globalization.NumberStyles.Integer) / 100.0;
+                    this.sensorValues.Heave = Int32.Parse(packet.Substring(start, 5), System.Globalization.NumberStyles.Integer) / 100.0;
                     start += 5;
                     start += 1;
-                    this.sensorValues.Roll = (double)Int32.Parse(packet.Substring(start, 5), System.Globalization.NumberStyles.Integer) / 100.0;
+                    this.sensorValues.Roll = Int32.Parse(packet.Substring(start, 5), System.Globalization.NumberStyles.Integer) / 100.0;
                     start += 5;
                     start += 1;
-                    this.sensorValues.Pitch = (double)Int32.Parse(packet.Substring(start, 5), System.Globalization.NumberStyles.Integer) / 100.0;
+                    this.sensorValues.Pitch = Int32.Parse(packet.Substring(start, 5), System.Globalization.NumberStyles.Integer) / 100.0;
 
                     EchoText(packet);
 
@@ -872,25 +859,25 @@ namespace MiteVex
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
-            var cgVal = 0.0;
-            if (!double.TryParse(numericHeaveXex.Text, System.Globalization.NumberStyles.Float, provider, out cgVal))
+            var heaveX = 0.0;
+            if (!double.TryParse(numericHeaveXex.Text, System.Globalization.NumberStyles.Float, provider, out heaveX))
             {
                 return;
             }
-            var cgValy = 0.0;
-            if (!double.TryParse(numericHeaveYex.Text, System.Globalization.NumberStyles.Float, provider, out cgValy))
+            var heaveY = 0.0;
+            if (!double.TryParse(numericHeaveYex.Text, System.Globalization.NumberStyles.Float, provider, out heaveY))
             {
                 return;
             }
-            var cgValz = 0.0;
-            if (!double.TryParse(numericHeaveZex.Text, System.Globalization.NumberStyles.Float, provider, out cgValz))
+            var heaveZ = 0.0;
+            if (!double.TryParse(numericHeaveZex.Text, System.Globalization.NumberStyles.Float, provider, out heaveZ))
             {
                 return;
             }
 
-            SetRemoteHeaveX(cgVal);
-            SetRemoteHeaveY(cgValy);
-            SetRemoteHeaveZ(cgValz);
+            SetRemoteHeaveX(heaveX);
+            SetRemoteHeaveY(heaveY);
+            SetRemoteHeaveZ(heaveZ);
 
             var thread = new System.Threading.Thread(() =>
             {
@@ -913,15 +900,15 @@ namespace MiteVex
                 return;
             }
             // Guards against re-entry while the angle unit is being changed in code.
-            if (_anglechanging)
+            if (_angleChanging)
                 return;
 
-            var newv = (AngleType)textAngleUnit.SelectedItem;
+            var newUnit = (AngleType)textAngleUnit.SelectedItem;
 
             // An import's offsets are already in the file's unit.
             if (!_importingSettingsOperationInProgress)
-                ConvertCraneOffsets(newv, _angle);
-            _angle = newv;
+                ConvertCraneOffsets(newUnit, _angle);
+            _angle = newUnit;
 
             UpdateCraneAngleUnit();
 

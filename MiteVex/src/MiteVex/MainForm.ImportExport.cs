@@ -18,41 +18,41 @@ namespace MiteVex
         public void ApplySettingsFromFileToDevice(string path)
 		{
 			IMUConfigurationSettings settings = new IMUConfigurationSettings();
-			IMUConfigurationSettings buffer=BuildSettingsObjectFromConfigFile(path);
+			IMUConfigurationSettings fileSettings=BuildSettingsObjectFromConfigFile(path);
 			
-			textRollOffset.Text = buffer.Roll;
+			textRollOffset.Text = fileSettings.Roll;
 			buttonSetRollOffset_Click(null, null);
 			Application.DoEvents();
 			
-			textPitchOffset.Text = buffer.Pitch;
+			textPitchOffset.Text = fileSettings.Pitch;
 			buttonSetPitchOffset_Click(null, null);
 			Application.DoEvents();
 			
-			edtYawOffset.Text = buffer.ZAxis;
+			edtYawOffset.Text = fileSettings.ZAxis;
 			buttonSetYawOffset_Click(settings, null);
 			Application.DoEvents();
 			
-			checkInvertRoll.Checked = buffer.InvertRoll;
-			checkInvertPitch.Checked = buffer.InvertPitch;
-			checkInvertYaw.Checked = buffer.InvertYaw;
+			checkInvertRoll.Checked = fileSettings.InvertRoll;
+			checkInvertPitch.Checked = fileSettings.InvertPitch;
+			checkInvertYaw.Checked = fileSettings.InvertYaw;
 			
-			checkInvertSurgeAccX.Checked = buffer.InvertSurgeAccX;
-			chkInvertSwayAccY.Checked = buffer.InvertSwayAccY;
-			checkInvertHeaveAccZ.Checked = buffer.InvertHeave;
+			checkInvertSurgeAccX.Checked = fileSettings.InvertSurgeAccX;
+			chkInvertSwayAccY.Checked = fileSettings.InvertSwayAccY;
+			checkInvertHeaveAccZ.Checked = fileSettings.InvertHeave;
 			
 			// Orientation "1" has no radio button, so it is sent as a raw command. Export writes
 			// "1" when none of the four orientation buttons is checked, so both sides use the same
 			// code.
-			if (buffer.MountingOrientation == "1")
+			if (fileSettings.MountingOrientation == "1")
 				this.SendCommand(Command.CMD_SET_MOUNTING,"1");
 			else
 			{
 				// The codes 4, 5, 2 and 3 match the codes export writes for these buttons. Change
 				// both places together.
-				rbtnIMUtopToTheBow.Checked = (buffer.MountingOrientation == "4");
-				rbtnIMUtopToTheStarboard.Checked = (buffer.MountingOrientation == "5");
-				rbtnIMUtopToTheStern.Checked = (buffer.MountingOrientation == "2");
-				rbtnIMUtopToThePort.Checked = (buffer.MountingOrientation == "3");
+				rbtnIMUtopToTheBow.Checked = (fileSettings.MountingOrientation == "4");
+				rbtnIMUtopToTheStarboard.Checked = (fileSettings.MountingOrientation == "5");
+				rbtnIMUtopToTheStern.Checked = (fileSettings.MountingOrientation == "2");
+				rbtnIMUtopToThePort.Checked = (fileSettings.MountingOrientation == "3");
 
 				buttonSetMountingOrientation_Click(null, null);
 			}
@@ -60,150 +60,150 @@ namespace MiteVex
 			
 			// The codes 1, 3 and 2 match the export mapping. Any other value leaves all three
 			// buttons unchecked.
-			radioIMUEarthWithoutG.Checked = (buffer.IMUOutputCoordinateSystem == "1");
-			radioIMUEarthWithG.Checked = (buffer.IMUOutputCoordinateSystem == "3");
-			radioIMUWithG.Checked = (buffer.IMUOutputCoordinateSystem == "2");
-			rbSurgeSwayHeaveInEarthCoords.Checked = buffer.SurgeSwayHeaveInEarthCoordinates;
-			rbSurgeSwayHeaveInIMUCoords.Checked = !buffer.SurgeSwayHeaveInEarthCoordinates;
+			radioIMUEarthWithoutG.Checked = (fileSettings.IMUOutputCoordinateSystem == "1");
+			radioIMUEarthWithG.Checked = (fileSettings.IMUOutputCoordinateSystem == "3");
+			radioIMUWithG.Checked = (fileSettings.IMUOutputCoordinateSystem == "2");
+			rbSurgeSwayHeaveInEarthCoords.Checked = fileSettings.SurgeSwayHeaveInEarthCoordinates;
+			rbSurgeSwayHeaveInIMUCoords.Checked = !fileSettings.SurgeSwayHeaveInEarthCoordinates;
 			
 			buttonSetCoordSys_Click(null, null);
 			Application.DoEvents();
 			
 			// Decimal.Parse throws on an empty or non-numeric value. A value outside the control's
 			// Minimum and Maximum also throws, because NumericUpDown rejects it.
-			spedtSamplingRate.Value = Decimal.Parse(buffer.OutputRate);
+			spedtSamplingRate.Value = Decimal.Parse(fileSettings.OutputRate);
 			buttonSetSamplingRate_Click(settings,null);
 			Application.DoEvents();
 			
-			textAngleFilter1.Text = buffer.KalmanFilter1;
-			textAngleFilter2.Text = buffer.KalmanFilter2;
+			textAngleFilter1.Text = fileSettings.KalmanFilter1;
+			textAngleFilter2.Text = fileSettings.KalmanFilter2;
 			
 			buttonSetAngleFilter1_Click(null, null);
 			buttonSetAngleFilter2_Click(null, null);
 			Application.DoEvents();
 			
-			cbBitrate.Text = buffer.IMUBitrate;
+			cbBitrate.Text = fileSettings.IMUBitrate;
 			// Export writes SelectedIndex, which can be -1. Assigning -1 clears the selection
 			// instead of throwing.
-			comboParity.SelectedIndex = int.Parse(buffer.IMUParity);
+			comboParity.SelectedIndex = int.Parse(fileSettings.IMUParity);
 			
 			buttonSetBitrateAndParity_Click(settings, null);
 			Application.DoEvents();
 			
-			checkFilterVibrations.Checked = buffer.FilterVibrationsFromOutputReadings;
+			checkFilterVibrations.Checked = fileSettings.FilterVibrationsFromOutputReadings;
 			
-			numericTimeShift.Value = decimal.Parse(buffer.TimeShift);
+			numericTimeShift.Value = decimal.Parse(fileSettings.TimeShift);
 			buttonSetTimeShift_Click(null, null);
 			Application.DoEvents();
 			
 			// Export writes an empty string when no protocol is current. An empty value here skips
 			// the protocol change.
-			if (! string.IsNullOrEmpty(buffer.OutputProtocol))
+			if (! string.IsNullOrEmpty(fileSettings.OutputProtocol))
             {
-				ChangeProtocol(int.Parse(buffer.OutputProtocol));
+				ChangeProtocol(int.Parse(fileSettings.OutputProtocol));
 			}
 
             // The second protocol is only sent when _imu is above 3.2. Export writes "-1" when
             // there is no second protocol, and that is non-empty, so it is sent as "-1,2".
             if (_imu > 3.2)
             {
-                if (!string.IsNullOrEmpty(buffer.OutputProtocol2))
+                if (!string.IsNullOrEmpty(fileSettings.OutputProtocol2))
                 {
-                    SendCommand(Command.CMD_SET_PROTOCOL, buffer.OutputProtocol2+",2");
+                    SendCommand(Command.CMD_SET_PROTOCOL, fileSettings.OutputProtocol2+",2");
                 }
             }
 			Application.DoEvents();
 			
-			comboGPS1.Text = buffer.SerialPortsBitrateInput1;
-			comboGPS2.Text = buffer.SerialPortsBitrateInput2;
+			comboGPS1.Text = fileSettings.SerialPortsBitrateInput1;
+			comboGPS2.Text = fileSettings.SerialPortsBitrateInput2;
 			buttonSetGPSInput1_Click(null, null);
 			buttonSetGPSInput2_Click(null, null);
 			Application.DoEvents();
 			
-			checkAcceptGPS.Checked = buffer.UseGPSHeadingInput;
+			checkAcceptGPS.Checked = fileSettings.UseGPSHeadingInput;
 
 
-			checkApplicationType.Checked = buffer.RemoteHeaveForCraneOperationEnabled;
+			checkApplicationType.Checked = fileSettings.RemoteHeaveForCraneOperationEnabled;
 			Application.DoEvents();
 			
 			// When crane operation is off, the heave X, Y and Z offsets are sent one at a time
 			// through their own Set buttons. When it is on, the same three file values go to the
 			// "ex" controls further down instead.
-			if (! buffer.RemoteHeaveForCraneOperationEnabled)
+			if (! fileSettings.RemoteHeaveForCraneOperationEnabled)
 			{
 				// Tag is set to 1 before Checked changes, so any handler that reads Tag can see
 				// this change as part of an import.
 				checkAllowRemoteHeave.Tag = 1;
-				checkAllowRemoteHeave.Checked = buffer.FilterRemoteHeaveForRelativeZeroPositionRemoteHeave;
+				checkAllowRemoteHeave.Checked = fileSettings.FilterRemoteHeaveForRelativeZeroPositionRemoteHeave;
 				
-				numericHeaveX.Text = buffer.RemoteHeaveX;
+				numericHeaveX.Text = fileSettings.RemoteHeaveX;
 				buttonSetHeaveX_Click(null, null);
 				Application.DoEvents();
 				
-				numericHeaveY.Text = buffer.RemoteHeaveY;
+				numericHeaveY.Text = fileSettings.RemoteHeaveY;
 				buttonSetHeaveY_Click(null, null);
 				Application.DoEvents();
 				
-				numericHeaveZ.Text = buffer.RemoteHeaveZ;
+				numericHeaveZ.Text = fileSettings.RemoteHeaveZ;
 				buttonSetHeaveZ_Click(null, null);
 			}
 			Application.DoEvents();
 			
-			textCGX.Text = buffer.CenterOfGravityX;
+			textCGX.Text = fileSettings.CenterOfGravityX;
 			buttonSetCGX_Click(null, null);
 			Application.DoEvents();
 			
-			textCGY.Text = buffer.CenterOfGravityY;
+			textCGY.Text = fileSettings.CenterOfGravityY;
 			buttonSetCGY_Click(null, null);
 			Application.DoEvents();
 			
-			textCGZ.Text = buffer.CenterOfGravityZ;
+			textCGZ.Text = fileSettings.CenterOfGravityZ;
 			buttonSetCGZ_Click(null, null);
 			Application.DoEvents();
 			
 			// This block uses the same RemoteHeaveX/Y/Z values as the branch above. Only one of
 			// the two blocks runs for a given file.
-			if (buffer.RemoteHeaveForCraneOperationEnabled)
+			if (fileSettings.RemoteHeaveForCraneOperationEnabled)
 			{
-				numericHeaveXex.Text = buffer.RemoteHeaveX;
-				numericHeaveYex.Text = buffer.RemoteHeaveY;
-				numericHeaveZex.Text = buffer.RemoteHeaveZ;
+				numericHeaveXex.Text = fileSettings.RemoteHeaveX;
+				numericHeaveYex.Text = fileSettings.RemoteHeaveY;
+				numericHeaveZex.Text = fileSettings.RemoteHeaveZ;
 				
 				button1_Click(null, null);
 				Application.DoEvents();
 				
-				textOffset1.Text = buffer.AngleOffset1;
-				textDistance1.Text = buffer.Distance1;
-				checkCounterClockWise1.Checked = buffer.Rotation1;
-				checkTelescopic1.Checked = buffer.Telescopic1;
+				textOffset1.Text = fileSettings.AngleOffset1;
+				textDistance1.Text = fileSettings.Distance1;
+				checkCounterClockWise1.Checked = fileSettings.Rotation1;
+				checkTelescopic1.Checked = fileSettings.Telescopic1;
 				buttonOFCSet1_Click(null, null);
 				Application.DoEvents();
 				
-				textOffset2.Text = buffer.AngleOffset2;
-				textDistance2.Text = buffer.Distance2;
-				checkCounterClockWise2.Checked = buffer.Rotation2;
-				checkTelescopic2.Checked = buffer.Telescopic2;
+				textOffset2.Text = fileSettings.AngleOffset2;
+				textDistance2.Text = fileSettings.Distance2;
+				checkCounterClockWise2.Checked = fileSettings.Rotation2;
+				checkTelescopic2.Checked = fileSettings.Telescopic2;
 				buttonOFCSet2_Click(null, null);
 				Application.DoEvents();
 				
-				textOffset3.Text = buffer.AngleOffset3;
-				textDistance3.Text = buffer.Distance3;
-				checkCounterClockWise3.Checked = buffer.Rotation3;
-				checkTelescopic3.Checked = buffer.Telescopic3;
+				textOffset3.Text = fileSettings.AngleOffset3;
+				textDistance3.Text = fileSettings.Distance3;
+				checkCounterClockWise3.Checked = fileSettings.Rotation3;
+				checkTelescopic3.Checked = fileSettings.Telescopic3;
 				buttonOFCSet3_Click(null, null);
 				Application.DoEvents();
 				
-				textOffset4.Text = buffer.AngleOffset4;
-				textDistance4.Text = buffer.Distance4;
-				checkCounterClockWise4.Checked = buffer.Rotation4;
-				checkTelescopic4.Checked = buffer.Telescopic4;
+				textOffset4.Text = fileSettings.AngleOffset4;
+				textDistance4.Text = fileSettings.Distance4;
+				checkCounterClockWise4.Checked = fileSettings.Rotation4;
+				checkTelescopic4.Checked = fileSettings.Telescopic4;
 				buttonOFCSet4_Click(null, null);
 				Application.DoEvents();
 				
-				textOffset5.Text = buffer.AngleOffset5;
-				textDistance5.Text = buffer.Distance5;
-				checkCounterClockWise5.Checked = buffer.Rotation5;
-				checkTelescopic5.Checked = buffer.Telescopic5;
+				textOffset5.Text = fileSettings.AngleOffset5;
+				textDistance5.Text = fileSettings.Distance5;
+				checkCounterClockWise5.Checked = fileSettings.Rotation5;
+				checkTelescopic5.Checked = fileSettings.Telescopic5;
 				buttonOFCSet5_Click(null, null);
 			}
 			Application.DoEvents();
@@ -211,30 +211,30 @@ namespace MiteVex
 			// Tag is 1 only while Checked is assigned. It goes back to null afterwards, so later
 			// user clicks see no Tag.
 			checkCraneMount.Tag=1;
-			checkCraneMount.Checked = buffer.IMUIsMountedOnTheCraneBase;
+			checkCraneMount.Checked = fileSettings.IMUIsMountedOnTheCraneBase;
 			checkCraneMount.Tag = null;
 			
-			textAngleUnit.SelectedIndex = int.Parse(buffer.AngleUnit);
+			textAngleUnit.SelectedIndex = int.Parse(fileSettings.AngleUnit);
 			
-			chkReceive.Checked = buffer.ReceivedData;
-			chkShowCommands.Checked = buffer.ShowSetupCommands;
+			chkReceive.Checked = fileSettings.ReceivedData;
+			chkShowCommands.Checked = fileSettings.ShowSetupCommands;
 
             // Ethernet settings are applied only when the hardware supports Ethernet and the file
             // has an IMU address. Files exported without Ethernet support leave this whole block
             // out.
-            if (UDPHelper.EthernetSupported(_hwid) && !string.IsNullOrEmpty(buffer.IMUIpAddress))
+            if (UDPHelper.EthernetSupported(_hwid) && !string.IsNullOrEmpty(fileSettings.IMUIpAddress))
             {
-                if (buffer.EthernetImuPort != string.Empty)
+                if (fileSettings.EthernetImuPort != string.Empty)
                 {
-                    txtIMUPort.Text = buffer.EthernetImuPort;
+                    txtIMUPort.Text = fileSettings.EthernetImuPort;
                 }
 
-                if (buffer.IsIMUIPAddressStatic)
+                if (fileSettings.IsIMUIPAddressStatic)
                 {
                     rbIMUIPAddressIsStatic.Checked = true;
                     // Expects dotted form a.b.c.d. Fewer than four parts throws
                     // IndexOutOfRangeException.
-                    var ipSections = buffer.IMUIpAddress.Split('.');
+                    var ipSections = fileSettings.IMUIpAddress.Split('.');
 
                     txtIMUIPAddressSection1.Text = ipSections[0];
                     txtIMUIPAddressSection2.Text = ipSections[1];
@@ -248,19 +248,19 @@ namespace MiteVex
 
                 btnSaveIMUIPAddressAndPort_Click(settings, null); 
 
-                if (buffer.EthernetConfigurationSoftwarePort != string.Empty)
+                if (fileSettings.EthernetConfigurationSoftwarePort != string.Empty)
                 {
-                    txtLocalPortReceiving.Text = buffer.EthernetConfigurationSoftwarePort;
+                    txtLocalPortReceiving.Text = fileSettings.EthernetConfigurationSoftwarePort;
                     btnSaveLocalPorts_Click(settings, null);
                 }
 
                 // int.Parse throws if EthernetProtocol is empty.
-                ddlEthernetProtocol.SelectedItem = EthernetProtocolsManager.GetEthernetProtocolName(int.Parse(buffer.EthernetProtocol));
+                ddlEthernetProtocol.SelectedItem = EthernetProtocolsManager.GetEthernetProtocolName(int.Parse(fileSettings.EthernetProtocol));
                 btnSaveEthernetProtocol_Click(settings, null);
 
-                if (buffer.EthernetTargetIpAddress != string.Empty)
+                if (fileSettings.EthernetTargetIpAddress != string.Empty)
                 {
-                    var ipSections = buffer.EthernetTargetIpAddress.Split('.');
+                    var ipSections = fileSettings.EthernetTargetIpAddress.Split('.');
 
                     txtTargetIPSection1.Text = ipSections[0];
                     txtTargetIPSection2.Text = ipSections[1];
@@ -272,9 +272,9 @@ namespace MiteVex
 
                 // An empty second target means "none". The four fields are cleared and the device
                 // gets 0,0,0,0.
-                if (buffer.EthernetTargetIpAddress2 != string.Empty)
+                if (fileSettings.EthernetTargetIpAddress2 != string.Empty)
                 {
-                    var ipSections = buffer.EthernetTargetIpAddress2.Split('.');
+                    var ipSections = fileSettings.EthernetTargetIpAddress2.Split('.');
 
                     txtTargetIP2Section1.Text = ipSections[0];
                     txtTargetIP2Section2.Text = ipSections[1];
@@ -290,58 +290,57 @@ namespace MiteVex
                     WaitForAnswerSlow();
                 }
 
-                chkReceiveUDPData.Checked = buffer.EthernetReceivedData;
-                chkShowEthernetCommands.Checked = buffer.EthernetShowCommands;
+                chkReceiveUDPData.Checked = fileSettings.EthernetReceivedData;
+                chkShowEthernetCommands.Checked = fileSettings.EthernetShowCommands;
 
-                chkSlaveIP1Enabled.Checked = buffer.TCPTarget1.IsEnabled;
+                chkSlaveIP1Enabled.Checked = fileSettings.TCPTarget1.IsEnabled;
                 // TCP target IPs are stored comma-separated, unlike the dotted IMU and target
                 // addresses, because export joins them with ','. Example: "192,168,0,10".
-                var sections = buffer.TCPTarget1.IP.Split(',');
+                var sections = fileSettings.TCPTarget1.IP.Split(',');
                 txtSlaveIP1Section1.Text = sections[0];
                 txtSlaveIP1Section2.Text = sections[1];
                 txtSlaveIP1Section3.Text = sections[2];
                 txtSlaveIP1Section4.Text = sections[3];
-                txtSlavePort1.Text = buffer.TCPTarget1.Port;
+                txtSlavePort1.Text = fileSettings.TCPTarget1.Port;
 
-                chkSlaveIP2Enabled.Checked = buffer.TCPTarget2.IsEnabled;
-                sections = buffer.TCPTarget2.IP.Split(',');
+                chkSlaveIP2Enabled.Checked = fileSettings.TCPTarget2.IsEnabled;
+                sections = fileSettings.TCPTarget2.IP.Split(',');
                 txtSlaveIP2Section1.Text = sections[0];
                 txtSlaveIP2Section2.Text = sections[1];
                 txtSlaveIP2Section3.Text = sections[2];
                 txtSlaveIP2Section4.Text = sections[3];
-                txtSlavePort2.Text = buffer.TCPTarget2.Port;
+                txtSlavePort2.Text = fileSettings.TCPTarget2.Port;
 
-                chkSlaveIP3Enabled.Checked = buffer.TCPTarget3.IsEnabled;
-                sections = buffer.TCPTarget3.IP.Split(',');
+                chkSlaveIP3Enabled.Checked = fileSettings.TCPTarget3.IsEnabled;
+                sections = fileSettings.TCPTarget3.IP.Split(',');
                 txtSlaveIP3Section1.Text = sections[0];
                 txtSlaveIP3Section2.Text = sections[1];
                 txtSlaveIP3Section3.Text = sections[2];
                 txtSlaveIP3Section4.Text = sections[3];
-                txtSlavePort3.Text = buffer.TCPTarget3.Port;
+                txtSlavePort3.Text = fileSettings.TCPTarget3.Port;
 
-                chkSlaveIP4Enabled.Checked = buffer.TCPTarget4.IsEnabled;
-                sections = buffer.TCPTarget4.IP.Split(',');
+                chkSlaveIP4Enabled.Checked = fileSettings.TCPTarget4.IsEnabled;
+                sections = fileSettings.TCPTarget4.IP.Split(',');
                 txtSlaveIP4Section1.Text = sections[0];
                 txtSlaveIP4Section2.Text = sections[1];
                 txtSlaveIP4Section3.Text = sections[2];
                 txtSlaveIP4Section4.Text = sections[3];
-                txtSlavePort4.Text = buffer.TCPTarget4.Port;
+                txtSlavePort4.Text = fileSettings.TCPTarget4.Port;
                 //slave id, register address and function code
-                txtSlaveId.Text = buffer.TargetID;
-                txtRegisterAddress.Text = buffer.RegisterAddress;
-                txtFunctionCode.Text = buffer.FunctionCode;
+                txtSlaveId.Text = fileSettings.TargetID;
+                txtRegisterAddress.Text = fileSettings.RegisterAddress;
+                txtFunctionCode.Text = fileSettings.FunctionCode;
 
                 btnSaveTCPSettings_Click(null, null);
                 
                 // These three values are kept in the advanced-settings form and sent together as
                 // "timeout,frequency,handshake". Example: "20,5,3".
-                frmTCPAdvSettings.ARPTimeout = int.Parse(buffer.ARPTimeout);
-                frmTCPAdvSettings.ARPFrequency = int.Parse(buffer.ARPFrequency);
-                frmTCPAdvSettings.TCPHandshakeTimeout = int.Parse(buffer.TCPHandshakeTimeout);
+                frmTCPAdvSettings.ARPTimeout = int.Parse(fileSettings.ARPTimeout);
+                frmTCPAdvSettings.ARPFrequency = int.Parse(fileSettings.ARPFrequency);
+                frmTCPAdvSettings.TCPHandshakeTimeout = int.Parse(fileSettings.TCPHandshakeTimeout);
 
                 //ARP Timeout,ARP Frequency,TCP Handshake Timeout
-                var cmd = buffer.ARPTimeout + "," + buffer.ARPFrequency + "," + buffer.TCPHandshakeTimeout;
-                SendCommand(Command.CMD_SET_TCP_ADVANCED_SETTINGS, cmd);
+                SendCommand(Command.CMD_SET_TCP_ADVANCED_SETTINGS, fileSettings.ARPTimeout + "," + fileSettings.ARPFrequency + "," + fileSettings.TCPHandshakeTimeout);
                 WaitForAnswerSlow();
             }
 
@@ -349,13 +348,13 @@ namespace MiteVex
 			{
 			    // An empty port in the file turns encoder UDP input off rather than leaving it
 			    // unchanged.
-			    if (string.IsNullOrEmpty(buffer.EncoderUDPInputPort))
+			    if (string.IsNullOrEmpty(fileSettings.EncoderUDPInputPort))
                 {
 			        SendCommand(Command.CMD_DISABLE_ENCODER_UDP_INPUT, "-1");
 			    }
                 else
                 {
-			        txtEncoderUDPInputPort.Text = buffer.EncoderUDPInputPort;
+			        txtEncoderUDPInputPort.Text = fileSettings.EncoderUDPInputPort;
 			        btnEnableEncoderUDPInput_Click(null, null);
 			    }
                 WaitForAnswerSlow(); 
@@ -364,37 +363,37 @@ namespace MiteVex
 
 			if (MultiOutputRateAvailable())
 			{
-			    if (!string.IsNullOrEmpty(buffer.OutputRatePort1_2))
+			    if (!string.IsNullOrEmpty(fileSettings.OutputRatePort1_2))
                 {
 			        // The value is parsed into the control and the control's value is what gets
 			        // sent, so "05" in the file is sent as "5".
-			        nudPort1And2.Value = decimal.Parse(buffer.OutputRatePort1_2);
+			        nudPort1And2.Value = decimal.Parse(fileSettings.OutputRatePort1_2);
                     SendCommand(Command.CMD_SET_UPDATE_INTERVAL_PORT_1_2, nudPort1And2.Value.ToString());
                     WaitForAnswerSlow();
 			    }
 
-                if (!string.IsNullOrEmpty(buffer.OutputRatePort3))
+                if (!string.IsNullOrEmpty(fileSettings.OutputRatePort3))
                 {
-			        SendCommand(Command.CMD_SET_UPDATE_INTERVAL_PORT_3, buffer.OutputRatePort3);
+			        SendCommand(Command.CMD_SET_UPDATE_INTERVAL_PORT_3, fileSettings.OutputRatePort3);
                     WaitForAnswerSlow();
 			    }
 
-                if (!string.IsNullOrEmpty(buffer.OutputRateEthernet))
+                if (!string.IsNullOrEmpty(fileSettings.OutputRateEthernet))
                 {
-			        SendCommand(Command.CMD_SET_UPDATE_INTERVAL_ETHERNET, buffer.OutputRateEthernet);
+			        SendCommand(Command.CMD_SET_UPDATE_INTERVAL_ETHERNET, fileSettings.OutputRateEthernet);
                     WaitForAnswerSlow();
 			    }
 			}
             // The value is sent as stored, in the "length,0|1" form built by export.
-            if (RemoteHeaveFilterAvailable() && !string.IsNullOrEmpty(buffer.RemoteHeaveFilter))
+            if (RemoteHeaveFilterAvailable() && !string.IsNullOrEmpty(fileSettings.RemoteHeaveFilter))
             {
-                SendCommand(Command.CMD_SET_REMOTE_HEAVE_FILTER, buffer.RemoteHeaveFilter);
+                SendCommand(Command.CMD_SET_REMOTE_HEAVE_FILTER, fileSettings.RemoteHeaveFilter);
                 WaitForAnswerFast();
             }
 
             if (RollPitchYawRateAvailable())
             {
-                cbRPYRates.SelectedIndex = buffer.RPYRates;
+                cbRPYRates.SelectedIndex = fileSettings.RPYRates;
                 btnSetRollPitchYawRates_Click(null,null);
                 // Blocks the UI thread for 5 s after setting RPY rates. The final 1 s pause below
                 // runs in every case before the configuration is read back.
@@ -428,8 +427,7 @@ namespace MiteVex
 			// import handler catches this and shows a message.
 			using (var reader = new FileStream(path, FileMode.Open,FileAccess.Read,FileShare.Read))
 			{
-				var settings = (IMUConfigurationSettings) serializer.Deserialize(reader);
-				return settings;
+				return (IMUConfigurationSettings) serializer.Deserialize(reader);
 			}
 		}
 		
@@ -683,8 +681,7 @@ namespace MiteVex
 				dialog.Filter = "Xml files (*.xml)|*.xml";
 				dialog.DefaultExt = "xml";
 
-				var result = dialog.ShowDialog();
-				if (result != DialogResult.OK)
+				if (dialog.ShowDialog() != DialogResult.OK)
 					return;
 				
 				// The form is refreshed from the device before saving, so the file holds the
@@ -725,8 +722,7 @@ namespace MiteVex
 			{
 				dialog.Filter = "Xml files (*.xml)|*.xml";
 
-				var result = dialog.ShowDialog();
-				if (result != DialogResult.OK)
+				if (dialog.ShowDialog() != DialogResult.OK)
 					return;
 				
 				MessageBox.Show("Import settings operation will now start. Please wait until it completes.", "Import settings", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -766,7 +762,7 @@ namespace MiteVex
 
             // Ethernet custom data gets CR LF plus a trailing "0000". The serial version below
             // sends only CR LF.
-            var data = txtCustomData.Text.Trim() + Char.ToString((char) 13) + Char.ToString((char) 10) + "0000";
+            var data = txtCustomData.Text.Trim() + "\r\n" + "0000";
             _udpCommunicator.SendData(data);
 
             if (chkShowEthernetCommands.Checked)
@@ -780,7 +776,7 @@ namespace MiteVex
 			if (ComPortIsNotAlive())
 				return;
 			
-            string command = txtCustomCommandSerial.Text.Trim() + Char.ToString((char) 13) + Char.ToString((char) 10);
+            string command = txtCustomCommandSerial.Text.Trim() + "\r\n";
 			
 			// dataReceived is reset before writing, so a later reply can be told apart from
 			// earlier data.

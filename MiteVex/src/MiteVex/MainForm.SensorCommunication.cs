@@ -91,14 +91,14 @@ namespace MiteVex
             }
 
             SensorValues v = sensorValues;
-            int found = ParseSentence(ref line, ref v);
-            if (found < 0)
+            int protocolNumber = ParseSentence(ref line, ref v);
+            if (protocolNumber < 0)
                 return;
             sensorValues = v;
-            validProtocol = (SensorProtocol)found;
+            validProtocol = (SensorProtocol)protocolNumber;
             // A $PSMCB sentence is also sent by $PSMCB+$PSCMU (33), which keeps its name.
-            if (currentProtocol == null || (currentProtocol.Index != found && !(found == 36 && currentProtocol.Index == 33)))
-                SelectedProtocolIndex = found;
+            if (currentProtocol == null || (currentProtocol.Index != protocolNumber && !(protocolNumber == 36 && currentProtocol.Index == 33)))
+                SelectedProtocolIndex = protocolNumber;
             UpdateSensorValues();
         }
 
@@ -108,7 +108,7 @@ namespace MiteVex
         /// </summary>
         private static int ParseSentence(ref string line, ref SensorValues v)
         {
-            double unused = 0, unused2 = 0, unused3 = 0;
+            double rollAcc = 0, pitchAcc = 0, yawAcc = 0;
             int serial = 0;
             DateTime date = DateTime.MinValue;
             if (Parser.StartsWith(ref line, "$PSMCA") && Parser.TryParsePSMCA(ref line, ref v.Roll, ref v.Pitch, ref v.Heave, ref v.Surge, ref v.Sway))
@@ -135,13 +135,13 @@ namespace MiteVex
                 return 14;
             if (Parser.StartsWith(ref line, "$PSMCM") && Parser.TryParsePSMCM(ref line, ref v.Roll, ref v.Pitch, ref v.Yaw, ref v.Surge, ref v.Sway, ref v.Heave, ref v.RollVelocity, ref v.PitchVelocity, ref v.YawVelocity, ref v.AccX, ref v.AccY, ref v.AccZ))
                 return 22;
-            if (Parser.StartsWith(ref line, "$PSMCB") && Parser.TryParsePSMCB(ref line, ref v.Roll, ref v.Pitch, ref v.Yaw, ref v.RollVelocity, ref v.PitchVelocity, ref v.YawVelocity, ref unused, ref unused2, ref unused3, ref v.Surge, ref v.Sway, ref v.Heave, ref v.SurgeVelocity, ref v.SwayVelocity, ref v.HeaveVelocity, ref v.AccX, ref v.AccY, ref v.AccZ))
+            if (Parser.StartsWith(ref line, "$PSMCB") && Parser.TryParsePSMCB(ref line, ref v.Roll, ref v.Pitch, ref v.Yaw, ref v.RollVelocity, ref v.PitchVelocity, ref v.YawVelocity, ref rollAcc, ref pitchAcc, ref yawAcc, ref v.Surge, ref v.Sway, ref v.Heave, ref v.SurgeVelocity, ref v.SwayVelocity, ref v.HeaveVelocity, ref v.AccX, ref v.AccY, ref v.AccZ))
                 return 36;
             if (Parser.StartsWith(ref line, "$PSMCG") && Parser.TryParsePSMCG(ref line, ref date, ref v.Roll, ref v.Pitch, ref v.Surge, ref v.Sway, ref v.Heave, ref v.AccX, ref v.AccY, ref v.AccZ))
                 return 37;
             if (Parser.StartsWith(ref line, "$PSMCI") && Parser.TryParsePSMCI(ref line, ref v.Roll, ref v.Pitch, ref v.Yaw, ref v.RollVelocity, ref v.PitchVelocity, ref v.YawVelocity, ref v.Surge, ref v.Sway, ref v.Heave, ref v.SurgeVelocity, ref v.SwayVelocity, ref v.HeaveVelocity))
                 return 39;
-            if (Parser.StartsWith(ref line, "$PSMCJ") && Parser.TryParsePSMCJ(ref line, ref date, ref v.Roll, ref v.Pitch, ref unused, ref unused2, ref v.Heave, ref v.AccX, ref v.AccY, ref v.AccZ))
+            if (Parser.StartsWith(ref line, "$PSMCJ") && Parser.TryParsePSMCJ(ref line, ref date, ref v.Roll, ref v.Pitch, ref rollAcc, ref pitchAcc, ref v.Heave, ref v.AccX, ref v.AccY, ref v.AccZ))
                 return 43;
             if (Parser.StartsWith(ref line, "$PSMCK") && Parser.TryParsePSMCK(ref line, ref v.Heave, ref v.HeaveVelocity, ref v.AccZ, ref v.Roll, ref v.Pitch))
                 return 50;
@@ -185,7 +185,7 @@ namespace MiteVex
                     sensorValues.Serial = value;
                     break;
                 case Command.CMD_GET_APT:
-                    _aptType = number == (int)ApplicationType.Crane ? ApplicationType.Crane : ApplicationType.None;
+                    _applicationType = number == (int)ApplicationType.Crane ? ApplicationType.Crane : ApplicationType.None;
                     break;
                 case Command.CMD_SET_PROTOCOL:
                 case Command.CMD_GET_PROTOCOL:
@@ -338,10 +338,10 @@ namespace MiteVex
                     AddExternal(command == Command.CMD_QUERY_HEADING, parts);
                     break;
                 case Command.CMD_GET_APT:
-                    SetCheckedByTag(checkApplicationType, _aptType == ApplicationType.Crane);
+                    SetCheckedByTag(checkApplicationType, _applicationType == ApplicationType.Crane);
                     UpdateRemoteHeave();
                     // A switch to crane mode outside the settings read brings the crane nodes.
-                    if (_aptType == ApplicationType.Crane && (m_getSettingsThread == null || !m_getSettingsThread.IsAlive))
+                    if (_applicationType == ApplicationType.Crane && (m_getSettingsThread == null || !m_getSettingsThread.IsAlive))
                         new Thread(GetCraneSettings).Start();
                     break;
                 default:
@@ -439,9 +439,9 @@ namespace MiteVex
             AccXBuffer.Add(values.AccX);
             AccYBuffer.Add(values.AccY);
             AccZBuffer.Add(values.AccZ);
-            AddToChartBuffer(buffer1, Config.Value1Name, values);
-            AddToChartBuffer(buffer2, Config.Value2Name, values);
-            AddToChartBuffer(buffer3, Config.Value3Name, values);
+            AddToChartBuffer(chartBuffer1, Config.Value1Name, values);
+            AddToChartBuffer(chartBuffer2, Config.Value2Name, values);
+            AddToChartBuffer(chartBuffer3, Config.Value3Name, values);
 
             if (DateTime.Now - LastDraw < TimeRefresh)
                 return;
@@ -458,11 +458,11 @@ namespace MiteVex
         private void ShowSensorValues(SensorValues values)
         {
             SensorValues miss;
-            bool unchanged = SensorValues.AnyUnchanged(ref values, ref shownValues, out miss);
+            bool anyUnchanged = SensorValues.AnyUnchanged(ref values, ref shownValues, out miss);
             string format = "0.00";
             foreach (string name in SensorValues.GetDataNames())
             {
-                if (unchanged && double.IsNaN(miss.GetDataValue(name)))
+                if (anyUnchanged && double.IsNaN(miss.GetDataValue(name)))
                     continue;
                 var reading = flowValues.Controls["value" + name] as ElriTra.Modules.mmsModule.Controls.Value;
                 if (reading == null)
@@ -474,13 +474,13 @@ namespace MiteVex
 
             if (chart1.Text != Config.Value1Name || chart2.Text != Config.Value2Name || chart3.Text != Config.Value3Name)
             {
-                ClearChartBuffer(chart1, buffer1, Config.Value1Name);
-                ClearChartBuffer(chart2, buffer2, Config.Value2Name);
-                ClearChartBuffer(chart3, buffer3, Config.Value3Name);
+                ClearChartBuffer(chart1, chartBuffer1, Config.Value1Name);
+                ClearChartBuffer(chart2, chartBuffer2, Config.Value2Name);
+                ClearChartBuffer(chart3, chartBuffer3, Config.Value3Name);
             }
-            chart1.Draw(buffer1);
-            chart2.Draw(buffer2);
-            chart3.Draw(buffer3);
+            chart1.Draw(chartBuffer1);
+            chart2.Draw(chartBuffer2);
+            chart3.Draw(chartBuffer3);
         }
 
         private static void ClearChartBuffer(ElriTra.Modules.Basic.Controls.MSChart chart, TimeBuffer buffer, string name)
@@ -497,7 +497,7 @@ namespace MiteVex
         /// </summary>
         private void CollectZeroPosition(SensorValues values)
         {
-            if (DateTime.Now - m_time < m_waitInterval)
+            if (DateTime.Now - m_offsetCollectionStart < m_waitInterval)
             {
                 sumRoll += values.Roll;
                 sumPitch += values.Pitch;

@@ -24,14 +24,14 @@ namespace MiteVex
 
 		/// <summary>
 		/// Applies crane data received for one node (1 to 5) to that node's controls and to the
-		/// visualization; any other node number is ignored. The inversion check box is derived from
-		/// the vector components and is never read from a separate flag.
+		/// visualization; any other node number is ignored. The counter-clockwise check box is derived
+		/// from the vector components and is never read from a separate flag.
 		/// </summary>
-		protected void GotCraneData( int node, double vect1, double vect2, double vect3, double offset, double distX, double distY, double distZ, int mode )
+		protected void GotCraneData( int node, double axisX, double axisY, double axisZ, double offset, double distX, double distY, double distZ, int mode )
 		{
 			TextBox textNodeOffset = null;
 		    TextBox textNodeDistance = null;
-		    CheckBox inversion = null;
+		    CheckBox counterClockwise = null;
 		    CheckBox telescopic = null;
 
 			switch ( node )
@@ -39,31 +39,31 @@ namespace MiteVex
 				case 1:
 					textNodeOffset = textOffset1;
 				    textNodeDistance = textDistance1;
-				    inversion = checkCounterClockWise1;	// CounterClockWise for Crane
+				    counterClockwise = checkCounterClockWise1;	// CounterClockWise for Crane
 				    telescopic = checkTelescopic1;
 					break;
 				case 2:
 					textNodeOffset = textOffset2;
 				    textNodeDistance = textDistance2;
-					inversion = checkCounterClockWise2;	// CounterClockWise for Crane
+					counterClockwise = checkCounterClockWise2;	// CounterClockWise for Crane
 				    telescopic = checkTelescopic2;
 					break;
 				case 3:
 					textNodeOffset = textOffset3;
 				    textNodeDistance = textDistance3;
-					inversion = checkCounterClockWise3;	// CounterClockWise for Crane
+					counterClockwise = checkCounterClockWise3;	// CounterClockWise for Crane
 				    telescopic = checkTelescopic3;
 					break;
 				case 4:
 					textNodeOffset = textOffset4;
 				    textNodeDistance = textDistance4;
-					inversion = checkCounterClockWise4;	// CounterClockWise for Crane
+					counterClockwise = checkCounterClockWise4;	// CounterClockWise for Crane
 				    telescopic = checkTelescopic4;
 					break;
 				case 5:
 					textNodeOffset = textOffset5;
 				    textNodeDistance = textDistance5;
-					inversion = checkCounterClockWise5;	// CounterClockWise for Crane
+					counterClockwise = checkCounterClockWise5;	// CounterClockWise for Crane
 				    telescopic = checkTelescopic5;
 					break;
 				default:
@@ -71,60 +71,44 @@ namespace MiteVex
 			}
 
 
-			double thisoffset = offset;
-			double thisdistanceZ = distZ;
-
 			bool isTelescopic = ( mode == 1 );
 
-            // Node 1 of a rotating crane reads vect3. When not telescopic it is counter-clockwise
-            // only at vect3 == -1; when telescopic only at vect3 == 1.
+            // Node 1 of a rotating crane reads axisZ. When not telescopic it is counter-clockwise
+            // only at axisZ == -1; when telescopic only at axisZ == 1.
             if (_craneType == CraneType.Rotating && node == 1)
             {
                 if (!isTelescopic)
                 {
-                    if (vect3 != -1)
-
-                        inversion.Checked = false;
-                    else
-                        inversion.Checked = true;
+                    counterClockwise.Checked = axisZ == -1;
                 }
                 else
                 {
-                    if (vect3 != 1)
-                        inversion.Checked = false;
-                    else
-                        inversion.Checked = true;
+                    counterClockwise.Checked = axisZ == 1;
                 }
             }
             else
             {
-                // All other nodes use vect2 when not telescopic and vect3 when telescopic. Either
+                // All other nodes use axisY when not telescopic and axisZ when telescopic. Either
                 // way, -1 means counter-clockwise.
                 if (!isTelescopic)
                 {
-                    if (vect2 != -1)
-                        inversion.Checked = false;
-                    else
-                        inversion.Checked = true;
+                    counterClockwise.Checked = axisY == -1;
                 }
                 else
                 {
-                    if (vect3 != -1)
-                        inversion.Checked = false;
-                    else
-                        inversion.Checked = true;
+                    counterClockwise.Checked = axisZ == -1;
                 }
             }
 
 			// A node counts as configured unless both its Z distance and its offset are zero. The
-			// bounds check keeps a node beyond craneData's length from throwing.
-			if ( node >= 1 && node - 1 < craneData.Length )
-				craneData[ node - 1 ] = ! ( thisdistanceZ == 0 && thisoffset == 0 );
+			// bounds check keeps a node beyond craneNodeConfigured's length from throwing.
+			if ( node >= 1 && node - 1 < craneNodeConfigured.Length )
+				craneNodeConfigured[ node - 1 ] = ! ( distZ == 0 && offset == 0 );
 
 			// Values are shown with two decimals and parsed back below, so the visualization gets
 			// the rounded value. For example, 12.345 is shown as "12.35" and 12.35 is stored.
-			textNodeDistance.Text = thisdistanceZ.ToString( "0.00", provider );
-			textNodeOffset.Text = thisoffset.ToString( "0.00", provider );
+			textNodeDistance.Text = distZ.ToString( "0.00", provider );
+			textNodeOffset.Text = offset.ToString( "0.00", provider );
             telescopic.Checked = isTelescopic;
 
 			// Called after the text boxes are filled so that it sees the new distance and offset.
@@ -136,31 +120,31 @@ namespace MiteVex
 		            CraneVisualizationValues.Length1 = double.Parse(textNodeDistance.Text, provider);
 		            CraneVisualizationValues.Offset1 = double.Parse(textNodeOffset.Text, provider);
 		            CraneVisualizationValues.IsTelescopic1 = isTelescopic;
-                    CraneVisualizationValues.IsCounterClockwise1 = inversion.Checked;
+                    CraneVisualizationValues.IsCounterClockwise1 = counterClockwise.Checked;
 		            break;
                 case 2:
 		            CraneVisualizationValues.Length2 = double.Parse(textNodeDistance.Text, provider);
 		            CraneVisualizationValues.Offset2 = double.Parse(textNodeOffset.Text, provider);
 		            CraneVisualizationValues.IsTelescopic2 = isTelescopic;
-                    CraneVisualizationValues.IsCounterClockwise2 = inversion.Checked;
+                    CraneVisualizationValues.IsCounterClockwise2 = counterClockwise.Checked;
 		            break;
                 case 3:
 		            CraneVisualizationValues.Length3 = double.Parse(textNodeDistance.Text, provider);
 		            CraneVisualizationValues.Offset3 = double.Parse(textNodeOffset.Text, provider);
 		            CraneVisualizationValues.IsTelescopic3 = isTelescopic;
-                    CraneVisualizationValues.IsCounterClockwise3 = inversion.Checked;
+                    CraneVisualizationValues.IsCounterClockwise3 = counterClockwise.Checked;
 		            break;
                 case 4:
 		            CraneVisualizationValues.Length4 = double.Parse(textNodeDistance.Text, provider);
 		            CraneVisualizationValues.Offset4 = double.Parse(textNodeOffset.Text, provider);
 		            CraneVisualizationValues.IsTelescopic4 = isTelescopic;
-                    CraneVisualizationValues.IsCounterClockwise4 = inversion.Checked;
+                    CraneVisualizationValues.IsCounterClockwise4 = counterClockwise.Checked;
 		            break;
                 case 5:
 		            CraneVisualizationValues.Length5 = double.Parse(textNodeDistance.Text, provider);
 		            CraneVisualizationValues.Offset5 = double.Parse(textNodeOffset.Text, provider);
 		            CraneVisualizationValues.IsTelescopic5 = isTelescopic;
-                    CraneVisualizationValues.IsCounterClockwise5 = inversion.Checked;
+                    CraneVisualizationValues.IsCounterClockwise5 = counterClockwise.Checked;
 		            break;
 		    }
 		}
@@ -181,14 +165,13 @@ namespace MiteVex
 		/// </summary>
 		protected void SetCrane()
 		{
-			CraneType thistype = ( CraneType ) textCraneType.SelectedItem;
-			AngleType thisunits = ( AngleType ) textAngleUnit.SelectedItem;
+			AngleType angleUnit = ( AngleType ) textAngleUnit.SelectedItem;
 
 			// Hex is never sent as a unit; it goes out as Degrees.
-			if ( thisunits == AngleType.Hex )
-				thisunits = AngleType.Degrees;
+			if ( angleUnit == AngleType.Hex )
+				angleUnit = AngleType.Degrees;
 
-			SendCommand( Command.CMD_SET_CRT, ( checkCraneMount.Checked ? -1 : 1 ).ToString( "0" ) + "," + ( ( int ) thisunits ).ToString( "0" ) );
+			SendCommand( Command.CMD_SET_CRT, ( checkCraneMount.Checked ? -1 : 1 ).ToString( "0" ) + "," + ( ( int ) angleUnit ).ToString( "0" ) );
 
 			// Gives the sensor time to take the command before the next one is sent.
 			Thread.Sleep( 100 );
@@ -261,20 +244,18 @@ namespace MiteVex
 
 			if ( _external.HasChanges )
 			{
-				var exts = _external.GetData();
+				var externalData = _external.GetData();
 
-				int pos = 0;
+				List< ExternalData > sortedData = new List< ExternalData >();
 
-				List< ExternalData > sexts = new List< ExternalData >();
-
-				foreach ( var item in exts )
-					sexts.Add( item );
+				foreach ( var item in externalData )
+					sortedData.Add( item );
 
 				// Entries are sorted by age and later entries overwrite the labels. The last
 				// heading entry and the last velocity entry in sort order are the ones shown.
-				sexts.Sort( new ExternalData.ExternalDataAgeComparer() );
+				sortedData.Sort( new ExternalData.ExternalDataAgeComparer() );
 
-				foreach ( var item in sexts )
+				foreach ( var item in sortedData )
 				{
 					if ( item.IsHeading )
 					{
@@ -321,12 +302,11 @@ namespace MiteVex
                     // _hwid is formatted to four digits and the last two are the suffix. For
                     // example, 1472 gives "1472" and so suffix 72.
                     int suffix = int.Parse(_hwid.ToString("0000").Substring(2, 2));
-					double version = suffix;
 
 					// A two-digit suffix is shown as major.minor; 72 becomes "7.2". A one-digit
 					// suffix leaves the label unchanged.
-					if ( version.ToString().Length == 2 )
-						lblHardwareVersion.Text = version.ToString().Substring( 0, 1 ) + "." + version.ToString().Substring( 1, 1 );
+					if ( suffix.ToString().Length == 2 )
+						lblHardwareVersion.Text = suffix.ToString().Substring( 0, 1 ) + "." + suffix.ToString().Substring( 1, 1 );
 
 					// Aiding needs firmware 2.14 or later with suffix 72 to 99, or a hardware id
 					// from 211 to 250. It goes in just before tabReceivedData, or at the end if
@@ -346,10 +326,7 @@ namespace MiteVex
                         tabControl.TabPages.Insert(tabIndex, tabRemoteHeave);
 					}
 
-					if ( _imu >= 2.24 )
-						groupShifting.Enabled = true;
-					else
-						groupShifting.Enabled = false;
+					groupShifting.Enabled = _imu >= 2.24;
 
 					int index;
 
@@ -510,14 +487,14 @@ namespace MiteVex
 			textOffset1.BackColor = SystemColors.Window;
 			textDistance1.BackColor = SystemColors.Window;
 
-			ushort test;
+			ushort hexOffset;
 
 			bool valid = true;
 
 			// In Hex mode the offset is first read as a hexadecimal ushort, so "FF" gives 255. If
 			// that fails, it falls back to a decimal parse.
-			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset1.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out test ) )
-				offset = test;
+			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset1.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out hexOffset ) )
+				offset = hexOffset;
 			else if ( !double.TryParse( textOffset1.Text, NumberStyles.Float, provider, out offset ) )
 			{
 				textOffset1.BackColor = Color.Firebrick;
@@ -545,12 +522,12 @@ namespace MiteVex
 			textOffset2.BackColor = SystemColors.Window;
 			textDistance2.BackColor = SystemColors.Window;
 
-			ushort test;
+			ushort hexOffset;
 
 			bool valid = true;
 
-			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset2.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out test ) )
-				offset = test;
+			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset2.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out hexOffset ) )
+				offset = hexOffset;
 			else if ( !double.TryParse( textOffset2.Text, NumberStyles.Float, provider, out offset ) )
 			{
 				textOffset2.BackColor = Color.Firebrick;
@@ -577,12 +554,12 @@ namespace MiteVex
 			textOffset3.BackColor = SystemColors.Window;
 			textDistance3.BackColor = SystemColors.Window;
 
-			ushort test;
+			ushort hexOffset;
 
 			bool valid = true;
 
-			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset3.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out test ) )
-				offset = test;
+			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset3.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out hexOffset ) )
+				offset = hexOffset;
 			else if ( !double.TryParse( textOffset3.Text, NumberStyles.Float, provider, out offset ) )
 			{
 				textOffset3.BackColor = Color.Firebrick;
@@ -609,12 +586,12 @@ namespace MiteVex
 			textOffset4.BackColor = SystemColors.Window;
 			textDistance4.BackColor = SystemColors.Window;
 
-			ushort test;
+			ushort hexOffset;
 
 			bool valid = true;
 
-			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset4.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out test ) )
-				offset = test;
+			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset4.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out hexOffset ) )
+				offset = hexOffset;
 			else if ( !double.TryParse( textOffset4.Text, NumberStyles.Float, provider, out offset ) )
 			{
 				textOffset4.BackColor = Color.Firebrick;
@@ -642,12 +619,12 @@ namespace MiteVex
 			textOffset5.BackColor = SystemColors.Window;
 			textDistance5.BackColor = SystemColors.Window;
 
-			ushort test;
+			ushort hexOffset;
 
 			bool valid = true;
 
-			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset5.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out test ) )
-				offset = test;
+			if ( _angle == AngleType.Hex && ushort.TryParse( textOffset5.Text, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out hexOffset ) )
+				offset = hexOffset;
 			else if ( !double.TryParse( textOffset5.Text, NumberStyles.Float, provider, out offset ) )
 			{
 				textOffset5.BackColor = Color.Firebrick;
@@ -670,24 +647,17 @@ namespace MiteVex
 
 	private void EnableCommunicationControls( bool enable )
 	{
-		bool setting;
-
 		miMenu.Enabled = enable;
 
-		setting = enable;
-
-		btnSelectSensor.Enabled = setting;
-		buttonSearch.Enabled = setting;
+		btnSelectSensor.Enabled = enable;
+		buttonSearch.Enabled = enable;
 
 		btnGetSensorSettings.Enabled = enable;
 
 		// Search stays disabled while UDP communication is active.
 		if ( enable )
 		{
-			if ( Config.UdpCommunicationActive )
-				buttonSearch.Enabled = false;
-			else
-				buttonSearch.Enabled = true;
+			buttonSearch.Enabled = !Config.UdpCommunicationActive;
 		}
 	}
 
@@ -767,21 +737,18 @@ namespace MiteVex
 	}
 
 	/// <summary>
-	/// The databits argument is applied as the baud rate. The port is reopened only when that or
-	/// the parity differs.
+	/// The port is reopened only when the baud rate or the parity differs.
 	/// </summary>
-	public void Reopen( int databits, Parity parity )
+	public void Reopen( int baudRate, Parity parity )
 	{
-        string curName = comPort.PortName;
-
-		bool reopen = comPort.BaudRate != databits || comPort.Parity != parity;
+		bool reopen = comPort.BaudRate != baudRate || comPort.Parity != parity;
 
 		if ( reopen )
 		{
 			try
 			{
 				comPort.Close();
-				comPort.BaudRate = databits;
+				comPort.BaudRate = baudRate;
 				comPort.Parity = parity;
 				comPort.Open();
 
@@ -946,12 +913,10 @@ namespace MiteVex
 		if ( validProtocol != SensorProtocol.TSS1 )
 			return true;
 
-		bool result = ( MessageBox.Show( "The TSS1 string has a different rotational definition than SELLEZO definition. \r\n"
+		return MessageBox.Show( "The TSS1 string has a different rotational definition than SELLEZO definition. \r\n"
 			+ "Of this reason to have the TSS1 rotations according to the TSS1 string standard the pitch inversion is to be checked. \r\n"
 			+ "The other inversions are to be left unchecked. \r\n"
-			+ "Are you sure that you would like to change the rotational direction in the TSS1 string?", "Confirmation", MessageBoxButtons.YesNo ) == DialogResult.Yes );
-
-		return result;
+			+ "Are you sure that you would like to change the rotational direction in the TSS1 string?", "Confirmation", MessageBoxButtons.YesNo ) == DialogResult.Yes;
 	}
 
 	private bool ConfirmTSS3Rotation()
@@ -959,12 +924,10 @@ namespace MiteVex
 		if ( validProtocol != SensorProtocol.TSS3 )
 			return true;
 
-		bool result = ( MessageBox.Show( "The TSS3 string has a different rotational definition than SELLEZO definition. \r\n"
+		return MessageBox.Show( "The TSS3 string has a different rotational definition than SELLEZO definition. \r\n"
 			+ "Of this reason to have the TSS3 rotations according to the TSS3 string standard the pitch inversion is to be checked. \r\n"
 			+ "The other inversions are to be left unchecked. \r\n"
-			+ "Are you sure that you would like to change the rotational direction in the TSS3 string?", "Confirmation", MessageBoxButtons.YesNo ) == DialogResult.Yes );
-
-		return result;
+			+ "Are you sure that you would like to change the rotational direction in the TSS3 string?", "Confirmation", MessageBoxButtons.YesNo ) == DialogResult.Yes;
 	}
 
 	private bool ConfirmSimradEM3000Rotation()
@@ -972,12 +935,10 @@ namespace MiteVex
 		if ( validProtocol != SensorProtocol.SimradEM3000 )
 			return true;
 
-		bool result = ( MessageBox.Show( "The Simrad EM3000 string has a different rotational definition than SELLEZO definition. \r\n"
+		return MessageBox.Show( "The Simrad EM3000 string has a different rotational definition than SELLEZO definition. \r\n"
 			+ "Of this reason to have the Simrad EM3000 rotations according to the Simrad EM3000 string standard the pitch inversion is to be checked. \r\n"
 			+ "The other inversions are to be left unchecked. \r\n"
-			+ "Are you sure that you would like to change the rotational direction in the Simrad EM3000 string?", "Confirmation", MessageBoxButtons.YesNo ) == DialogResult.Yes );
-
-		return result;
+			+ "Are you sure that you would like to change the rotational direction in the Simrad EM3000 string?", "Confirmation", MessageBoxButtons.YesNo ) == DialogResult.Yes;
 	}
 
     private bool ConfirmSimradEM1000Rotation()
@@ -985,12 +946,10 @@ namespace MiteVex
         if (validProtocol != SensorProtocol.SimradEM1000)
             return true;
 
-        bool result = (MessageBox.Show("The Simrad EM1000 string has a different rotational definition than SELLEZO definition. \r\n"
+        return MessageBox.Show("The Simrad EM1000 string has a different rotational definition than SELLEZO definition. \r\n"
             + "Of this reason to have the Simrad EM1000 rotations according to the Simrad EM1000 string standard the pitch inversion is to be checked. \r\n"
             + "The other inversions are to be left unchecked. \r\n"
-            + "Are you sure that you would like to change the rotational direction in the Simrad EM1000 string?", "Confirmation", MessageBoxButtons.YesNo) == DialogResult.Yes);
-
-        return result;
+            + "Are you sure that you would like to change the rotational direction in the Simrad EM1000 string?", "Confirmation", MessageBoxButtons.YesNo) == DialogResult.Yes;
     }
 
     private bool ConfirmPRDIDRotation()
@@ -998,12 +957,10 @@ namespace MiteVex
         if (validProtocol != SensorProtocol.PRDID && validProtocol != SensorProtocol.PRDID_CS)
             return true;
 
-        bool result = (MessageBox.Show("The PRDID string has a different rotational definition than SELLEZO definition. \r\n"
+        return MessageBox.Show("The PRDID string has a different rotational definition than SELLEZO definition. \r\n"
             + "Of this reason to have the PRDID rotations according to the PRDID string standard the pitch inversion is to be checked. \r\n"
             + "The other inversions are to be left unchecked. \r\n"
-            + "Are you sure that you would like to change the rotational direction in the PRDID string?", "Confirmation", MessageBoxButtons.YesNo) == DialogResult.Yes);
-
-        return result;
+            + "Are you sure that you would like to change the rotational direction in the PRDID string?", "Confirmation", MessageBoxButtons.YesNo) == DialogResult.Yes;
 	}
 
 	private void checkInvertRoll_CheckedChanged(object sender, EventArgs e)
@@ -1123,9 +1080,6 @@ namespace MiteVex
 									);
 		thread.Start();
 	}
-#endregion
-
-#region !Communications
 #endregion
     }
 }

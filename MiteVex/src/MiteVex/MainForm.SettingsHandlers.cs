@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Threading;
 using IMU;
 using System.IO.Ports;
-using SerialPort = System.IO.Ports.SerialPortNative;
 
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -429,7 +428,7 @@ namespace MiteVex
 
                         // A fresh port object is built for every reconnection. The old one was
                         // closed and disposed by CloseComPort.
-                        comPort = new SerialPort();
+                        comPort = new SerialPortNative();
                         comPort.DataReceived += new Action<byte[]>(comPort_DataReceived);
 
                         Config.PortName = comPortFrm.port;
@@ -506,15 +505,15 @@ namespace MiteVex
 
         private void buttonSetRollOffset_Click(object sender, EventArgs e)
         {
-            double res;
-            NumberFormatInfo provider2 = new NumberFormatInfo();
-            provider2.NumberDecimalSeparator = ",";
+            double offset;
+            NumberFormatInfo commaProvider = new NumberFormatInfo();
+            commaProvider.NumberDecimalSeparator = ",";
             try
             {
                 // The text is parsed first with the form's provider, then again with a comma
                 // decimal separator, so both "1.5" and "1,5" are accepted. If neither parse
                 // succeeds, an exception is thrown into the catch below.
-                if (!double.TryParse(textRollOffset.Text, NumberStyles.Float, provider, out res)) if (!double.TryParse(textRollOffset.Text, NumberStyles.Float, provider2, out res)) throw new Exception();
+                if (!double.TryParse(textRollOffset.Text, NumberStyles.Float, provider, out offset)) if (!double.TryParse(textRollOffset.Text, NumberStyles.Float, commaProvider, out offset)) throw new Exception();
             }
             catch (Exception)
             {
@@ -523,13 +522,13 @@ namespace MiteVex
             }
             // Offsets are limited to ±30 inclusive. The value is sent with the form's provider and
             // format "00.00", for example -3.456 → "-03.46".
-            if (res > 30 || res < -30)
+            if (offset > 30 || offset < -30)
             {
                 MessageBox.Show("Valid interval for Roll offset is from -30 to 30");
             }
             else
             {
-                SendCommand(Command.CMD_SET_ROLL_OFFSET, res.ToString("00.00", provider));
+                SendCommand(Command.CMD_SET_ROLL_OFFSET, offset.ToString("00.00", provider));
                 WaitForAnswerSlow();
             }
         }
@@ -543,25 +542,25 @@ namespace MiteVex
 
         private void buttonSetPitchOffset_Click(object sender, EventArgs e)
         {
-            double res;
-            NumberFormatInfo provider2 = new NumberFormatInfo();
-            provider2.NumberDecimalSeparator = ",";
+            double offset;
+            NumberFormatInfo commaProvider = new NumberFormatInfo();
+            commaProvider.NumberDecimalSeparator = ",";
             try
             {
-                if (!double.TryParse(textPitchOffset.Text, NumberStyles.Float, provider, out res)) if (!double.TryParse(textPitchOffset.Text, NumberStyles.Float, provider2, out res)) throw new Exception();
+                if (!double.TryParse(textPitchOffset.Text, NumberStyles.Float, provider, out offset)) if (!double.TryParse(textPitchOffset.Text, NumberStyles.Float, commaProvider, out offset)) throw new Exception();
             }
             catch (Exception)
             {
                 MessageBox.Show("Enter a Pitch offset value as a decimal number");
                 return;
             }
-            if (res > 30 || res < -30)
+            if (offset > 30 || offset < -30)
             {
                 MessageBox.Show("Valid interval for Pitch offset is from -30 to 30");
             }
             else
             {
-                SendCommand(Command.CMD_SET_PITCH_OFFSET, res.ToString("00.00", provider));
+                SendCommand(Command.CMD_SET_PITCH_OFFSET, offset.ToString("00.00", provider));
                 WaitForAnswerSlow();
             }
         }
@@ -659,7 +658,7 @@ namespace MiteVex
 
             // The port name is kept before the port is disposed, so the port can be reopened on
             // the same name with the new baud rate and parity.
-            string com = comPort.PortName;
+            string portName = comPort.PortName;
             if (comPort.IsOpen)
             {
                 try
@@ -671,8 +670,8 @@ namespace MiteVex
                 }
                 catch { }
             }
-            comPort = new SerialPort();
-            comPort.PortName = com;
+            comPort = new SerialPortNative();
+            comPort.PortName = portName;
             comPort.Overlapped =  Program.Overlapped;
             comPort.DataReceived += new Action<byte[]>(comPort_DataReceived);
             comPort.BaudRate = int.Parse(cbBitrate.Text);
@@ -709,16 +708,16 @@ namespace MiteVex
         {
             try
             {
-                double d;
-                NumberFormatInfo provider2 = new NumberFormatInfo();
-                provider2.NumberDecimalSeparator = ",";
+                double filterValue;
+                NumberFormatInfo commaProvider = new NumberFormatInfo();
+                commaProvider.NumberDecimalSeparator = ",";
 
-                if (!double.TryParse(textAngleFilter1.Text, NumberStyles.Float, provider, out d)) if (!double.TryParse(textAngleFilter1.Text, NumberStyles.Float, provider2, out d)) throw new Exception();
+                if (!double.TryParse(textAngleFilter1.Text, NumberStyles.Float, provider, out filterValue)) if (!double.TryParse(textAngleFilter1.Text, NumberStyles.Float, commaProvider, out filterValue)) throw new Exception();
 
                 // Filter constants are sent with seven decimals in format "000.0000000", for
                 // example 0.02 → "000.0200000". Parsing falls back to a comma separator in the
                 // same way as the offsets.
-                SendCommand(Command.CMD_SET_KAA, d.ToString("000.0000000", provider));
+                SendCommand(Command.CMD_SET_KAA, filterValue.ToString("000.0000000", provider));
                 WaitForAnswerSlow();
             }
             catch (Exception)
@@ -731,12 +730,12 @@ namespace MiteVex
         {
             try
             {
-                double d;
-                NumberFormatInfo provider2 = new NumberFormatInfo();
-                provider2.NumberDecimalSeparator = ",";
-                if (!double.TryParse(textAngleFilter2.Text, NumberStyles.Float, provider, out d)) if (!double.TryParse(textAngleFilter2.Text, NumberStyles.Float, provider2, out d)) throw new Exception();
+                double filterValue;
+                NumberFormatInfo commaProvider = new NumberFormatInfo();
+                commaProvider.NumberDecimalSeparator = ",";
+                if (!double.TryParse(textAngleFilter2.Text, NumberStyles.Float, provider, out filterValue)) if (!double.TryParse(textAngleFilter2.Text, NumberStyles.Float, commaProvider, out filterValue)) throw new Exception();
 
-                SendCommand(Command.CMD_SET_KAG, d.ToString("000.0000000", provider));
+                SendCommand(Command.CMD_SET_KAG, filterValue.ToString("000.0000000", provider));
                 WaitForAnswerSlow();
             }
             catch (Exception) { MessageBox.Show("Invalid angle filter 2 value"); }
@@ -828,7 +827,7 @@ namespace MiteVex
 
             // Setting collectOffset starts the accumulation of roll and pitch sums from this
             // moment. The sums and the count are reset first so no earlier samples are included.
-            m_time = DateTime.Now;
+            m_offsetCollectionStart = DateTime.Now;
             sumPitch = 0;
             sumRoll = 0;
             valuesCollectedForOffsets = 0;

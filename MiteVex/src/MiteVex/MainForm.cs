@@ -137,13 +137,13 @@ namespace MiteVex
         public int SelectedProtocolIndex3 { 
             get
             {
-                return this._prot3;
+                return this._selectedProtocolIndex3;
             }
             set
             {
                 // The index is stored even when no list item matches, so the getter can return a
                 // value with no matching protocol.
-                this._prot3 = value;
+                this._selectedProtocolIndex3 = value;
                 foreach (object item in comboProtocols3.Items)
                 {
                     if (item is Protocol)
@@ -176,7 +176,7 @@ namespace MiteVex
 
 
         private PleaseWaitFrm m_pleaseWait = new PleaseWaitFrm();
-        private DateTime m_time = DateTime.Now;
+        private DateTime m_offsetCollectionStart = DateTime.Now;
         private TimeSpan m_waitInterval = new TimeSpan(0, 0, 5);
         #endregion
 
@@ -192,18 +192,18 @@ namespace MiteVex
         public ExternalInput _external = new ExternalInput();
         private int _hwid = 0;
         private double _imu = 0;
-        private ApplicationType _aptType = ApplicationType.None;
+        private ApplicationType _applicationType = ApplicationType.None;
         private readonly CraneType _craneType = CraneType.Rotating;
         private AngleType _angle = AngleType.Degrees;
-        private bool _anglechanging = false;
+        private bool _angleChanging = false;
         /// <summary>
         /// One flag for each of five crane data items.
         /// </summary>
-        private bool[] craneData = new bool[5];
+        private bool[] craneNodeConfigured = new bool[5];
         private TimeSpan timeShift = TimeSpan.Zero;
-        private readonly ElmeRo.Core.Cache.TimeBuffer buffer1 = new ElmeRo.Core.Cache.TimeBuffer(TimeSpan.FromMinutes(2));
-        private readonly ElmeRo.Core.Cache.TimeBuffer buffer2 = new ElmeRo.Core.Cache.TimeBuffer(TimeSpan.FromMinutes(2));
-        private readonly ElmeRo.Core.Cache.TimeBuffer buffer3 = new ElmeRo.Core.Cache.TimeBuffer(TimeSpan.FromMinutes(2));
+        private readonly ElmeRo.Core.Cache.TimeBuffer chartBuffer1 = new ElmeRo.Core.Cache.TimeBuffer(TimeSpan.FromMinutes(2));
+        private readonly ElmeRo.Core.Cache.TimeBuffer chartBuffer2 = new ElmeRo.Core.Cache.TimeBuffer(TimeSpan.FromMinutes(2));
+        private readonly ElmeRo.Core.Cache.TimeBuffer chartBuffer3 = new ElmeRo.Core.Cache.TimeBuffer(TimeSpan.FromMinutes(2));
         #endregion
         #region FFT
 
@@ -233,7 +233,7 @@ namespace MiteVex
         /// <summary>
         /// Last draw crane
         /// </summary>
-        private DateTime lastDraw = DateTime.Now;
+        private DateTime lastCraneDraw = DateTime.Now;
         #endregion
 
         #region Tcp Settings
@@ -255,7 +255,7 @@ namespace MiteVex
         /// <summary>
         /// Selected protocol index of the third output.
         /// </summary>
-        int _prot3 = -1;
+        int _selectedProtocolIndex3 = -1;
         #endregion
 
         private System.ComponentModel.IContainer components = null;
@@ -382,12 +382,12 @@ namespace MiteVex
             based.fixRotPoint = fixRotPointBase;
 
             //arm images
-            images.Add(Properties.Resources.arm1);
-            images.Add(Properties.Resources.arm2);
-            images.Add(Properties.Resources.arm3);
-            images.Add(Properties.Resources.armtele);
-            images.Add(Properties.Resources.armtele1);
-            images.Add(Properties.Resources.armtele2);
+            armImages.Add(Properties.Resources.arm1);
+            armImages.Add(Properties.Resources.arm2);
+            armImages.Add(Properties.Resources.arm3);
+            armImages.Add(Properties.Resources.armtele);
+            armImages.Add(Properties.Resources.armtele1);
+            armImages.Add(Properties.Resources.armtele2);
             #endregion
 
         }
@@ -424,26 +424,24 @@ namespace MiteVex
 
             string remoteHeave = string.Empty;
 
-            double heave;
+            double axisValue;
             // A lever arm counts as set when at least one axis parses as a nonzero number; empty
             // or unparsable text counts as zero, and the shared out variable is only read right
             // after its own parse.
-            bool heaveEnabled = (double.TryParse(numericHeaveX.Text, NumberStyles.Float, provider, out heave) && heave != 0) ||
-                                (double.TryParse(numericHeaveY.Text, NumberStyles.Float, provider, out heave) && heave != 0) ||
-                                (double.TryParse(numericHeaveZ.Text, NumberStyles.Float, provider, out heave) && heave != 0);
+            bool isRemoteHeaveValid = (double.TryParse(numericHeaveX.Text, NumberStyles.Float, provider, out axisValue) && axisValue != 0) ||
+                                (double.TryParse(numericHeaveY.Text, NumberStyles.Float, provider, out axisValue) && axisValue != 0) ||
+                                (double.TryParse(numericHeaveZ.Text, NumberStyles.Float, provider, out axisValue) && axisValue != 0);
 
             // The centre of gravity counts as set the same way, when any of X, Y, Z is nonzero.
-            bool cgFriction = (double.TryParse(textCGX.Text, NumberStyles.Float, provider, out heave) && heave != 0) ||
-                                  (double.TryParse(textCGY.Text, NumberStyles.Float, provider, out heave) && heave != 0) ||
-                                  (double.TryParse(textCGZ.Text, NumberStyles.Float, provider, out heave) && heave != 0);
-
-            bool isRemoteHeaveValid = heaveEnabled;
+            bool isFrictionValid = (double.TryParse(textCGX.Text, NumberStyles.Float, provider, out axisValue) && axisValue != 0) ||
+                                  (double.TryParse(textCGY.Text, NumberStyles.Float, provider, out axisValue) && axisValue != 0) ||
+                                  (double.TryParse(textCGZ.Text, NumberStyles.Float, provider, out axisValue) && axisValue != 0);
 
             // Below IMU 2.13 remote heave is reported as N/A whatever the fields hold; a crane
             // application always shows "Yes (AHC)" even with all offsets zero.
             if (_imu >= 2.13)
             {
-                if (_aptType == ApplicationType.Crane)
+                if (_applicationType == ApplicationType.Crane)
                 {
                     remoteHeave = "Yes (AHC)";
                 }
@@ -455,8 +453,6 @@ namespace MiteVex
             else
                 remoteHeave = "N/A";
 
-
-            bool isFrictionValid = cgFriction;
 
             // The text always has two parts, heave then friction, for example "Yes / No" or "N/A /
             // N/A"; friction needs IMU 2.5 or later.
@@ -538,11 +534,11 @@ namespace MiteVex
         {
             // Environment.TickCount is an int that wraps after about 24.9 days; the subtraction is
             // done in int, so a wrap during a wait still gives the elapsed time.
-            int time = Environment.TickCount;
+            int startTicks = Environment.TickCount;
             // The wait ends as soon as dataReceived becomes true or the timeout passes;
             // dataReceived is not reset here, so a caller must clear it before sending or the wait
             // returns at once.
-            while ((Environment.TickCount - time) < answerTimeOutFast && (!dataReceived))
+            while ((Environment.TickCount - startTicks) < answerTimeOutFast && (!dataReceived))
                 Thread.Sleep(1);
         }
 
@@ -551,10 +547,10 @@ namespace MiteVex
         /// </summary>
         protected void WaitForAnswerSlow()
         {
-            int time = Environment.TickCount;
+            int startTicks = Environment.TickCount;
             // Same rule as the fast wait, with a 1000 ms limit; each pass sleeps 1 ms, so the real
             // limit is rounded up by the timer resolution.
-            while ((Environment.TickCount - time) < answerTimeOutSlow && (!dataReceived))
+            while ((Environment.TickCount - startTicks) < answerTimeOutSlow && (!dataReceived))
                 Thread.Sleep(1);
         }
 
@@ -565,7 +561,7 @@ namespace MiteVex
         /// <summary>
         /// 7.559055118 is 96 divided by 12.7, the number of pixels in one millimetre at 96 dpi.
         /// </summary>
-        double ratio = 7.559055118;
+        double pixelsPerMillimetre = 7.559055118;
         float joinSpace = 15f;
         #endregion
         #region Packet recognition
@@ -589,7 +585,7 @@ namespace MiteVex
         private MiteVex.CraneVisualization.Arm lastArm = new CraneVisualization.Arm();
 
         #region Crane visualisation
-        private List<Image> images = new List<Image>();
+        private List<Image> armImages = new List<Image>();
 
         private Bitmap bmpBase = null;
         private Bitmap bmpHook = null;
