@@ -103,11 +103,11 @@ namespace MiteVex
             if (udpCommunicationActive)
             {
                 //validate UDP settings
-                string result = ValidateUdpSettings();
+                string error = ValidateUdpSettings();
                 // An empty string means every check passed.
-                if (result != string.Empty)
+                if (error != string.Empty)
                 {
-                    MessageBox.Show(result, "Input error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(error, "Input error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
                 // Parsing relies on ValidateUdpSettings having accepted both port texts.
@@ -164,10 +164,10 @@ namespace MiteVex
                     return "The specified IMU IP Address is invalid!";
                 }
             }
-            ushort port1 = ushort.Parse(txtIMUPort.Text);
-            ushort port2 = ushort.Parse(txtLocalPortReceiving.Text);
+            ushort imuPort = ushort.Parse(txtIMUPort.Text);
+            ushort localPort = ushort.Parse(txtLocalPortReceiving.Text);
             // The sensor port and the local receiving port must differ, for example 9500 and 9501.
-            if (port1 == port2)
+            if (imuPort == localPort)
             {
                 return "Port numbers must be different from each other!";
             }
@@ -278,18 +278,18 @@ namespace MiteVex
                 MessageBox.Show("The specified Configuration software port value is invalid!", "Configuration sofware port invalid", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            NetworkScanner s = new NetworkScanner(_mainForm);
+            NetworkScanner scanner = new NetworkScanner(_mainForm);
             // The ports go in and are read back, since the scanner may return different ones.
-            s.IMUPort = int.Parse(txtIMUPort.Text);
-            s.ConfigSoftwarePort = int.Parse(txtLocalPortReceiving.Text);
-            if (s.ShowDialog() == DialogResult.OK)
+            scanner.IMUPort = int.Parse(txtIMUPort.Text);
+            scanner.ConfigSoftwarePort = int.Parse(txtLocalPortReceiving.Text);
+            if (scanner.ShowDialog() == DialogResult.OK)
             {
                 // The scan button is reachable only with the flag clear, so the form keeps the
                 // flag in that state.
                 chkFwVersionLessThan324.Checked = false;
-                txtIMUIPAddress.Text = s.SelectedIPAddress;
-                txtIMUPort.Text = s.IMUPort.ToString();
-                txtLocalPortReceiving.Text = s.ConfigSoftwarePort.ToString();
+                txtIMUIPAddress.Text = scanner.SelectedIPAddress;
+                txtIMUPort.Text = scanner.IMUPort.ToString();
+                txtLocalPortReceiving.Text = scanner.ConfigSoftwarePort.ToString();
             }
         }
 

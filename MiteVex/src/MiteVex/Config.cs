@@ -250,18 +250,18 @@ namespace MiteVex
         {
              if (Config.Value1Max == Config.Value1Min || Config.Value1Min >= Config.Value1Max)
              {
-                  Config.Value1Max = 5.0f;
-                  Config.Value1Min = -5.0f;
+                  Config.Value1Max = 5.0;
+                  Config.Value1Min = -5.0;
              }
              if (Config.Value2Max == Config.Value2Min || Config.Value2Min >= Config.Value2Max)
              {
-                 Config.Value2Max = 5.0f;
-                 Config.Value2Min = -5.0f;
+                 Config.Value2Max = 5.0;
+                 Config.Value2Min = -5.0;
              }
              if (Config.Value3Max == Config.Value3Min || Config.Value3Min >= Config.Value3Max)
              {
-                 Config.Value3Max = 5.0f;
-                  Config.Value3Min = -5.0f;
+                 Config.Value3Max = 5.0;
+                  Config.Value3Min = -5.0;
              }
         }
 
@@ -372,13 +372,13 @@ namespace MiteVex
             {
                  try
                  {
-                     string sAppData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                     string smsAppData = String.Format("{0}\\SELLEZO IMU Configuration Software\\", sAppData);
-                     if (!Directory.Exists(smsAppData))
+                     string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                     string settingsFolder = String.Format("{0}\\SELLEZO IMU Configuration Software\\", appData);
+                     if (!Directory.Exists(settingsFolder))
                      {
-                         Directory.CreateDirectory(smsAppData);
+                         Directory.CreateDirectory(settingsFolder);
                      }
-                     return smsAppData;
+                     return settingsFolder;
                  }
                  catch { }
                  return String.Empty;

@@ -72,12 +72,12 @@ namespace MiteVex
             string hwVer = "N/A";
             // Pads the hardware ID to four digits and keeps the middle two; e.g. 1234 gives
             // "1234", then "23", then 23. Throws if the ID exceeds four digits or is negative.
-            double hwVerHelper = int.Parse(e.HardwareId.ToString("0000").Substring(2, 2));            
+            int hwVerDigits = int.Parse(e.HardwareId.ToString("0000").Substring(2, 2));            
 
             // A single-digit result such as 5 (from "05") leaves "N/A"; two digits become
             // major.minor, so 23 reads "2.3".
-            if (hwVerHelper.ToString().Length == 2)
-                hwVer = hwVerHelper.ToString().Substring(0, 1) + "." + hwVerHelper.ToString().Substring(1, 1);
+            if (hwVerDigits.ToString().Length == 2)
+                hwVer = hwVerDigits.ToString().Substring(0, 1) + "." + hwVerDigits.ToString().Substring(1, 1);
 
             dgwSensors.Rows.Add(e.IPAddress,  e.MAC, e.SerialNumber, hwVer, e.IMUPort, e.ConfigurationSoftwarePort);
         }

@@ -67,41 +67,41 @@ namespace MiteVex
             miss = new SensorValues();
 
 
-            bool result = true;
+            bool allChanged = true;
 
 
             // A NaN in x is never reported as unchanged, so channels without data do not raise the
             // flag.
-            if (!double.IsNaN(x.Roll) && x.Roll == y.Roll) { miss.Roll = double.NaN; result = false; }
-            if (!double.IsNaN(x.Pitch) && x.Pitch == y.Pitch) { miss.Pitch = double.NaN; result = false; }
-            if (!double.IsNaN(x.Heave) && x.Heave == y.Heave) { miss.Heave = double.NaN; result = false; }
+            if (!double.IsNaN(x.Roll) && x.Roll == y.Roll) { miss.Roll = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.Pitch) && x.Pitch == y.Pitch) { miss.Pitch = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.Heave) && x.Heave == y.Heave) { miss.Heave = double.NaN; allChanged = false; }
 
             // Serial has no NaN-style guard, so two null serials count as unchanged.
-            if (x.Serial == y.Serial) { miss.Serial = "@"; result = false; }
+            if (x.Serial == y.Serial) { miss.Serial = "@"; allChanged = false; }
 
-            if (!double.IsNaN(x.Surge) && x.Surge == y.Surge) { miss.Surge = double.NaN; result = false; }
-            if (!double.IsNaN(x.Sway) && x.Sway == y.Sway) { miss.Sway = double.NaN; result = false; }
+            if (!double.IsNaN(x.Surge) && x.Surge == y.Surge) { miss.Surge = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.Sway) && x.Sway == y.Sway) { miss.Sway = double.NaN; allChanged = false; }
 
-            if (!double.IsNaN(x.RollVelocity) && x.RollVelocity == y.RollVelocity) { miss.RollVelocity = double.NaN; result = false; }
-            if (!double.IsNaN(x.PitchVelocity) && x.PitchVelocity == y.PitchVelocity) { miss.PitchVelocity = double.NaN; result = false; }
-            if (!double.IsNaN(x.HeaveVelocity) && x.HeaveVelocity == y.HeaveVelocity) { miss.HeaveVelocity = double.NaN; result = false; }
+            if (!double.IsNaN(x.RollVelocity) && x.RollVelocity == y.RollVelocity) { miss.RollVelocity = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.PitchVelocity) && x.PitchVelocity == y.PitchVelocity) { miss.PitchVelocity = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.HeaveVelocity) && x.HeaveVelocity == y.HeaveVelocity) { miss.HeaveVelocity = double.NaN; allChanged = false; }
 
-            if (!double.IsNaN(x.Yaw) && x.Yaw == y.Yaw) { miss.Yaw = double.NaN; result = false; }
-            if (!double.IsNaN(x.YawVelocity) && x.YawVelocity == y.YawVelocity) { miss.YawVelocity = double.NaN; result = false; }
-            if (!double.IsNaN(x.SurgeVelocity) && x.SurgeVelocity == y.SurgeVelocity) { miss.SurgeVelocity = double.NaN; result = false; }
-            if (!double.IsNaN(x.SwayVelocity) && x.SwayVelocity == y.SwayVelocity) { miss.SwayVelocity = double.NaN; result = false; }
-
-
-            if (!double.IsNaN(x.AccX) && x.AccX == y.AccX) { miss.AccX = double.NaN; result = false; }
-            if (!double.IsNaN(x.AccY) && x.AccY == y.AccY) { miss.AccY = double.NaN; result = false; }
-            if (!double.IsNaN(x.AccZ) && x.AccZ == y.AccZ) { miss.AccZ = double.NaN; result = false; }
+            if (!double.IsNaN(x.Yaw) && x.Yaw == y.Yaw) { miss.Yaw = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.YawVelocity) && x.YawVelocity == y.YawVelocity) { miss.YawVelocity = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.SurgeVelocity) && x.SurgeVelocity == y.SurgeVelocity) { miss.SurgeVelocity = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.SwayVelocity) && x.SwayVelocity == y.SwayVelocity) { miss.SwayVelocity = double.NaN; allChanged = false; }
 
 
-            if (x.dateTime == y.dateTime) { miss.dateTime = DateTime.MinValue; result = false; }
+            if (!double.IsNaN(x.AccX) && x.AccX == y.AccX) { miss.AccX = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.AccY) && x.AccY == y.AccY) { miss.AccY = double.NaN; allChanged = false; }
+            if (!double.IsNaN(x.AccZ) && x.AccZ == y.AccZ) { miss.AccZ = double.NaN; allChanged = false; }
 
-            // result turns false on the first match, so negating it yields true whenever anything
-            // stayed the same.
-            return !result;
+
+            if (x.dateTime == y.dateTime) { miss.dateTime = DateTime.MinValue; allChanged = false; }
+
+            // allChanged turns false on the first match, so negating it yields true whenever
+            // anything stayed the same.
+            return !allChanged;
         }
 
 
@@ -112,21 +112,17 @@ namespace MiteVex
         public static IEnumerable<object> GetDataNames()
         {
 
-            var t = typeof(SensorValues);
-
-            FieldInfo[] fields = t.GetFields();
+            FieldInfo[] fields = typeof(SensorValues).GetFields();
 
 
-            Type ti = typeof(double);
+            Type doubleType = typeof(double);
 
             foreach (FieldInfo field in fields)
             {
 
-                if (field.FieldType == ti)
+                if (field.FieldType == doubleType)
                     yield return field.Name;
             }
-
-            yield break;
         }
 
         public double GetDataValue(string name)
@@ -140,12 +136,12 @@ namespace MiteVex
 
             FieldInfo[] fields = t.GetFields();
 
-            Type ti = typeof(double);
+            Type doubleType = typeof(double);
 
             foreach (FieldInfo field in fields)
             {
                 // The name must match the field identifier exactly, including case.
-                if (field.FieldType == ti && field.Name == name)
+                if (field.FieldType == doubleType && field.Name == name)
                 {
                     return (double)field.GetValue(this);
                 }

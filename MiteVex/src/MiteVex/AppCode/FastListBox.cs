@@ -12,8 +12,8 @@ namespace MiteVex.AppCode
         /// Brushes are created once, follow the BackColor and ForeColor set later, and are reused for
         /// every paint.
         /// </summary>
-        private SolidBrush _back;
-        private SolidBrush _text;
+        private SolidBrush _backBrush;
+        private SolidBrush _textBrush;
 
         public FastListBox()
         {
@@ -35,21 +35,21 @@ namespace MiteVex.AppCode
             // measuring.
             DrawMode = DrawMode.OwnerDrawFixed;
 
-            _back = new SolidBrush(BackColor);
-            _text = new SolidBrush(ForeColor);
+            _backBrush = new SolidBrush(BackColor);
+            _textBrush = new SolidBrush(ForeColor);
         }
 
         protected override void OnBackColorChanged(EventArgs e)
         {
-            if (_back != null)
-                _back.Color = BackColor;
+            if (_backBrush != null)
+                _backBrush.Color = BackColor;
             base.OnBackColorChanged(e);
         }
 
         protected override void OnForeColorChanged(EventArgs e)
         {
-            if (_text != null)
-                _text.Color = ForeColor;
+            if (_textBrush != null)
+                _textBrush.Color = ForeColor;
             base.OnForeColorChanged(e);
         }
 
@@ -57,8 +57,8 @@ namespace MiteVex.AppCode
         {
             if (disposing)
             {
-                _back.Dispose();
-                _text.Dispose();
+                _backBrush.Dispose();
+                _textBrush.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -70,7 +70,7 @@ namespace MiteVex.AppCode
             {
                 e.DrawBackground();
                 e.Graphics.DrawString(Items[e.Index].ToString(),
-                  e.Font, _text, new PointF(e.Bounds.X, e.Bounds.Y));
+                  e.Font, _textBrush, new PointF(e.Bounds.X, e.Bounds.Y));
             }
 
             // The base call runs after the text so that the Default/Selected state passed in from
@@ -82,7 +82,7 @@ namespace MiteVex.AppCode
             // full background, in case there are no items
             Region region = new Region(e.ClipRectangle);
 
-            e.Graphics.FillRegion(_back, region);
+            e.Graphics.FillRegion(_backBrush, region);
 
             // draw each visible listbox item
             if (Items.Count > 0)

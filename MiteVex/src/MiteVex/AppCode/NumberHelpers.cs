@@ -13,9 +13,7 @@ namespace MiteVex.AppCode
         /// </summary>
         public static double AnalogCalculator(double current, double valueMin, double valueMax, double currentMin, double currentMax)
         {
-            double analogOutput = valueMin + (valueMax - valueMin) * ((current - currentMin) / (currentMax - currentMin));
-
-            return analogOutput;
+            return valueMin + (valueMax - valueMin) * ((current - currentMin) / (currentMax - currentMin));
         }
 
         /// <summary>

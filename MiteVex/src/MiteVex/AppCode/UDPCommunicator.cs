@@ -13,7 +13,6 @@ namespace MiteVex.AppCode
 
         private const int HEADER_LENGTH = 20;
         private const int FRAME_DATA_LENGTH = 72;
-        private const int CHECKSUM_POSITION = 16;
         private const int BIG_FRAME_DATA_LENGTH = 116;
 
         #endregion
@@ -172,11 +171,11 @@ namespace MiteVex.AppCode
 
                         //MAC
                         sensorData.MAC = packet[15].ToString("X2") + "-" +
-                            packet[CHECKSUM_POSITION].ToString("X2") + "-" +
+                            packet[16].ToString("X2") + "-" +
                             packet[17].ToString("X2") + "-" +
                             packet[18].ToString("X2") + "-" +
                             packet[19].ToString("X2") + "-" +
-                            packet[HEADER_LENGTH].ToString("X2");
+                            packet[20].ToString("X2");
 
                         //SerialNumber
                         int serialNumber = 0;
@@ -227,12 +226,12 @@ namespace MiteVex.AppCode
                     if (_remoteEndPointFromLocalToImuSubnetBroadcasting == null)
                     {
                         //traverse the xxx.xxx.xxx.255 address sequence (e.g.: _remoteEndPointFromLocalToImu = 192.168.245.55;
-                        //variable value = 192.168.245.255
-                        var ipSplitted = _imuIpAddress.Split('.');
-                        ipSplitted[3] = "255";
-                        string value = string.Join(".", ipSplitted);
+                        //variable subnetBroadcastAddress = 192.168.245.255
+                        var ipParts = _imuIpAddress.Split('.');
+                        ipParts[3] = "255";
+                        string subnetBroadcastAddress = string.Join(".", ipParts);
 
-                        _remoteEndPointFromLocalToImuSubnetBroadcasting = new IPEndPoint(IPAddress.Parse(value), _imuPort);
+                        _remoteEndPointFromLocalToImuSubnetBroadcasting = new IPEndPoint(IPAddress.Parse(subnetBroadcastAddress), _imuPort);
                     }
 
                     _udpListener.Send(UDPHelper.CombineByteArrays(imuIpAddressBytes, dataBytes),

@@ -38,17 +38,16 @@ namespace MiteVex.AppCode
         public static bool IsChecksumCorrect(byte[] data)
         {
             UInt32 sum = 0;
-            UInt32 wrapping = 0;
+            UInt32 carry = 0;
             // The loop steps two bytes per pass, i plus 1 here and i plus 1 at the end. An odd
             // length reads data[i + 1] past the end and throws.
             for (int i = 0, len = data.Length; i < len; i += 1)
             {
-                UInt16 num = data[i];
-                sum += (UInt32)(num << 8 | data[i + 1]);
+                sum += (UInt32)(data[i] << 8 | data[i + 1]);
                 if (sum > 0xFFFF)
                 {
-                    wrapping = sum >> 16;
-                    sum = (sum & 0xFFFF) + wrapping;
+                    carry = sum >> 16;
+                    sum = (sum & 0xFFFF) + carry;
                 }
                 i += 1;
             }
@@ -61,19 +60,19 @@ namespace MiteVex.AppCode
         /// </summary>
         public static byte[] ExtractCommandResponseFromPacket(byte[] packet)
         {
-            List<byte> tmpList = new List<byte>();
+            List<byte> response = new List<byte>();
             for (int i = 0; i < packet.Length - 1; i++)
             {
-                if (packet[i] == (byte)13 && packet[i + 1] == (byte)10)
+                if (packet[i] == 13 && packet[i + 1] == 10)
                 {
                     break;
                 }
                 else
                 {
-                    tmpList.Add((byte)packet[i]);
+                    response.Add(packet[i]);
                 }
             }
-            return tmpList.ToArray();
+            return response.ToArray();
         }
 
         /// <summary>
@@ -83,7 +82,7 @@ namespace MiteVex.AppCode
         /// </summary>
         public static List<float> GetValuesFromPacket(byte[] packet)
         {
-            List<float> valuelist = new List<float>();
+            List<float> values = new List<float>();
 
             if (packet.Length == 92)
             {
@@ -91,7 +90,7 @@ namespace MiteVex.AppCode
                 for (int i = 20; i < 92; i += 4)
                 {
                     byte[] bytes = new byte[] { packet[i + 3], packet[i + 2], packet[i + 1], packet[i] };
-                    valuelist.Add(BitConverter.ToSingle(bytes, 0));
+                    values.Add(BitConverter.ToSingle(bytes, 0));
                 }
             }
             else
@@ -100,10 +99,10 @@ namespace MiteVex.AppCode
                 for (int i = 20; i < 96; i += 4)
                 {
                     byte[] bytes = new byte[] { packet[i + 3], packet[i + 2], packet[i + 1], packet[i] };
-                    valuelist.Add(BitConverter.ToSingle(bytes, 0));
+                    values.Add(BitConverter.ToSingle(bytes, 0));
                 }
             }
-            return valuelist;
+            return values;
         }
 
         /// <summary>
@@ -111,17 +110,17 @@ namespace MiteVex.AppCode
         /// </summary>
         public static bool IsKMBinary1Packet(byte[] packet)
         {
-            return ((byte)packet[0] == (byte)35 && (byte)packet[1] == (byte)75 && (byte)packet[2] == (byte)77 && (byte)packet[3] == (byte)66);
+            return (packet[0] == 35 && packet[1] == 75 && packet[2] == 77 && packet[3] == 66);
         }
 
         public static bool IsSeapath23Packet(byte[] packet)
         {
-            return ((byte)packet[0] == 0xaa && (byte)packet[1] == 0x51);
+            return (packet[0] == 0xaa && packet[1] == 0x51);
         }
 
         public static bool IsSeapath26Packet(byte[] packet)
         {
-            return ((byte)packet[0] == 0xaa && (byte)packet[1] == 0x53);
+            return (packet[0] == 0xaa && packet[1] == 0x53);
         }
 
         /// <summary>
@@ -148,49 +147,49 @@ namespace MiteVex.AppCode
         /// </summary>
         public static List<float> GetValuesFromKM1Packet(byte[] packet)
         {
-            List<float> valuelist = new List<float>();
+            List<float> values = new List<float>();
             //x
-            valuelist.Add(BitConverter.ToSingle(new byte[] { packet[40], packet[41], packet[42], packet[43] }, 0));
+            values.Add(BitConverter.ToSingle(new byte[] { packet[40], packet[41], packet[42], packet[43] }, 0));
             //y
-            valuelist.Add(BitConverter.ToSingle(new byte[] { packet[44], packet[45], packet[46], packet[47] }, 0));
+            values.Add(BitConverter.ToSingle(new byte[] { packet[44], packet[45], packet[46], packet[47] }, 0));
             //h
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //ss   34-35 and 56-59
-            valuelist.Add(BitConverter.ToSingle(new byte[] { packet[56], packet[57], packet[58], packet[59] }, 0));
+            values.Add(BitConverter.ToSingle(new byte[] { packet[56], packet[57], packet[58], packet[59] }, 0));
             //ww   36-37 and 60-63
-            valuelist.Add(BitConverter.ToSingle(new byte[] { packet[60], packet[61], packet[62], packet[63] }, 0));
+            values.Add(BitConverter.ToSingle(new byte[] { packet[60], packet[61], packet[62], packet[63] }, 0));
             //hh   38   and 64-67
-            valuelist.Add(BitConverter.ToSingle(new byte[] { packet[64], packet[65], packet[66], packet[67] }, 0));
+            values.Add(BitConverter.ToSingle(new byte[] { packet[64], packet[65], packet[66], packet[67] }, 0));
             //xv
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //yv
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //hv
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //sv   42-43
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //sw   44-45
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //hv   46    and 52-55
-            valuelist.Add(BitConverter.ToSingle(new byte[] { packet[52], packet[53], packet[54], packet[55] }, 0));
+            values.Add(BitConverter.ToSingle(new byte[] { packet[52], packet[53], packet[54], packet[55] }, 0));
             //ax
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //ay
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //az   74-75 and 76-79
-            valuelist.Add(BitConverter.ToSingle(new byte[] { packet[76], packet[77], packet[78], packet[79] }, 0));
+            values.Add(BitConverter.ToSingle(new byte[] { packet[76], packet[77], packet[78], packet[79] }, 0));
             //rr
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //pp
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //yy   108   and 116-119
-            valuelist.Add(BitConverter.ToSingle(new byte[] { packet[116], packet[117], packet[118], packet[119] }, 0));
+            values.Add(BitConverter.ToSingle(new byte[] { packet[116], packet[117], packet[118], packet[119] }, 0));
             //xa
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //ya
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
 
-            return valuelist;
+            return values;
         }
 
         /// <summary>
@@ -200,49 +199,49 @@ namespace MiteVex.AppCode
         /// </summary>
         public static List<float> GetValuesFromSeapathPacket(byte[] packet)
         {
-            List<float> valuelist = new List<float>();
+            List<float> values = new List<float>();
             //x
-            valuelist.Add((Int16)BitConverter.ToInt16(new byte[] { packet[29], packet[28] }, 0) * 90 / (float)Math.Pow(2, 14));
+            values.Add(BitConverter.ToInt16(new byte[] { packet[29], packet[28] }, 0) * 90 / (float)Math.Pow(2, 14));
             //y
-            valuelist.Add((Int16)BitConverter.ToInt16(new byte[] { packet[31], packet[30] }, 0) * 90 / (float)Math.Pow(2, 14));
+            values.Add(BitConverter.ToInt16(new byte[] { packet[31], packet[30] }, 0) * 90 / (float)Math.Pow(2, 14));
             //h
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //ss
-            valuelist.Add((Int16)BitConverter.ToInt16(new byte[] { packet[35], packet[34] }, 0) * 90 / (float)Math.Pow(2, 14));
+            values.Add(BitConverter.ToInt16(new byte[] { packet[35], packet[34] }, 0) * 90 / (float)Math.Pow(2, 14));
             //ww
-            valuelist.Add((Int16)BitConverter.ToInt16(new byte[] { packet[37], packet[36] }, 0) * 90 / (float)Math.Pow(2, 14));
+            values.Add(BitConverter.ToInt16(new byte[] { packet[37], packet[36] }, 0) * 90 / (float)Math.Pow(2, 14));
             //hh
-            valuelist.Add((Int16)BitConverter.ToInt16(new byte[] { packet[39], packet[38] }, 0) * 90 / (float)Math.Pow(2, 14));
+            values.Add(BitConverter.ToInt16(new byte[] { packet[39], packet[38] }, 0) * 90 / (float)Math.Pow(2, 14));
             //xv
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //yv
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //hv
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //sv
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //sw
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //hv
-            valuelist.Add((Int16)BitConverter.ToInt16(new byte[] { packet[21], packet[20] }, 0) / 100f);
+            values.Add(BitConverter.ToInt16(new byte[] { packet[21], packet[20] }, 0) / 100f);
             //ax
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //ay
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //az
-            valuelist.Add((Int16)BitConverter.ToInt16(new byte[] { packet[27], packet[26] }, 0) / 100f);
+            values.Add(BitConverter.ToInt16(new byte[] { packet[27], packet[26] }, 0) / 100f);
             //rr
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //pp
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //yy
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //xa
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
             //ya
-            valuelist.Add(-float.PositiveInfinity);
+            values.Add(-float.PositiveInfinity);
 
-            return valuelist;
+            return values;
         }
 
         /// <summary>
@@ -269,11 +268,9 @@ namespace MiteVex.AppCode
         /// </summary>
         public static bool ValidatePortNumber(string input)
         {
-            int portnumber = 0;
-            bool parsed = Int32.TryParse(input, out portnumber);
-            if (!parsed) return false;
-            if ((portnumber < 0) || (portnumber > 65535)) return false;
-            return true;
+            int portNumber = 0;
+            if (!Int32.TryParse(input, out portNumber)) return false;
+            return portNumber >= 0 && portNumber <= 65535;
         }
 
         public static bool IPAddressIsValid(string ipAddress)
@@ -338,10 +335,7 @@ namespace MiteVex.AppCode
         /// </summary>
         public static bool IsScanCommandResponse(byte[] packet)
         {
-            if ((byte)packet[0] != 36 || (byte)packet[1] != 83 || (byte)packet[2] != 77 || (byte)packet[3] != 67 || (byte)packet[4] != 73 || (byte)packet[5] != 77 || (byte)packet[6] != 85 || (byte)packet[7] != 65 || (byte)packet[8] != 78 || (byte)packet[9] != 83 || (byte)packet[10] != 35)
-                return false;
-            else
-                return true;
+            return packet[0] == 36 && packet[1] == 83 && packet[2] == 77 && packet[3] == 67 && packet[4] == 73 && packet[5] == 77 && packet[6] == 85 && packet[7] == 65 && packet[8] == 78 && packet[9] == 83 && packet[10] == 35;
         }
 
         /// <summary>
@@ -372,18 +366,18 @@ namespace MiteVex.AppCode
                     hostingIPAddresses.Add(info.Address.ToString());
                 }
             }
-            List<string> broadcasterAddresses = new List<string>();
+            List<string> broadcastAddresses = new List<string>();
             foreach (string address in hostingIPAddresses)
             {
                 string[] split = address.Split('.');
                 split[3] = "255";
-                broadcasterAddresses.Add(String.Join(".", split));
+                broadcastAddresses.Add(String.Join(".", split));
             }
             // The limited broadcast address is always added last, so the list is never empty even
             // with no usable interface.
-            broadcasterAddresses.Add("255.255.255.255");
+            broadcastAddresses.Add("255.255.255.255");
 
-            return broadcasterAddresses;
+            return broadcastAddresses;
         }
 
     }

@@ -7,43 +7,41 @@ namespace MiteVex.CraneVisualization
 {
     public class ScrollablePanelExporter
     {
-        public Bitmap SaveBitmap(Form frm, Panel CtrlToSave)
+        public Bitmap SaveBitmap(Form form, Panel panel)
         {
             
-            Point origPoint = new Point(frm.HorizontalScroll.Value, frm.VerticalScroll.Value);
+            panel.PerformLayout();
 
-            CtrlToSave.PerformLayout();
-
-            ComposedImage resultIMage = new ComposedImage(new Size(CtrlToSave.DisplayRectangle.Width, CtrlToSave.DisplayRectangle.Height));
+            ComposedImage resultImage = new ComposedImage(new Size(panel.DisplayRectangle.Width, panel.DisplayRectangle.Height));
 
             // Visible area excludes any scrollbar, so tiles never include scrollbar pixels.
-            int clientWidth = CtrlToSave.Width - (CtrlToSave.VerticalScroll.Visible ? SystemInformation.VerticalScrollBarWidth : 0);
-            int clientHeight = CtrlToSave.Height - (CtrlToSave.HorizontalScroll.Visible ? SystemInformation.HorizontalScrollBarHeight : 0);
+            int clientWidth = panel.Width - (panel.VerticalScroll.Visible ? SystemInformation.VerticalScrollBarWidth : 0);
+            int clientHeight = panel.Height - (panel.HorizontalScroll.Visible ? SystemInformation.HorizontalScrollBarHeight : 0);
 
             // Tiles are taken right to left, starting at the last full viewport width; each pass
             // moves one visible width toward the origin.
-            for (int x = CtrlToSave.DisplayRectangle.Width - clientWidth; x >= 0; x -= clientWidth)
+            for (int x = panel.DisplayRectangle.Width - clientWidth; x >= 0; x -= clientWidth)
             {
                 int partHeight = clientHeight;
-                for (int y = CtrlToSave.DisplayRectangle.Height - partHeight; y >= 0; y -= partHeight)
+                for (int y = panel.DisplayRectangle.Height - partHeight; y >= 0; y -= partHeight)
                 {
                     // Scroll position doubles as the tile's offset in the stitched image.
-                    CtrlToSave.HorizontalScroll.Value = x;
-                    CtrlToSave.VerticalScroll.Value = y;
+                    panel.HorizontalScroll.Value = x;
+                    panel.VerticalScroll.Value = y;
 
-                    CtrlToSave.PerformLayout();
+                    panel.PerformLayout();
                     Bitmap partialBitmap = new Bitmap(clientWidth, partHeight);
 
-                    CtrlToSave.DrawToBitmap(partialBitmap, new Rectangle(0, 0, clientWidth, partHeight));
+                    panel.DrawToBitmap(partialBitmap, new Rectangle(0, 0, clientWidth, partHeight));
                     using (Graphics g = Graphics.FromImage(partialBitmap))
-                        DrawChildren(CtrlToSave, g, Point.Empty);
-                    resultIMage.images.Add(new ImagePart(new Point(x, y), partialBitmap));
+                        DrawChildren(panel, g, Point.Empty);
+                    resultImage.images.Add(new ImagePart(new Point(x, y), partialBitmap));
                     
                     // When fewer than a full tile's height remains above, the last tile shrinks to
                     // the remainder. Example: height 1000, tile 300 gives y = 700, 400, 100, then
                     // a 100-high tile at 0.
-                    if (y - partHeight < CtrlToSave.DisplayRectangle.Height%partHeight)
-                        partHeight = CtrlToSave.DisplayRectangle.Height % partHeight;
+                    if (y - partHeight < panel.DisplayRectangle.Height%partHeight)
+                        partHeight = panel.DisplayRectangle.Height % partHeight;
                     // A zero remainder means the content divides evenly, so the tile at 0 has
                     // already been taken.
                     if (partHeight == 0)
@@ -52,14 +50,14 @@ namespace MiteVex.CraneVisualization
 
                 // Same shrinking rule as the vertical loop, applied to the column width for the
                 // leftmost column.
-                if (x - clientWidth < CtrlToSave.DisplayRectangle.Width%clientWidth)
-                    clientWidth = CtrlToSave.DisplayRectangle.Width % clientWidth;
+                if (x - clientWidth < panel.DisplayRectangle.Width%clientWidth)
+                    clientWidth = panel.DisplayRectangle.Width % clientWidth;
                 if (clientWidth == 0)
                     break;
             }
 
-            Bitmap returnBitmap = resultIMage.composeImage();
-            foreach (ImagePart part in resultIMage.images)
+            Bitmap returnBitmap = resultImage.composeImage();
+            foreach (ImagePart part in resultImage.images)
                 part.image.Dispose();
             return returnBitmap;
         }
@@ -110,9 +108,9 @@ namespace MiteVex.CraneVisualization
 
                 using (Graphics g = Graphics.FromImage(image))
                 {
-                    foreach (ImagePart ipart in images)
+                    foreach (ImagePart part in images)
                     {
-                        g.DrawImage(ipart.image, ipart.location.X, ipart.location.Y);
+                        g.DrawImage(part.image, part.location.X, part.location.Y);
                     }
                 }
                 // Tiles are drawn in list order onto a canvas sized to the full display rectangle,
